@@ -1,0 +1,6 @@
+internal class FreeGiftAlertListener : Muneris.AlertListener {
+
+    public void OnAlertClosed(string option)
+    {
+    }
+}

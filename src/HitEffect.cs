@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class HitEffect : MonoBehaviour {
+
+    public void DoneGrowing()
+    {
+        GameObject.Destroy(this.gameObject);
+    }
+}

@@ -1,0 +1,16 @@
+/*
+ * Plays the normal hit effect at the block's position and otherwise leaves the hit to the base
+ * behaviour.
+ */
+using UnityEngine;
+
+public class MonsterGristlely : Monster.RoomMonsterBehaviour
+{
+	public override void OnHit(Monster monster, MonsterBlock behaviour, Collision c, int defeatPoints)
+	{
+		Instantiate( Resources.Load("Effects/Hit_Normal"), behaviour.transform.position, Quaternion.Euler(270,180,0) );
+
+		base.OnHit(monster, behaviour, c, defeatPoints);		
+	}
+	
+}
