@@ -335,9 +335,9 @@ public class AppManager : MonoBehaviour {
 		string path = "CoinsHandle/";		
 		string creidtString = "0";
 		
-		// Only COINS and CANDIES have a label under CoinsHandle. Any other product type leaves
+		// Only BOTTLECAPS and CANDIES have a label under CoinsHandle. Any other product type leaves
 		// text_obj null, so nothing changes.
-		if (productType == InAppManager.Product.ProductType.COINS) {
+		if (productType == InAppManager.Product.ProductType.BOTTLECAPS) {
 			text_obj = GameObject.Find( path + "TextCoins" );
 			creidtString = "x " + AppManager.GetInstance().GetDatabase().GetCurrentSaveState().inventory.Coin;
 		} else if (productType == InAppManager.Product.ProductType.CANDIES) {

@@ -7,7 +7,6 @@
  * only this component.
  */
 using UnityEngine;
-using MonsterBlockStrategy;
 
 public class Bombball : BallModifier {
 	

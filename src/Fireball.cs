@@ -5,7 +5,6 @@
  * one under the same rules.
  */
 using UnityEngine;
-using MonsterBlockStrategy;
 
 /// <summary>
 /// Fireball : Shots regular balls which can destroy any block with one hit.

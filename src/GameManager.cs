@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Database;
+using SaveState = Database.SaveState;
 
 [RequireComponent (typeof(AudioSource))]
 public class GameManager : MonoBehaviour

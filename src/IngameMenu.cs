@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections;
-using Inventory;
+using InventoryItem = Inventory.InventoryItem;
 
 public class IngameMenu : UIViewController
 {
@@ -9,7 +9,7 @@ public class IngameMenu : UIViewController
 	
 	private GameObject paddleGO;
 	
-	public PauseViewController pauseMenu;
+	public ConfirmExitViewController pauseMenu;
 	
 	public GameItemButton[] gameItemButtons;
 	

@@ -102,7 +102,7 @@ public class Inventory {
 
 	public void Remove(string itemName)
 	{
-
+		storedItems.RemoveAll((obj) => { return obj.name == itemName; });
 	}
 
 	public void Reset()
@@ -133,6 +133,9 @@ public class Inventory {
 	}
 
 	public void outputItems(){
-
+		foreach (InventoryItem item in storedItems)
+		{
+			Debug.Log(item.name + ": " + item.count);
+		}
 	}
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Inventory;
 
 public class LevelSelectionViewController : UIViewController {
 	

@@ -7,7 +7,7 @@ public class MonsterBlurg : Monster.RoomMonsterBehaviour
 {
 	public override void OnHit(Monster monster, MonsterBlock behaviour, Collision c, int defeatPoints)
 	{
-		Instantiate( Resources.Load("Effects/Hit_Normal"), behaviour.transform.position, Quaternion.Euler(270,180,0) );
+		GameObject.Instantiate( Resources.Load("Effects/Hit_Normal"), behaviour.transform.position, Quaternion.Euler(270,180,0) );
 		base.OnHit(monster, behaviour, c, defeatPoints);		
 	}
 }

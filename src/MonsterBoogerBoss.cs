@@ -9,7 +9,7 @@ public class MonsterBoogerBoss : Monster.RoomMonsterBehaviour
 	public override void OnHit(Monster monster, MonsterBlock behaviour, Collision c, int defeatPoints)
 	{
 		//standard fire ball hit effect
-		Instantiate( Resources.Load("Effects/Hit_Normal"), behaviour.transform.position, Quaternion.Euler(270,180,0) );
+		GameObject.Instantiate( Resources.Load("Effects/Hit_Normal"), behaviour.transform.position, Quaternion.Euler(270,180,0) );
 		base.OnHit(monster, behaviour, c, defeatPoints);		
 	}
 }

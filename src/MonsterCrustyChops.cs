@@ -9,7 +9,7 @@ public class MonsterCrustyChops : Monster.RoomMonsterBehaviour
 	{
 		foreach( ContactPoint contact in collision.contacts )
 		{
-			Instantiate( Resources.Load("Effects/Hit_Normal"), behaviour.transform.position, Quaternion.Euler(270,180,0) );
+			GameObject.Instantiate( Resources.Load("Effects/Hit_Normal"), behaviour.transform.position, Quaternion.Euler(270,180,0) );
 			// Only contacts whose normal points toward negative z and that lie beyond the block's
 			// centre in z reach the base behaviour.
 			if( contact.normal.z < 0 )

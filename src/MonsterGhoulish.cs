@@ -13,7 +13,7 @@ public class MonsterGhoulish : Monster.RoomMonsterBehaviour
 
 	public override void OnHit(Monster monster, MonsterBlock behaviour, Collision c, int defeatPoints)
 	{
-		Instantiate( Resources.Load("Effects/Hit_Ghoulish"), behaviour.transform.position, Quaternion.Euler(270,180,0) );
+		GameObject.Instantiate( Resources.Load("Effects/Hit_Ghoulish"), behaviour.transform.position, Quaternion.Euler(270,180,0) );
 		if(behaviour.GetHits() == 1)
 		{
 			behaviour.renderer.material.color = this.GHOST_COLOR;
@@ -21,7 +21,7 @@ public class MonsterGhoulish : Monster.RoomMonsterBehaviour
 		}
 		else
 		{
-			Instantiate( Resources.Load("Effects/Hit_Ghoulish_Two"), behaviour.transform.position, Quaternion.Euler(270,180,0) );
+			GameObject.Instantiate( Resources.Load("Effects/Hit_Ghoulish_Two"), behaviour.transform.position, Quaternion.Euler(270,180,0) );
 			base.OnHit(monster, behaviour, c, defeatPoints);		
 		}
 	}

@@ -10,7 +10,7 @@ public class MonsterJellyjug : Monster.RoomMonsterBehaviour
 	public override void OnHit(Monster monster, MonsterBlock behaviour, Collision c, int defeatPoints)
 	{
       
-		Instantiate( Resources.Load("Effects/Hit_JellyJug"), behaviour.transform.position, Quaternion.Euler(270,180,0) );
+		GameObject.Instantiate( Resources.Load("Effects/Hit_JellyJug"), behaviour.transform.position, Quaternion.Euler(270,180,0) );
         this.ApplyDamagePoints( defeatPoints );
 
         behaviour.gameObject.AddComponent<BlinkAndDestroy>().DestroyAfterSomeSeconds(2f, behaviour, c);

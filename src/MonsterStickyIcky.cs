@@ -19,7 +19,7 @@ public class MonsterStickyIcky : Monster.RoomMonsterBehaviour
 		catch{
 			
 		}
-		Instantiate( Resources.Load("Effects/Hit_StickyIcky"), behaviour.transform.position, Quaternion.Euler(270,180,0) );
+		GameObject.Instantiate( Resources.Load("Effects/Hit_StickyIcky"), behaviour.transform.position, Quaternion.Euler(270,180,0) );
 		behaviour.Invoke("OnInvoke", 2f);
 	}
 	

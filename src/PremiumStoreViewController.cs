@@ -1,6 +1,5 @@
 using UnityEngine;
-using Inventory;
-using Game;
+using InventoryItem = Inventory.InventoryItem;
 
 public class PremiumStoreViewController : UIViewController {
 	
@@ -117,7 +116,7 @@ public class PremiumStoreViewController : UIViewController {
 		if( productType == InAppManager.Product.ProductType.CANDIES ){
 			database.GetCurrentSaveState().inventory.PremiumCoin -= item.pricePremiumCoin;
 			textPremiumCoins.text = database.GetCurrentSaveState().inventory.PremiumCoin.ToString();
-		}else if( productType == InAppManager.Product.ProductType.BOTTLE_CAP ){
+		}else if( productType == InAppManager.Product.ProductType.BOTTLECAPS ){
 			database.GetCurrentSaveState().inventory.Coin -= item.priceCoin;
 			textCoins.text = database.GetCurrentSaveState().inventory.Coin.ToString();
 		}

@@ -50,6 +50,10 @@ public class Store{
 	}
 	
 	public void outputItems(){
+		foreach (Inventory.InventoryItem item in this.items.Values)
+		{
+			Debug.Log(item.name + ": " + item.count);
+		}
 	}
 
 	public List<Inventory.InventoryItem> GetNonCurrencyItems(){

@@ -13,7 +13,7 @@ public class TestPowerup : PowerUpBase
 
 	void Awake () 
 	{
-		powerupName = AppManager.GetInstance().GetDatabase().store.randomItemName ( AppManager.GetInstance().RandomNumber() );
+		powerupName = AppManager.GetInstance().GetDatabase().store.randomItemName ( (float) AppManager.GetInstance().RandomNumber() );
 
 		if (string.IsNullOrEmpty(powerupName))
 		{

@@ -1,0 +1,52 @@
+// Test helper: a fresh game on its own data folder, driven through the host's scenes and commands,
+// with everything it prints kept for the checks.
+using System;
+using System.IO;
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class Harness
+{
+	public readonly string Data = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+	public readonly StringBuilder Printed = new StringBuilder();
+
+	// Starts at scene 0 with an empty data folder and waits until the title is shown.
+	public Harness() : this(true) { }
+	public Harness(bool toTitle)
+	{
+		Scenes.Setup(Data);
+		EngineHost.Output = line => Printed.AppendLine(line);
+		EngineHost.Start(0);
+		if (toTitle) Do("wait 4");
+	}
+
+	// Runs host commands, one a line.
+	public Harness Do(params string[] commands)
+	{
+		foreach (string c in commands) Program.Run(c);
+		return this;
+	}
+
+	// Restarts the game on the same data folder, as a new launch would.
+	public Harness Relaunch()
+	{
+		Scenes.Setup(Data);
+		EngineHost.Output = line => Printed.AppendLine(line);
+		EngineHost.Start(0);
+		Do("wait 4");
+		return this;
+	}
+
+	public string Output { get { return Printed.ToString(); } }
+	public static GameObject Find(string path) { return GameObject.Find(path); }
+	public static string Text(string path)
+	{
+		GameObject go = GameObject.Find(path);
+		return go.GetComponent<TextMesh>() != null ? go.GetComponent<TextMesh>().text : go.guiText.text;
+	}
+	public static AppManager App { get { return AppManager.GetInstance(); } }
+	public static Database.SaveState State { get { return App.GetDatabase().GetCurrentSaveState(); } }
+}
