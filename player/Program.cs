@@ -40,6 +40,7 @@ public static class Program
 				Vector2 to = Camera.main.WorldToScreenPoint(new Vector3(F(w[2]), 0, F(w[3])));
 				Touch(ScreenPoint(Find(w[1])), TouchPhase.Began);
 				Touch(to, TouchPhase.Moved);
+				Touch(to, TouchPhase.Moved);
 				Touch(to, TouchPhase.Ended);
 				break;
 			case "key/1": EngineHost.KeyUp((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true)); EngineHost.Step(); break;

@@ -219,11 +219,12 @@ namespace UnityEngine
 		public Font font;
 		public Color color = Color.white;
 		public int fontSize;
-		// Width in world units before scale: half a unit a character of the longest line.
+		// Width in world units before scale: half a unit a character of the longest line (trailing
+		// spaces draw nothing, so they add no width).
 		internal float Width()
 		{
 			int longest = 0;
-			foreach (string line in (text ?? "").Split('\n')) longest = Math.Max(longest, line.Length);
+			foreach (string line in (text ?? "").Split('\n')) longest = Math.Max(longest, line.TrimEnd().Length);
 			return longest * characterSize * 0.5f;
 		}
 	}

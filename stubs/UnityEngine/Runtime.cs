@@ -245,7 +245,7 @@ namespace UnityEngine
 				foreach (Component c in go.components) if (c is MonoBehaviour) scripts.Add((MonoBehaviour)c);
 			foreach (MonoBehaviour mb in scripts)
 				if (Alive(mb) && mb.enabledFlag && mb.awoken && !mb.started) { mb.started = true; Message(mb, "Start"); }
-			foreach (MonoBehaviour mb in scripts)
+			foreach (MonoBehaviour mb in scripts.FindAll(m => Alive(m) && m.enabledFlag && m.started)) // ones switched on during the pass wait a frame
 				if (Alive(mb) && mb.enabledFlag && mb.started) Message(mb, "Update");
 			foreach (Invocation i in invokes.FindAll(i => i.time <= Time.time))
 			{
