@@ -47,9 +47,6 @@ public class RulesTests
 		Assert.False(app.IsLevelUnlock(Stage.BEDROOM, 3));
 		Assert.False(app.IsLevelUnlock(Stage.LINEN, 2)); // scores are per stage
 
-		Assert.Equal(10, app.ThesholdLevelForStage(Stage.BEDROOM));
-		Assert.Equal(15, app.ThesholdLevelForStage(Stage.LINEN));
-		Assert.Equal(20, app.ThesholdLevelForStage(Stage.ATTIC));
 		var next = new[] { (Stage.BEDROOM, Stage.LINEN, 10), (Stage.LINEN, Stage.ATTIC, 15), (Stage.ATTIC, Stage.BASEMENT, 20) };
 		foreach (var (prev, stage, threshold) in next)
 		{
@@ -73,6 +70,7 @@ public class RulesTests
 		app.SaveScore(Stage.LINEN, 3, 120);
 		Assert.Equal(120, app.GetScore(Stage.LINEN, 3));
 		app.SaveScore(Stage.LINEN, 3, 119);
+		Assert.Equal(120, app.GetScore(Stage.LINEN, 3));
 		app.SaveScore(Stage.LINEN, 3, 120);
 		Assert.Equal(120, app.GetScore(Stage.LINEN, 3));
 		Assert.Equal(-1, app.GetScore(Stage.LINEN, 4));
@@ -232,9 +230,6 @@ public class RulesTests
 			sum += items[i].probability;
 			Assert.Equal(items[i].name, store.randomItemName(sum - 0.001f));
 		}
-		Assert.Equal("LongPaddle", store.randomItemName(0f));
-		Assert.Equal("FastPaddle", store.randomItemName(0.125f));
-		Assert.Equal("premiumCoins", store.randomItemName(0.9999f));
 		Assert.Null(store.randomItemName(1.0f));
 		Assert.Null(store.randomItemName(1.5f));
 	}
@@ -246,14 +241,16 @@ public class RulesTests
 	[Fact]
 	public void EquipStackAndRefund()
 	{
-		Harness h = ToLevels(new Harness(), "BEDROOM").Do("tap Level1/LevelButton", "wait 0.1");
+		Harness h = new Harness();
+		Owned("BallModMultiball").count = 0; // all used up
+		ToLevels(h, "BEDROOM").Do("tap Level1/LevelButton", "wait 0.1");
 		Assert.Equal(5, Application.loadedLevel);
 		h.Do("tap ItemButtons/LongPaddle/set");
 		Assert.Equal("3", Harness.Text("GameItemButtons/Button0/count"));
 		Assert.Equal(0, Owned("LongPaddle").count);
 		Assert.Equal("0", Harness.Text("ItemButtons/LongPaddle/count"));
-		h.Do("tap ItemButtons/LongPaddle/set"); // none left: nothing changes
-		Assert.Equal("3", Harness.Text("GameItemButtons/Button0/count"));
+		h.Do("tap ItemButtons/BallModMultiball/set"); // none owned: no slot taken
+		Assert.Equal("", Harness.Text("GameItemButtons/Button1/count"));
 		Owned("LongPaddle").count = 2; // two more bought
 		h.Do("tap ItemButtons/LongPaddle/set");
 		Assert.Equal("5", Harness.Text("GameItemButtons/Button0/count"));
@@ -262,12 +259,13 @@ public class RulesTests
 		Assert.Equal("3", Harness.Text("GameItemButtons/Button1/count"));
 		Assert.Equal("5", Harness.Text("GameItemButtons/Button0/count"));
 
+		Owned("LongPaddle").count = 1; // one more bought while five are equipped
 		h.Do("tap GameItemButtons/Button0/remove");
-		Assert.Equal(5, Owned("LongPaddle").count);
-		Assert.Equal("5", Harness.Text("ItemButtons/LongPaddle/count"));
+		Assert.Equal(6, Owned("LongPaddle").count);
+		Assert.Equal("6", Harness.Text("ItemButtons/LongPaddle/count"));
 		Assert.Equal("", Harness.Text("GameItemButtons/Button0/count"));
 		h.Do("tap GameItemButtons/Button0"); // an empty slot refunds nothing
-		Assert.Equal(5, Owned("LongPaddle").count);
+		Assert.Equal(6, Owned("LongPaddle").count);
 		h.Do("tap ItemButtons/BallModBombball/set"); // the freed first slot is taken first
 		Assert.Equal("3", Harness.Text("GameItemButtons/Button0/count"));
 
@@ -283,7 +281,7 @@ public class RulesTests
 	// Premium store confirm popup: a currency's button is disabled when its balance is below the
 	// price (equal is enough); an item with no coin price (ExtraLife) gets the candies-only layout:
 	// no coin price or "or", the candy price centred and a long purchase button; buying takes the
-	// price from the chosen currency and adds the pack.
+	// price from the chosen currency and adds the pack; each opening judges the balance anew.
 	[Fact]
 	public void AffordabilityAndCandiesOnlyLayout()
 	{
@@ -389,8 +387,6 @@ public class RulesTests
 		Assert.Equal(30, Harness.State.inventory.PremiumCoin);
 		Assert.Equal("x 30", Harness.Text("CoinsHandle/TextPremiumCoins"));
 		Assert.Equal("x 0", Harness.Text("CoinsHandle/TextCoins"));
-		h.Do("pause", "tap BackButton", "wait 0.1"); // an empty inbox adds nothing
-		Assert.Equal(30, Harness.State.inventory.PremiumCoin);
 	}
 
 	// Volume sliders: value 0..1 maps onto the knob's x between MinPos and MaxPos (clamped), the

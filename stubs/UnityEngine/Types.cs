@@ -177,13 +177,6 @@ namespace UnityEngine
             m_Phase = phase;
         }
 
-        public Touch(int fingerId, Vector2 position, Vector2 deltaPosition, TouchPhase phase, float deltaTime, int tapCount)
-            : this(fingerId, position, deltaPosition, phase)
-        {
-            m_TimeDelta = deltaTime;
-            m_TapCount = tapCount;
-        }
-
         public int fingerId { get { return m_FingerId; } set { m_FingerId = value; } }
         public Vector2 position { get { return m_Position; } set { m_Position = value; } }
         public Vector2 deltaPosition { get { return m_PositionDelta; } set { m_PositionDelta = value; } }
@@ -195,7 +188,6 @@ namespace UnityEngine
     public enum NetworkReachability
     {
         NotReachable = 0,
-        ReachableViaCarrierDataNetwork = 1,
         ReachableViaLocalAreaNetwork = 2,
     }
 
@@ -208,7 +200,6 @@ namespace UnityEngine
     public enum ForceMode
     {
         Force = 0,
-        Acceleration = 5,
         Impulse = 1,
         VelocityChange = 2,
     }
@@ -228,29 +219,6 @@ namespace UnityEngine
         public Type m_Type2;
 
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2)
-        {
-            m_Type0 = requiredComponent; m_Type1 = requiredComponent2;
-        }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3)
-        {
-            m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3;
-        }
-
-        /// <summary>The named types, without the empty slots, in order.</summary>
-        public Type[] Types
-        {
-            get
-            {
-                int n = (m_Type0 != null ? 1 : 0) + (m_Type1 != null ? 1 : 0) + (m_Type2 != null ? 1 : 0);
-                Type[] result = new Type[n];
-                int i = 0;
-                if (m_Type0 != null) result[i++] = m_Type0;
-                if (m_Type1 != null) result[i++] = m_Type1;
-                if (m_Type2 != null) result[i++] = m_Type2;
-                return result;
-            }
-        }
     }
 
     /// <summary>Marks a private field as saved and copied by Instantiate.</summary>
@@ -270,7 +238,5 @@ namespace UnityEngine
         private readonly string m_AddComponentMenu;
 
         public AddComponentMenu(string menuName) { m_AddComponentMenu = menuName; }
-
-        public string componentMenu { get { return m_AddComponentMenu; } }
     }
 }

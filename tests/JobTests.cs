@@ -1,0 +1,655 @@
+// One test a job of DESIGN.md section 9, each through the host's scenes and commands, checking
+// what the player sees or gets: the scene reached, the text shown, the score or key saved, the
+// balance or inventory changed, the SDK call made, the URL opened, the file written. The rules
+// behind the jobs are tested in RulesTests and PlayRulesTests.
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class JobTests
+{
+	static bool Shown(string path) { return GameObject.Find(path) != null; }
+	static string Text(string path) { return Harness.Text(path); }
+	static int Scene { get { return Application.loadedLevel; } }
+	static Database.SaveState State { get { return Harness.State; } }
+	static int Owned(string item) { return State.inventory.GetItem(item).count; }
+	static int Lives() { return Enumerable.Range(0, 3).Count(i => GameObject.Find("HPIcon" + i).renderer.enabled); }
+	static Ball TheBall() { return (Ball)Object.FindObjectOfType(typeof(Ball)); }
+
+	// Title -> map -> stage -> level: the item store before play.
+	static Harness ToStore(Harness h, string stage, int level)
+	{
+		return h.Do("tap Handle/StartButton", "wait 0.1", "tap Map/" + stage, "wait 0.1", "tap Level" + level + "/LevelButton", "wait 0.1");
+	}
+	// A level in play, waiting for the tap to start, its tutorials already seen.
+	static Harness ToPlay(Harness h, string stage, int level, params string[] monstersSeen)
+	{
+		PlayerPrefs.SetInt("gen_tut", 1);
+		foreach (string m in monstersSeen) PlayerPrefs.SetInt("tutorial_" + m, 1);
+		return ToStore(h, stage, level).Do("tap OkButton", "wait 0.1");
+	}
+	// The ball in play leaves the screen at the bottom; a life is lost and, if any is left, a ball
+	// rests on the paddle a second later.
+	static void LoseBall(Harness h)
+	{
+		h.Do("drag Paddle 0 -14");
+		foreach (Ball b in Object.FindObjectsOfType(typeof(Ball))) b.transform.position = new Vector3(0, 0, -100);
+		h.Do("wait 1.1");
+	}
+	// Hits every monster left from above (crustychops takes hits only there) until the room is
+	// complete.
+	static void ClearRoom(Harness h)
+	{
+		for (int i = 0; i < 40 && GameManager.GetInstance().GetCurrentState() != GameState.Completed; i++)
+		{
+			foreach (MonsterBlock b in Object.FindObjectsOfType(typeof(MonsterBlock)))
+				for (int hit = 0; hit < 2 && b.collider.enabled; hit++)
+				{
+					Ball ball = TheBall();
+					ball.transform.position = b.transform.position + new Vector3(0, 0, 3);
+					EngineHost.Collide(ball.gameObject, b.gameObject);
+				}
+			h.Do("wait 0.5");
+		}
+	}
+
+	[Fact]
+	public void Job01_Loading()
+	{
+		Harness h = new Harness(false);
+		h.Do("wait 1");
+		int early = int.Parse(Text("SplashScreen/LoadingText").Replace("Loading... ", "").TrimEnd('%'));
+		h.Do("wait 1");
+		int later = int.Parse(Text("SplashScreen/LoadingText").Replace("Loading... ", "").TrimEnd('%'));
+		Assert.InRange(early, 20, 40);
+		Assert.InRange(later, 55, 75);
+		h.Do("wait 0.9");
+		Assert.False(Shown("Handle/StartButton"));
+		h.Do("wait 0.3");
+		Assert.True(Shown("Handle/StartButton"));
+		Assert.False(Shown("SplashScreen"));
+	}
+
+	[Fact]
+	public void Job02_Title()
+	{
+		Harness h = new Harness();
+		h.Do("tap Handle/ContactUsButton", "tap Handle/PrivacyPolicyButton");
+		Assert.Contains("sdk: ShowCustomerSupport", h.Output);
+		Assert.Contains("url: http://www.studio.example/privacy-policy-android/", h.Output);
+		h.Do("tap Handle/SettingsButton", "wait 0.1");
+		Assert.Equal(7, Scene);
+		h.Do("key Escape", "wait 0.1", "tap Handle/StartButton", "wait 0.1");
+		Assert.Equal(2, Scene);
+		h.Do("key Escape", "wait 0.1", "key Escape");
+		Assert.Contains("sdk: DisplayAlert Quit Monster Smash | Are you sure? | OK, Cancel", h.Output);
+		h.Do("alert Cancel", "wait 0.1");
+		Assert.False(EngineHost.QuitRequested);
+		h.Do("key Escape", "alert OK");
+		Assert.True(EngineHost.QuitRequested);
+	}
+
+	[Fact]
+	public void Job03_Map()
+	{
+		Harness h = new Harness().Do("tap Handle/StartButton", "wait 0.1");
+		foreach (string locked in new[] { "LINEN", "ATTIC", "BASEMENT" })
+		{
+			Assert.False(Harness.Find("Map/" + locked).collider.enabled);
+			Assert.Equal("LockedArea/" + locked, Harness.Find("Map/" + locked + "/area").renderer.material.mainTexture.name);
+		}
+		h.Do("tap Map/LINEN", "wait 0.1");
+		Assert.Equal(2, Scene);
+		Harness.App.SaveScore(Stage.BEDROOM, 10, 40); // the BEDROOM threshold level is scored
+		h.Do("key Escape", "wait 0.1", "tap Handle/StartButton", "wait 0.1");
+		Assert.True(Harness.Find("Map/LINEN").collider.enabled);
+		Assert.False(Harness.Find("Map/ATTIC").collider.enabled);
+		h.Do("tap Map/LINEN", "wait 0.1");
+		Assert.Equal(3, Scene);
+		Assert.Equal("Map 2: LINEN", Text("TextStageName"));
+		foreach (var (button, scene) in new[] { ("CurrencyButton", 6), ("PremiumStoreButton", 8), ("SettingsButton", 7) })
+		{
+			h.Do("key Escape", "wait 0.1", "tap Map/" + button, "wait 0.1");
+			Assert.Equal(scene, Scene);
+		}
+		h.Do("key Escape", "wait 0.1");
+		Assert.Equal(2, Scene);
+		h.Do("key Escape", "wait 0.1");
+		Assert.Equal(1, Scene);
+		Assert.True(Shown("Handle/StartButton"));
+	}
+
+	[Fact]
+	public void Job04_LevelSelection()
+	{
+		Harness h = new Harness();
+		Harness.App.SaveScore(Stage.BEDROOM, 1, 120);
+		Harness.App.SaveScore(Stage.BEDROOM, 2, 80);
+		State.inventory.Coin = 7;
+		State.inventory.PremiumCoin = 4;
+		h.Do("tap Handle/StartButton", "wait 0.1", "tap Map/BEDROOM", "wait 0.1");
+		Assert.Equal("Map 1: BEDROOM", Text("TextStageName"));
+		Assert.Equal("200", Text("TextScore"));
+		Assert.Equal("x 7", Text("CoinsHandle/TextCoins"));
+		Assert.Equal("x 4", Text("CoinsHandle/TextPremiumCoins"));
+		Assert.Equal(("1", "120"), (Text("Level1/FeedbackText"), Text("Level1/score")));
+		Assert.Equal(("3", ""), (Text("Level3/FeedbackText"), Text("Level3/score")));
+		Assert.Equal(("", ""), (Text("Level4/FeedbackText"), Text("Level4/score")));
+		Assert.Equal("lock", Harness.Find("Level4/LevelButton").guiTexture.texture.name);
+		h.Do("tap Level4/LevelButton", "wait 0.1");
+		Assert.Equal(3, Scene);
+		h.Do("tap Level3/LevelButton", "wait 0.1");
+		Assert.Equal(5, Scene);
+		Assert.Equal(3, Harness.App.Level);
+		h.Do("key Escape", "wait 0.1");
+		foreach (var (button, scene) in new[] { ("CurrencyButton", 6), ("PremiumStoreButton", 8), ("SettingsButton", 7) })
+		{
+			Assert.Equal(3, Scene);
+			h.Do("tap " + button, "wait 0.1");
+			Assert.Equal(scene, Scene);
+			h.Do("key Escape", "wait 0.1"); // back to the level selection
+		}
+		h.Do("tap BackButton", "wait 0.1");
+		Assert.Equal(2, Scene);
+		h.Do("tap Map/BEDROOM", "wait 0.1", "key Escape", "wait 0.1");
+		Assert.Equal(2, Scene);
+	}
+
+	// Level 10 played to the end opens the next stage and goes to the map; from the next launch
+	// the prompt comes up on the level selection.
+	[Fact]
+	public void Job05_RateUs()
+	{
+		Harness h = new Harness();
+		for (int level = 1; level <= 9; level++) Harness.App.SaveScore(Stage.BEDROOM, level, 10);
+		ToPlay(h, "BEDROOM", 10).Do("tapat 240 600", "drag Paddle 0 -14");
+		ClearRoom(h);
+		h.Do("wait 2.5");
+		Assert.Equal(2, Scene);
+		Assert.True(Harness.Find("Map/LINEN").collider.enabled);
+		h.Relaunch().Do("tap Handle/StartButton", "wait 0.1", "tap Map/BEDROOM", "wait 0.1");
+		Assert.True(Shown("RateUs/RateButton"));
+		Assert.False(Shown("Level1/LevelButton")); // the levels wait behind the popup
+		h.Do("tap RateUs/RateButton", "wait 0.3");
+		Assert.Contains("url: https://play.google.com/store/apps/details?id=com.example.monstersmash", h.Output);
+		Assert.Equal(1, PlayerPrefs.GetInt("rateus"));
+		Assert.False(Shown("RateUs"));
+		Assert.True(Shown("Level1/LevelButton"));
+	}
+
+	[Fact]
+	public void Job06_ItemStore()
+	{
+		Harness h = ToStore(new Harness(), "BEDROOM", 1);
+		PlayerPrefs.SetInt("gen_tut", 1);
+		PlayerPrefs.SetInt("tutorial_blurg", 1);
+		Assert.Equal("3", Text("ItemButtons/LongPaddle/count"));
+		Assert.Equal("items_icon/ExtraLife", Harness.Find("ItemButtons/ExtraLife").renderer.material.mainTexture.name);
+		h.Do("tap ItemButtons/StickyPaddle");
+		string description = Text("ItemDescription");
+		Assert.Contains("\n", description);
+		Assert.Equal(State.inventory.GetItem("StickyPaddle").description, description.Replace(" \n", " "));
+		Assert.Equal("x 3", Text("ItemQuantity"));
+		h.Do("tap ItemButtons/LongPaddle/set", "tap ItemButtons/BallModFireball/set");
+		Assert.Equal("3", Text("GameItemButtons/Button1/count"));
+		Assert.Equal("0", Text("ItemButtons/BallModFireball/count"));
+		h.Do("tap GameItemButtons/Button1/remove");
+		Assert.Equal("3", Text("ItemButtons/BallModFireball/count"));
+		Assert.Equal("", Text("GameItemButtons/Button1/count"));
+		h.Do("tap OkButton", "wait 0.1");
+		Assert.Equal(4, Scene);
+		Assert.Equal("LongPaddle", Assert.Single(State.activeItems.GetItems()).name);
+		Assert.Contains("sdk: LogEventParams equipped item | item, LongPaddle", h.Output);
+
+		h.Do("tap IngameMenu/PauseButton", "tap PausePopup/QuitButton", "wait 0.1", "tap Level1/LevelButton", "wait 0.1");
+		Assert.Equal("3", Text("GameItemButtons/Button0/count")); // the equipped item is back in its slot
+		foreach (var (button, scene) in new[] { ("CurrencyButton", 6), ("PremiumStoreButton", 8), ("SettingsButton", 7), ("MapButton", 3) })
+		{
+			h.Do("tap " + button, "wait 0.1");
+			Assert.Equal(scene, Scene);
+			if (scene != 3) h.Do("key Escape", "wait 0.1");
+			Assert.Equal(scene == 3 ? 3 : 5, Scene);
+		}
+		h.Do("tap Level1/LevelButton", "wait 0.1", "key Escape", "wait 0.1");
+		Assert.Equal(3, Scene);
+	}
+
+	[Fact]
+	public void Job07_PlayLevel()
+	{
+		Harness h = ToPlay(new Harness(), "BEDROOM", 1, "blurg");
+		Assert.Equal(3, Object.FindObjectsOfType(typeof(MonsterBlock)).Length);
+		Assert.Equal("MonsterImages/blurg", Harness.Find("Blocks/HANDLE1/Monster7").renderer.material.mainTexture.name);
+		Assert.Equal("Tap to start", Text("FeedbackText"));
+		h.Do("tapat 240 600", "drag Paddle 4 -14");
+		Assert.Equal("", Text("FeedbackText"));
+		Assert.Equal(4f, Harness.Find("Paddle").transform.position.x, 3);
+		Rigidbody ball = Harness.Find("Ball").rigidbody;
+		Assert.True(ball.velocity.z > 0); // launched up the field
+		ball.velocity = new Vector3(0, 0, -25);
+		h.Do("hit Ball Paddle");
+		Assert.True(ball.velocity.z > 0); // and back up off the paddle
+
+		h.Do("hit Ball Blocks/HANDLE0/Monster4", "hit Ball Blocks/HANDLE1/Monster2");
+		Assert.Equal("17", Text("TextCurrentPoints")); // 5, then 2 x 5 + 2 for the second in a row
+		GameObject monster = Harness.Find("Blocks/HANDLE1/Monster2");
+		Assert.True(monster.animation.isPlaying);
+		float z = monster.transform.position.z;
+		h.Do("hit Ball Paddle", "hit Ball Blocks/HANDLE1/Monster7", "wait 0.7");
+		Assert.Equal("22", Text("TextCurrentPoints"));
+		Assert.True(monster.transform.position.z < z - 5); // falls after its wobble
+
+		h.Do("wait 1.5");
+		Assert.Equal("Score: 22\nBottle Caps: 0", Text("LevelComplete/TextScore"));
+		Assert.Equal(22, Harness.App.GetScore(Stage.BEDROOM, 1));
+		h.Do("wait 2");
+		Assert.Equal(3, Scene);
+		Assert.Equal("22", Text("Level1/score"));
+		Assert.Equal("2", Text("Level2/FeedbackText"));
+	}
+
+	[Fact]
+	public void Job08_Lives()
+	{
+		Harness h = ToPlay(new Harness(), "BEDROOM", 1, "blurg").Do("tapat 240 600");
+		LoseBall(h);
+		Assert.Equal(2, Lives());
+		Ball ball = TheBall();
+		Assert.Equal("Ball(Clone)", ball.name);
+		Assert.True(ball.rigidbody.isKinematic);
+		Assert.Equal(new Vector3(0, 0, -12.5f), ball.transform.position);
+		LoseBall(h);
+		LoseBall(h);
+		Assert.Equal(0, Lives());
+		Assert.True(Shown("FailMenu/RestartButton"));
+		Assert.Contains("sdk: LogEventParams played level | stage, BEDROOM, level, 1, cleared, False", h.Output);
+		h.Do("tap FailMenu/RestartButton", "wait 0.3");
+		Assert.Equal(4, Scene);
+		Assert.Equal(3, Lives());
+		Assert.False(Shown("FailMenu"));
+
+		h.Do("tapat 240 600");
+		LoseBall(h);
+		LoseBall(h);
+		LoseBall(h);
+		h.Do("tap FailMenu/QuitButton");
+		Assert.False(Shown("FailMenu"));
+		h.Do("tap PausePopup/QuitButton", "wait 0.1");
+		Assert.Equal(3, Scene);
+	}
+
+	[Fact]
+	public void Job09_Pause()
+	{
+		Harness h = ToPlay(new Harness(), "BEDROOM", 1, "blurg").Do("tapat 240 600", "drag Paddle 0 -14");
+		h.Do("tap IngameMenu/PauseButton");
+		Assert.True(Shown("PausePopup/ResumeButton"));
+		float time = Time.time;
+		h.Do("wait 1");
+		Assert.Equal(time, Time.time);
+		h.Do("tap PausePopup/ResumeButton", "wait 0.1");
+		Assert.False(Shown("PausePopup"));
+		Assert.True(Time.time > time);
+		h.Do("key Escape");
+		Assert.True(Shown("PausePopup"));
+		Assert.Equal(0f, Time.timeScale);
+		h.Do("key Escape");
+		Assert.False(Shown("PausePopup"));
+		Assert.Equal(1f, Time.timeScale);
+		h.Do("key Escape", "tap PausePopup/QuitButton", "wait 0.1");
+		Assert.Equal(3, Scene);
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
+	public void Job10_Tutorials()
+	{
+		Harness h = ToStore(new Harness(), "BEDROOM", 1).Do("tap OkButton", "wait 0.6");
+		Assert.Equal("tutorial_1", Harness.Find("GenTutorial").renderer.material.mainTexture.name);
+		h.Do("tapat 240 400");
+		Assert.Equal("tutorial_2", Harness.Find("GenTutorial").renderer.material.mainTexture.name);
+		h.Do("tapat 240 400", "tapat 240 400", "wait 1");
+		Assert.Equal(1, PlayerPrefs.GetInt("gen_tut"));
+		Assert.Equal("blurg", Text("MonsterPopup/MonsterName"));
+		Assert.Equal(GameState.MonsterTutorial, GameManager.GetInstance().GetCurrentState());
+		Assert.Equal(1, PlayerPrefs.GetInt("tutorial_blurg"));
+		h.Do("tapat 240 400", "wait 1");
+		Assert.True(Harness.Find("MonsterPopup").transform.position.x < -50); // slid out
+		Assert.Equal("Tap to start", Text("FeedbackText"));
+
+		// Once only: the same level again starts at once; level 5 introduces gristlely.
+		h.Do("tap IngameMenu/PauseButton", "tap PausePopup/QuitButton", "wait 0.1", "tap Level1/LevelButton", "wait 0.1", "tap OkButton", "wait 0.1");
+		Assert.False(Shown("GenTutorial"));
+		Assert.False(Shown("MonsterPopup"));
+		Assert.Equal("Tap to start", Text("FeedbackText"));
+		Harness.App.SaveScore(Stage.BEDROOM, 4, 10);
+		h.Do("tap IngameMenu/PauseButton", "tap PausePopup/QuitButton", "wait 0.1", "tap Level5/LevelButton", "wait 0.1", "tap OkButton", "wait 1");
+		Assert.Equal("gristlely", Text("MonsterPopup/MonsterName"));
+		Assert.Equal(Harness.App.GetDatabase().GetMonster("gristlely").description, Text("MonsterPopup/MonsterDescription").Replace(" \n", " "));
+	}
+
+	// Power-ups caught by the paddle in play: a wall's bigger paddle and extra ball, and the ones
+	// monsters drop, made as a monster makes them until each kind has come up.
+	[Fact]
+	public void Job11_PowerUps()
+	{
+		Harness h = ToPlay(new Harness(), "BEDROOM", 1, "blurg").Do("tapat 240 600", "drag Paddle 0 -14");
+		for (int i = 0; i < 60 && !Shown("ChangeSize(Clone)"); i++) h.Do("hit Ball WallRight");
+		for (int i = 0; i < 60 && !Shown("ExtraBall(Clone)"); i++) h.Do("hit Ball WallLeft");
+		h.Do("hit ChangeSize(Clone) Paddle", "hit ExtraBall(Clone) Paddle", "wait 0.1");
+		Assert.Equal(8f, Harness.Find("Paddle").transform.localScale.x);
+		Assert.Equal(2, Object.FindObjectsOfType(typeof(Ball)).Length);
+		Assert.True(Harness.Find("Ball(Clone)").rigidbody.velocity.z > 0);
+
+		GameObject prefab = (GameObject)Resources.Load("TestPowerup");
+		void Catch(string kind)
+		{
+			for (int i = 0; i < 500; i++)
+			{
+				GameObject drop = (GameObject)Object.Instantiate(prefab, new Vector3(0, 0, 10), Quaternion.identity);
+				if (drop.renderer.material.mainTexture.name == "itemdrops/" + kind)
+				{
+					Assert.True(drop.transform.position.z > 9);
+					h.Do("wait 0.1");
+					Assert.True(drop.transform.position.z < 9.5f); // drifting toward the paddle
+					EngineHost.Collide(drop, Harness.Find("Paddle"));
+					h.Do("wait 0.1");
+					Assert.False(drop);
+					return;
+				}
+				Object.Destroy(drop);
+			}
+		}
+		Catch("LongPaddle");
+		Assert.Equal(16f, Harness.Find("Paddle").transform.localScale.x);
+		Catch("BulletPaddle");
+		Assert.Equal("Paddle: Bullet", Text("TextCurrentPaddle"));
+		Assert.Equal(8f, Harness.Find("Paddle").transform.localScale.x);
+		Catch("BallModFireball");
+		Assert.Equal("Ball: Fireball", Text("TextCurrentPaddle"));
+		Assert.True(Shown("Fireball(Clone)"));
+		Catch("ExtraLife");
+		Assert.Equal(4, State.life);
+		Catch("coins");
+		Assert.Equal(10, State.inventory.Coin);
+		Catch("premiumCoins");
+		Assert.Equal(20, State.inventory.PremiumCoin);
+	}
+
+	[Fact]
+	public void Job12_EquippedItems()
+	{
+		Harness h = ToStore(new Harness(), "BEDROOM", 1);
+		PlayerPrefs.SetInt("gen_tut", 1);
+		PlayerPrefs.SetInt("tutorial_blurg", 1);
+		h.Do("tap ItemButtons/LongPaddle/set", "tap ItemButtons/ExtraLife/set", "tap OkButton", "wait 0.1");
+		Assert.Equal("3", Text("IngameMenu/LongPaddle/count"));
+		Assert.Equal("items_icon/ExtraLife", Harness.Find("IngameMenu/ExtraLife/rend").renderer.material.mainTexture.name);
+		h.Do("tapat 240 600", "tap IngameMenu/LongPaddle", "tap IngameMenu/ExtraLife");
+		Assert.Equal(12f, Harness.Find("Paddle").transform.localScale.x);
+		Assert.Equal(4, State.life);
+		Assert.Equal("2", Text("IngameMenu/LongPaddle/count"));
+		Assert.Equal("2", Text("IngameMenu/ExtraLife/count"));
+		Assert.Equal(new[] { 2, 2 }, State.activeItems.GetItems().Select(i => i.count));
+	}
+
+	// A room with each kind of behaviour the player meets in the attic: bigblurg is wide and takes
+	// three hits, stickyicky holds the ball for 2 s, jellyjug blinks for 2 s and then goes.
+	[Fact]
+	public void Job13_MonsterBehaviours()
+	{
+		Harness h = new Harness();
+		Harness.App.SaveScore(Stage.LINEN, 15, 10);
+		Harness.App.SaveScore(Stage.ATTIC, 10, 10);
+		ToPlay(h, "ATTIC", 11).Do("tapat 240 600", "drag Paddle 0 -14");
+		GameObject big = Harness.Find("Blocks/HANDLE2/Monster3");
+		Assert.Equal((-2f, 3.8f), (big.transform.position.x, big.transform.localScale.x));
+		h.Do("hit Ball Blocks/HANDLE2/Monster3", "hit Ball Blocks/HANDLE2/Monster3");
+		Assert.True(big.collider.enabled);
+		h.Do("hit Ball Blocks/HANDLE2/Monster3");
+		Assert.False(big.collider.enabled);
+
+		Ball ball = TheBall();
+		h.Do("hit Ball Blocks/HANDLE0/Monster4", "wait 1.9");
+		Assert.True(ball.IsStuckToMonster && ball.rigidbody.isKinematic);
+		h.Do("wait 0.2");
+		Assert.True(ball.HasBeenLaunched && !ball.IsStuckToMonster);
+		Assert.False(Harness.Find("Blocks/HANDLE0/Monster4").collider.enabled);
+
+		GameObject jelly = Harness.Find("Blocks/HANDLE0/Monster3");
+		h.Do("hit Ball Blocks/HANDLE0/Monster3");
+		float alpha = jelly.renderer.material.color.a;
+		h.Do("wait 0.35");
+		Assert.NotEqual(alpha, jelly.renderer.material.color.a);
+		Assert.True(jelly.collider.enabled);
+		h.Do("wait 1.8");
+		Assert.False(jelly.collider.enabled);
+	}
+
+	[Fact]
+	public void Job14_EndlessMode()
+	{
+		Harness h = new Harness().Do("tap Handle/StartButton", "wait 0.1", "tap Map/EndlessModeButton", "wait 0.1");
+		Assert.Equal(5, Scene);
+		Assert.True(Harness.App.IsEndlessMode());
+		PlayerPrefs.SetInt("gen_tut", 1);
+		foreach (string m in new[] { "blurg", "gristlely", "jellyjug", "stickyicky", "crustychops", "bigblurg", "ghoulish", "boogerboss" })
+			PlayerPrefs.SetInt("tutorial_" + m, 1);
+		h.Do("tap OkButton", "wait 0.1", "tapat 240 600", "drag Paddle 0 -14");
+		Assert.Equal("bg_backyard", Harness.Find("Background").renderer.material.mainTexture.name);
+		Assert.Equal("jet_night", Harness.Find("JetLeft").renderer.material.name);
+		ClearRoom(h);
+		int first = int.Parse(Text("TextCurrentPoints"));
+		Assert.True(first > 0);
+		h.Do("wait 1.3");
+		Assert.Equal(GameState.NotStarted, GameManager.GetInstance().GetCurrentState()); // the next room
+		Assert.Equal(first.ToString(), Text("TextCurrentPoints"));
+		h.Do("tapat 240 600", "drag Paddle 0 -14");
+		ClearRoom(h);
+		int second = int.Parse(Text("TextCurrentPoints"));
+		Assert.True(second > first);
+		h.Do("wait 1.3", "tapat 240 600");
+		LoseBall(h);
+		LoseBall(h);
+		LoseBall(h);
+		Assert.Contains("sdk: LogEventParams played backyard | duration, ", h.Output);
+		Assert.Equal("1. " + second, Text("TopScores/TopScores0"));
+		Assert.Equal("2. " + first, Text("TopScores/TopScores1"));
+		Assert.False(Shown("TopScores/TopScores2"));
+		h.Do("tap FailMenu/QuitButton", "tap PausePopup/QuitButton", "wait 0.1");
+		Assert.Equal(2, Scene);
+	}
+
+	[Fact]
+	public void Job15_Currency()
+	{
+		Harness h = new Harness().Do("tap Handle/StartButton", "wait 0.1", "tap Map/CurrencyButton", "wait 0.1");
+		Assert.Equal("x 0", Text("CoinsHandle/TextPremiumCoins"));
+		h.Do("tap capsbig/Button");
+		Assert.Equal("x 3000", Text("ConfirmPurchase/Quantity"));
+		Assert.Equal("bottlecap_icon", Harness.Find("ConfirmPurchase/CurrencyIcon").renderer.material.mainTexture.name);
+		h.Do("tap ConfirmPurchase/CancelButton");
+		Assert.False(Shown("ConfirmPurchase"));
+		h.Do("tap candynormal/Button");
+		Assert.Equal("candynormal", Harness.Find("ConfirmPurchase/Icon").renderer.material.mainTexture.name);
+		h.Do("tap ConfirmPurchase/OkButton", "wait 0.3");
+		Assert.Contains("sdk: RequestPurchase candynormal", h.Output);
+		Assert.Equal("Purchase Failed", Muneris.OpenAlert);
+		Assert.Contains("sdk: DisplayAlert Purchase Failed | 10 Candies | OK", h.Output);
+		h.Do("alert OK");
+		Assert.False(Shown("ConfirmPurchase"));
+		Assert.Equal(0, State.inventory.PremiumCoin);
+		Assert.Equal("x 0", Text("CoinsHandle/TextPremiumCoins"));
+		h.Do("tap FreeCandyButton");
+		Assert.Contains("sdk: LoadTakeover offers", h.Output);
+		h.Do("tap PremiumStoreButton", "wait 0.1", "tap CurrencyButton", "wait 0.1", "tap SettingsButton", "wait 0.1");
+		Assert.Equal(7, Scene);
+		h.Do("tap BackButton", "wait 0.1");
+		Assert.Equal(6, Scene);
+		h.Do("key Escape", "wait 0.1");
+		Assert.Equal(2, Scene);
+	}
+
+	[Fact]
+	public void Job16_PremiumStore()
+	{
+		Harness h = new Harness();
+		State.inventory.PremiumCoin = 5;
+		h.Do("tap Handle/StartButton", "wait 0.1", "tap Map/PremiumStoreButton", "wait 0.1");
+		Assert.Equal(("3", "3"), (Text("ForSaleButtons/LongPaddle/packCount"), Text("ForSaleButtons/LongPaddle/inventoryCount")));
+		Assert.Equal("x 5", Text("CoinsHandle/TextPremiumCoins"));
+		h.Do("tap ForSaleButtons/LongPaddle/buy");
+		Assert.Equal("Long Paddle", Text("ConfirmPurchase/ItemName"));
+		Assert.Equal(("x 30", "x 3"), (Text("AmountCoins"), Text("AmountPremiumCoins")));
+		Assert.False(Harness.Find("BottleCapOkButton").collider.enabled); // no caps
+		h.Do("tap BottleCapOkButton", "wait 0.3");
+		Assert.Equal(3, Owned("LongPaddle"));
+		h.Do("tap CandyOkButton", "wait 0.3");
+		Assert.False(Shown("ConfirmPurchase"));
+		Assert.Equal(6, Owned("LongPaddle"));
+		Assert.Equal(2, State.inventory.PremiumCoin);
+		Assert.Equal("6", Text("ForSaleButtons/LongPaddle/inventoryCount"));
+		Assert.EndsWith("2", Text("CoinsHandle/TextPremiumCoins"));
+		Assert.Contains("sdk: LogEventParams bought item | item, LongPaddle", h.Output);
+		h.Do("tap ForSaleButtons/ExtraLife/buy", "key Escape");
+		Assert.False(Shown("ConfirmPurchase"));
+		Assert.Equal(8, Scene);
+		h.Do("tap FreeCandyButton");
+		Assert.Contains("sdk: LoadTakeover offers", h.Output);
+		h.Do("tap CurrencyButton", "wait 0.1", "tap PremiumStoreButton", "wait 0.1", "tap SettingsButton", "wait 0.1");
+		Assert.Equal(7, Scene);
+		h.Do("key Escape", "wait 0.1", "tap MapButton", "wait 0.1");
+		Assert.Equal(2, Scene);
+		h.Do("tap Map/PremiumStoreButton", "wait 0.1", "key Escape", "wait 0.1");
+		Assert.Equal(2, Scene);
+	}
+
+	[Fact]
+	public void Job17_Settings()
+	{
+		Harness h = new Harness().Do("tap Handle/StartButton", "wait 0.1", "tap Map/SettingsButton", "wait 0.1");
+		AudioSource music = SoundManager.GetInstance().audio;
+		Assert.Equal(1f, music.volume);
+		h.Do("drag MusicSlider/Knob 0 6", "drag SoundSlider/Knob -3.5 -2");
+		Assert.Equal(0.5f, music.volume, 3); // live
+		Assert.Equal(0.25f, SoundManager.GetInstance().GetSFXVolume(), 3);
+		Assert.False(PlayerPrefs.HasKey("bgmVol"));
+		h.Do("tap MoreAppsButton");
+		Assert.Contains("sdk: ShowMoreApps", h.Output);
+		h.Do("tap BackButton", "wait 0.1");
+		Assert.Equal(2, Scene); // the screen it came from
+		Assert.Equal(0.5f, PlayerPrefs.GetFloat("bgmVol"), 3);
+		Assert.Equal(0.25f, PlayerPrefs.GetFloat("sfxVol"), 3);
+	}
+
+	// What the player has and has reached survives a new launch: balances and items from
+	// Save.xml, written on loads and every second pause; scores, flags and volumes in PlayerPrefs.
+	[Fact]
+	public void Job18_Saving()
+	{
+		Harness h = new Harness().Do("tap Handle/StartButton", "wait 0.1");
+		State.inventory.Coin = 42;
+		State.inventory.GetItem("LaserPaddle").count = 9;
+		h.Do("pause");
+		Assert.Contains("<coins value=\"42\"", File.ReadAllText(Path.Combine(h.Data, "Save.xml")));
+		State.inventory.PremiumCoin = 8;
+		h.Do("tap Map/BEDROOM", "wait 0.1", "tap Level1/LevelButton", "wait 0.1", "tap OkButton", "wait 2",
+			"tapat 240 400", "tapat 240 400", "tapat 240 400", "wait 1");
+		Harness.App.SaveScore(Stage.BEDROOM, 1, 33);
+		h.Relaunch();
+		ToStore(h, "BEDROOM", 2);
+		Assert.Equal(("x 42", "x 8"), (Text("CoinsHandle/TextCoins"), Text("CoinsHandle/TextPremiumCoins")));
+		Assert.Equal("9", Text("ItemButtons/LaserPaddle/count"));
+		string prefs = File.ReadAllText(Path.Combine(h.Data, "PlayerPrefs.txt"));
+		foreach (string key in new[] { "SCORE_KEY_STAGE_BEDROOM_LEVEL1=33", "gen_tut=1", "tutorial_blurg=1" })
+			Assert.Contains(key, prefs);
+	}
+
+	[Fact]
+	public void Job19_SdkMessages()
+	{
+		Harness h = new Harness().Do("tap Handle/StartButton", "wait 0.1", "credits 12", "tap Map/BEDROOM", "wait 0.1");
+		Assert.Contains("sdk: CheckMessages Web, Offerwall", h.Output);
+		Assert.Contains("sdk: DisplayAlert Points | You have received 12 candies! | Okay", h.Output);
+		Assert.Equal("x 12", Text("CoinsHandle/TextPremiumCoins"));
+		h.Do("alert Okay", "credits 3", "pause");
+		Assert.Equal(15, State.inventory.PremiumCoin);
+		Assert.Equal("x 15", Text("CoinsHandle/TextPremiumCoins"));
+	}
+
+	[Fact]
+	public void Job20_MusicAndSound()
+	{
+		Harness h = new Harness();
+		AudioSource title = Harness.Find("Handle/Music").audio;
+		Assert.True(title.isPlaying && title.loop);
+		Assert.Equal("Music/title", title.clip.name);
+		h.Do("tap Handle/SettingsButton", "wait 0.1", "drag MusicSlider/Knob -3.5 6", "drag SoundSlider/Knob 0 -2", "tap BackButton", "wait 0.1");
+		Assert.Equal(0.25f, Harness.Find("Handle/Music").audio.volume, 3);
+		AudioSource music = SoundManager.GetInstance().audio;
+		Assert.Equal("Music/menu", music.clip.name);
+		ToPlay(h, "BEDROOM", 1, "blurg").Do("tapat 240 600", "drag Paddle 0 -14");
+		Assert.StartsWith("Music/play", music.clip.name);
+		Assert.True(music.isPlaying);
+		Assert.Equal(0.25f, music.volume, 3);
+		PlaySoundOnHit_Pitch.pitch = 1f;
+		h.Do("hit Ball WallLeft");
+		Assert.Equal(0.5f, Harness.Find("WallLeft").audio.volume, 3);
+		Assert.Equal(1.05f, Harness.Find("Ball").audio.pitch, 3);
+		h.Do("hit Ball WallRight");
+		Assert.Equal(1.1f, Harness.Find("Ball").audio.pitch, 3);
+	}
+
+	[Fact]
+	public void Job21_Effects()
+	{
+		Harness h = new Harness();
+		Assert.True(Vector3.Distance(new Vector3(-3, 1, 1), Harness.Find("Handle/Monster").transform.position) < 0.01f); // moved in
+		Assert.NotEqual(Color.white, Harness.Find("Handle/Balloon").renderer.material.color);
+		Assert.InRange(Harness.Find("Handle/Monsters").renderer.material.color.a, 0.05f, 0.95f); // fading in
+		float logoZ = Harness.Find("Handle/Logo").transform.position.z;
+		Quaternion sun = Harness.Find("Handle/Sunburst").transform.rotation;
+		h.Do("wait 0.2");
+		Assert.NotEqual(logoZ, Harness.Find("Handle/Logo").transform.position.z);
+		Assert.InRange(Harness.Find("Handle/Logo").transform.position.z, 5f, 5.5f);
+		Assert.NotEqual(sun, Harness.Find("Handle/Sunburst").transform.rotation);
+
+		ToPlay(h, "BEDROOM", 1, "blurg").Do("tapat 240 600", "drag Paddle 0 -14");
+		Assert.Equal("bg_bedroom", Harness.Find("Background").renderer.material.mainTexture.name);
+		Assert.NotEqual("jet_night", Harness.Find("JetLeft").renderer.material.name);
+		Camera cam = Camera.main;
+		Color background = cam.backgroundColor;
+		h.Do("hit Ball WallTop");
+		Assert.Equal(Color.white, cam.backgroundColor);
+		Assert.True(Harness.Find("WallTop").particleSystem.particleCount > 0);
+		h.Do("wait 0.3");
+		Assert.Equal(background, cam.backgroundColor);
+		h.Do("hit Ball Blocks/HANDLE0/Monster4", "wait 0.1");
+		Assert.NotEqual(0f, cam.transform.position.z); // shaken
+		GameObject effect = Harness.Find("Hit_Normal(Clone)");
+		Assert.Equal(3000, effect.renderer.material.renderQueue);
+		h.Do("wait 0.1");
+		Assert.True(effect.transform.localScale.x > 0.5f); // grows
+		h.Do("wait 1");
+		Assert.False(effect); // and removes itself
+
+		h.Do("tap IngameMenu/PauseButton", "tap PausePopup/QuitButton", "wait 0.1", "tap Level1/LevelButton", "wait 0.1",
+			"tap ItemButtons/StickyPaddle/set", "tap OkButton", "wait 0.1", "tapat 240 600", "tap IngameMenu/StickyPaddle");
+		GameObject gum = Harness.Find("BubblegumEffect(Clone)");
+		h.Do("wait 0.5");
+		Assert.InRange(gum.renderer.material.color.a, 0.1f, 0.9f);
+		h.Do("wait 3");
+		Assert.False(gum);
+	}
+
+	[Fact]
+	public void Job22_Screenshot()
+	{
+		Harness h = ToPlay(new Harness(), "BEDROOM", 1, "blurg").Do("key F", "key F");
+		Assert.True(File.Exists(Path.Combine(h.Data, "MonsterSmash_16.png")));
+		Assert.True(File.Exists(Path.Combine(h.Data, "MonsterSmash_17.png")));
+		Assert.False(File.Exists(Path.Combine(h.Data, "MonsterSmash_18.png")));
+	}
+}
