@@ -26,6 +26,20 @@ public static partial class Scenes
 		Add<BoxCollider>(go);
 		return go;
 	}
+	// A drawn picture that takes no taps (renderer, no collider).
+	public static GameObject Picture(string name, GameObject parent, float x, float y, float z, float sx = 1, float sz = 1)
+	{
+		GameObject go = Obj(name, parent, x, y, z, sx, sz);
+		Add<MeshRenderer>(go).material.mainTexture = Tex(name);
+		return go;
+	}
+	// A tappable 3D button with press feedback and the button sound.
+	public static GameObject Button(string name, GameObject parent, float x, float y, float z, float sx = 3, float sz = 2)
+	{
+		GameObject go = Sprite(name, parent, x, y, z, sx, sz);
+		Add<ThreeDUIButton>(go);
+		return go;
+	}
 	public static TextMesh Text(string name, GameObject parent, float x, float y, float z, string text = "")
 	{
 		GameObject go = Obj(name, parent, x, y, z);

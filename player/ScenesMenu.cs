@@ -3,21 +3,6 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	// A drawn picture that takes no taps (renderer, no collider).
-	static GameObject MenuPicture(string name, GameObject parent, float x, float y, float z, float sx = 1, float sz = 1)
-	{
-		GameObject go = Obj(name, parent, x, y, z, sx, sz);
-		Add<MeshRenderer>(go).material.mainTexture = Tex(name);
-		return go;
-	}
-	// A tappable 3D button with press feedback and the button sound.
-	static GameObject MenuButton(string name, GameObject parent, float x, float y, float z, float sx, float sz)
-	{
-		GameObject go = Sprite(name, parent, x, y, z, sx, sz);
-		Add<ThreeDUIButton>(go);
-		return go;
-	}
-
 	// Scene 0: the persistent managers, and the splash with its camera and progress bar; the splash
 	// loads the title on top and reveals it after 3 s.
 	static void Loading()
@@ -29,9 +14,9 @@ public static partial class Scenes
 		Add<InAppManager>(Obj("InAppManager", null, 0, 0, 0));
 
 		GameObject splash = Obj("SplashScreen", null, 0, 0, 0);
-		MenuPicture("Splash", splash, 0, 0, 0, 12, 20);
+		Picture("Splash", splash, 0, 0, 0, 12, 20);
 		MainCamera(0, 10, 0, 10).transform.parent = splash.transform;
-		ProgressBar bar = Add<ProgressBar>(MenuPicture("ProgressBar", splash, -4, 1, -6, 8, 0.5f));
+		ProgressBar bar = Add<ProgressBar>(Picture("ProgressBar", splash, -4, 1, -6, 8, 0.5f));
 		bar.origX = -4;
 		bar.destX = 4;
 		bar.loadingProgress = Text("LoadingText", splash, 0, 1, -7.5f, "Loading... 0%");
@@ -46,18 +31,18 @@ public static partial class Scenes
 		GameObject handle = Obj("Handle", null, 0, 0, 0);
 		MainCamera(0, 10, 0, 10).transform.parent = handle.transform;
 		TitleViewController title = Add<TitleViewController>(Obj("TitleView", handle, 0, 0, 0));
-		title.startButton = MenuButton("StartButton", handle, 0, 2, -2, 6, 2);
-		title.settingsButton = MenuButton("SettingsButton", handle, -4, 2, -8, 2, 2);
-		title.contactUsButton = MenuButton("ContactUsButton", handle, 0, 2, -8, 2, 2);
-		title.privacyPolicyButton = MenuButton("PrivacyPolicyButton", handle, 4, 2, -8, 2, 2);
+		title.startButton = Button("StartButton", handle, 0, 2, -2, 6, 2);
+		title.settingsButton = Button("SettingsButton", handle, -4, 2, -8, 2, 2);
+		title.contactUsButton = Button("ContactUsButton", handle, 0, 2, -8, 2, 2);
+		title.privacyPolicyButton = Button("PrivacyPolicyButton", handle, 4, 2, -8, 2, 2);
 
-		Add<RotateBehaviour>(MenuPicture("Sunburst", handle, 0, 0, 5, 12, 12)).speed = 20;
-		PingpongBehaviour logo = Add<PingpongBehaviour>(MenuPicture("Logo", handle, 0, 1, 5, 10, 5));
+		Add<RotateBehaviour>(Picture("Sunburst", handle, 0, 0, 5, 12, 12)).speed = 20;
+		PingpongBehaviour logo = Add<PingpongBehaviour>(Picture("Logo", handle, 0, 1, 5, 10, 5));
 		logo.speed = 0.5f;
 		logo.scale = 0.5f;
-		Add<MoveTowardBehaviour>(MenuPicture("Monster", handle, -9, 1, 1, 3, 3)).target = new Vector3(-3, 1, 1);
-		Add<FadeInBehaviour>(MenuPicture("Monsters", handle, 3, 1, 1, 4, 3));
-		Add<RandomColor>(MenuPicture("Balloon", handle, 4, 1, 8, 1.5f, 2));
+		Add<MoveTowardBehaviour>(Picture("Monster", handle, -9, 1, 1, 3, 3)).target = new Vector3(-3, 1, 1);
+		Add<FadeInBehaviour>(Picture("Monsters", handle, 3, 1, 1, 4, 3));
+		Add<RandomColor>(Picture("Balloon", handle, 4, 1, 8, 1.5f, 2));
 		Add<PlayMusic>(Obj("Music", handle, 0, 0, 0)).BackgroundMusic = Clip("Music/title", 60);
 
 		foreach (Transform t in handle.GetComponentsInChildren<Transform>())
@@ -75,14 +60,14 @@ public static partial class Scenes
 		view.modeButton = new GameObject[stages.Length];
 		for (int i = 0; i < stages.Length; i++)
 		{
-			GameObject stage = MenuButton(stages[i], map, i % 2 == 0 ? -3 : 3, 1, i < 2 ? 4 : -1, 5, 4);
-			MenuPicture("area", stage, stage.transform.position.x, 2, stage.transform.position.z);
+			GameObject stage = Button(stages[i], map, i % 2 == 0 ? -3 : 3, 1, i < 2 ? 4 : -1, 5, 4);
+			Picture("area", stage, stage.transform.position.x, 2, stage.transform.position.z);
 			view.modeButton[i] = stage;
 		}
-		view.endlessModeButton = MenuButton("EndlessModeButton", map, 0, 1, -5, 8, 2);
-		view.currencyButton = MenuButton("CurrencyButton", map, -4, 1, 8.5f, 3, 2);
-		view.premiumStoreButton = MenuButton("PremiumStoreButton", map, 0, 1, 8.5f, 3, 2);
-		view.settingButton = MenuButton("SettingsButton", map, 4, 1, -8.5f, 2, 2);
+		view.endlessModeButton = Button("EndlessModeButton", map, 0, 1, -5, 8, 2);
+		view.currencyButton = Button("CurrencyButton", map, -4, 1, 8.5f, 3, 2);
+		view.premiumStoreButton = Button("PremiumStoreButton", map, 0, 1, 8.5f, 3, 2);
+		view.settingButton = Button("SettingsButton", map, 4, 1, -8.5f, 2, 2);
 	}
 
 	// Scene 3: the stage's 20 levels (GUI buttons tagged LevelButton, each with its number and best
@@ -115,10 +100,10 @@ public static partial class Scenes
 		}
 
 		GameObject rate = Obj("RateUs", null, 0, 5, 0);
-		MenuPicture("Panel", rate, 0, 5, 0, 10, 10);
+		Picture("Panel", rate, 0, 5, 0, 10, 10);
 		RateUsViewController popup = Add<RateUsViewController>(rate);
-		popup.rateUsButton = MenuButton("RateButton", rate, 0, 6, 2, 6, 1.5f);
-		popup.notNowButton = MenuButton("NotNowButton", rate, 0, 6, -0.5f, 6, 1.5f);
-		popup.neverButton = MenuButton("NeverButton", rate, 0, 6, -3, 6, 1.5f);
+		popup.rateUsButton = Button("RateButton", rate, 0, 6, 2, 6, 1.5f);
+		popup.notNowButton = Button("NotNowButton", rate, 0, 6, -0.5f, 6, 1.5f);
+		popup.neverButton = Button("NeverButton", rate, 0, 6, -3, 6, 1.5f);
 	}
 }

@@ -4,17 +4,10 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	// A drawn object that takes no taps (renderer, no collider).
-	static GameObject Drawn(string name, GameObject parent, float x, float y, float z, float sx = 1, float sz = 1)
-	{
-		GameObject go = Obj(name, parent, x, y, z, sx, sz);
-		Add<MeshRenderer>(go).material.mainTexture = Tex(name);
-		return go;
-	}
 	// A ball: tagged Player, a body, sound with rising pitch, particles and screen shake on hits.
 	static GameObject BallObj(string name, GameObject parent, float x, float z)
 	{
-		GameObject go = Drawn(name, parent, x, 0, z);
+		GameObject go = Picture(name, parent, x, 0, z);
 		go.tag = "Player";
 		Add<SphereCollider>(go);
 		Add<Rigidbody>(go).useGravity = false;
@@ -56,7 +49,7 @@ public static partial class Scenes
 		Add<ScreenFlash>(cam.gameObject);
 		Add<ScreenCaptureManager>(Obj("ScreenCaptureManager", null, 0, 0, 0));
 
-		Renderer background = Drawn("Background", null, 0, -10, 0, 42, 70).renderer;
+		Renderer background = Picture("Background", null, 0, -10, 0, 42, 70).renderer;
 		foreach (float x in new float[] { -17, 17 })
 		{
 			GameObject jet = Obj(x < 0 ? "JetLeft" : "JetRight", null, x, -1, -31);
@@ -74,7 +67,7 @@ public static partial class Scenes
 		paddle.tag = "Paddle";
 		Add<BoxCollider>(paddle);
 		Add<Paddle>(paddle);
-		Drawn("rend", paddle, 0, 0, -14);
+		Picture("rend", paddle, 0, 0, -14);
 		BallObj("Ball", null, 0, -12.5f);
 
 		// The grid: rows 0-5 down the field 2.3 apart, columns 0-9 across 2 apart.
@@ -97,7 +90,7 @@ public static partial class Scenes
 
 		Text("TextCurrentPoints", null, -18, 1, 31, "0");
 		GameObject life = Text("TextCurrentLife", null, 4, 1, 31, "3").gameObject;
-		for (int i = 0; i < 3; i++) Drawn("HPIcon" + i, life, 7 + 2 * i, 1, 31);
+		for (int i = 0; i < 3; i++) Picture("HPIcon" + i, life, 7 + 2 * i, 1, 31);
 		Text("TextCurrentPaddle", null, -18, 1, 28, "Paddle: Normal");
 		GUIText feedback = GuiLabel("FeedbackText", null, 0.5f, 0.45f);
 
@@ -111,7 +104,7 @@ public static partial class Scenes
 		{
 			GameObject slot = Obj("Item" + i, menu, -7 + 5 * i, 1, -25, 4, 4);
 			Add<BoxCollider>(slot);
-			Drawn("rend", slot, -7 + 5 * i, 1, -25);
+			Picture("rend", slot, -7 + 5 * i, 1, -25);
 			Text("count", slot, -5.5f + 5 * i, 2, -26.5f);
 			ingame.gameItemButtons[i] = new GameItemButton(slot);
 		}
@@ -186,7 +179,7 @@ public static partial class Scenes
 
 		// A bullet of the bullet paddle: a ball (rests until the paddle launches it, then lasts 2 s)
 		// whose trigger hits monsters as it passes.
-		GameObject pellet = Drawn("Pellet", null, 0, 0, 0, 0.5f, 0.5f);
+		GameObject pellet = Picture("Pellet", null, 0, 0, 0, 0.5f, 0.5f);
 		pellet.tag = "Player";
 		Add<SphereCollider>(pellet).isTrigger = true;
 		Add<Rigidbody>(pellet).useGravity = false;
@@ -194,23 +187,23 @@ public static partial class Scenes
 		Add<Bullet>(pellet);
 		EngineHost.Prefab("Pellet", pellet, true);
 
-		GameObject laser = Drawn("Laser", null, 0, 0, 0, 1, 0.5f);
+		GameObject laser = Picture("Laser", null, 0, 0, 0, 1, 0.5f);
 		Add<BoxCollider>(laser).isTrigger = true;
 		Add<Laser>(laser);
 		EngineHost.Prefab("Laser", laser, true);
 
 		// Power-ups: the one blocks drop, and the walls' extra ball and bigger paddle.
-		GameObject testPowerup = Drawn("TestPowerup", null, 0, 0, 0, 1.5f, 1.5f);
+		GameObject testPowerup = Picture("TestPowerup", null, 0, 0, 0, 1.5f, 1.5f);
 		Add<BoxCollider>(testPowerup).isTrigger = true;
 		Add<TestPowerup>(testPowerup);
 		EngineHost.Prefab("TestPowerup", testPowerup, true);
 
-		GameObject extraBall = Drawn("ExtraBall", null, 0, 0, 0, 1.5f, 1.5f);
+		GameObject extraBall = Picture("ExtraBall", null, 0, 0, 0, 1.5f, 1.5f);
 		Add<BoxCollider>(extraBall).isTrigger = true;
 		Add<ExtraBall>(extraBall).BallPrefab = ball;
 		EngineHost.Prefab("ExtraBall", extraBall, true);
 
-		GameObject changeSize = Drawn("ChangeSize", null, 0, 0, 0, 1.5f, 1.5f);
+		GameObject changeSize = Picture("ChangeSize", null, 0, 0, 0, 1.5f, 1.5f);
 		Add<BoxCollider>(changeSize).isTrigger = true;
 		Add<ChangeSize>(changeSize).SizeIncrease = new Vector3(2, 0, 0);
 		EngineHost.Prefab("ChangeSize", changeSize, true);
@@ -218,7 +211,7 @@ public static partial class Scenes
 		// Hit effects: blank objects that grow, then remove themselves.
 		foreach (string name in new string[] { "Hit_Normal", "Hit_Ghoulish", "Hit_Ghoulish_Two", "Hit_JellyJug", "Hit_StickyIcky", "Cherrybomb" })
 		{
-			GameObject effect = Drawn(name, null, 0, 0, 0, 0.5f, 0.5f);
+			GameObject effect = Picture(name, null, 0, 0, 0, 0.5f, 0.5f);
 			GrowBehaviour grow = Add<GrowBehaviour>(effect);
 			grow.target = new Vector3(3, 1, 3);
 			grow.speed = 2;
@@ -229,7 +222,7 @@ public static partial class Scenes
 			EngineHost.Prefab("Effects/" + name, effect, true);
 		}
 		// The sticky paddle's bubblegum: drifts up, cycles its frames, fades in and out, then goes.
-		GameObject gum = Drawn("BubblegumEffect", null, 0, 1, 0, 3, 3);
+		GameObject gum = Picture("BubblegumEffect", null, 0, 1, 0, 3, 3);
 		Add<Bubblegum>(gum).animFrames = Texs("Effects/bubblegum_1", "Effects/bubblegum_2");
 		EngineHost.Prefab("Effects/BubblegumEffect", gum, true);
 	}

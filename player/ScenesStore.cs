@@ -5,13 +5,6 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	// A tappable 3D button that gives press feedback and the button sound.
-	static GameObject StoreButton(string name, GameObject parent, float x, float y, float z, float sx = 3, float sz = 2)
-	{
-		GameObject go = Sprite(name, parent, x, y, z, sx, sz);
-		Add<ThreeDUIButton>(go);
-		return go;
-	}
 	// The balance labels AppManager updates: CoinsHandle/TextCoins and CoinsHandle/TextPremiumCoins.
 	static GameObject StoreCoins()
 	{
@@ -30,10 +23,10 @@ public static partial class Scenes
 		GameObject coins = StoreCoins();
 		store.textCoins = coins.transform.Find("TextCoins").GetComponent<TextMesh>();
 		store.textPremiumCoins = coins.transform.Find("TextPremiumCoins").GetComponent<TextMesh>();
-		store.mapButton = StoreButton("MapButton", null, -10, 0, 17);
-		store.settingsButton = StoreButton("SettingsButton", null, 10, 0, 17);
-		store.currencyButton = StoreButton("CurrencyButton", null, -6, 0, 13, 4);
-		store.premiumStoreButton = StoreButton("PremiumStoreButton", null, 6, 0, 13, 4);
+		store.mapButton = Button("MapButton", null, -10, 0, 17);
+		store.settingsButton = Button("SettingsButton", null, 10, 0, 17);
+		store.currencyButton = Button("CurrencyButton", null, -6, 0, 13, 4);
+		store.premiumStoreButton = Button("PremiumStoreButton", null, 6, 0, 13, 4);
 		// Grid cells are named ButtonN until Start renames them after their items.
 		store.itemButtonsHandle = Obj("ItemButtons", null, 0, 0, 4);
 		for (int i = 0; i < 12; i++)
@@ -41,7 +34,7 @@ public static partial class Scenes
 			float x = -7.5f + 5 * (i % 4), z = 9 - 5 * (i / 4);
 			GameObject button = Sprite("Button" + i, store.itemButtonsHandle, x, 0, z, 4, 4);
 			Text("count", button, x - 1, 1, z - 1.5f);
-			StoreButton("set", button, x + 1.4f, 1, z - 1.4f, 0.35f, 0.35f);
+			Button("set", button, x + 1.4f, 1, z - 1.4f, 0.35f, 0.35f);
 		}
 		// The chosen item's details; 17 units (the script's line length) hold 34 characters.
 		store.currentItemIcon = Add<MeshRenderer>(Obj("ItemIcon", null, -9, 0, -6, 3, 3));
@@ -53,9 +46,9 @@ public static partial class Scenes
 			float x = -7.5f + 5 * i;
 			GameObject slot = Sprite("Button" + i, store.gameItemButtonsHandle, x, 0, -12, 4, 4);
 			Text("count", slot, x - 1, 1, -13.5f);
-			StoreButton("remove", slot, x + 1.4f, 1, -10.6f, 0.35f, 0.35f);
+			Button("remove", slot, x + 1.4f, 1, -10.6f, 0.35f, 0.35f);
 		}
-		store.okButton = StoreButton("OkButton", null, 0, 0, -17, 6, 3);
+		store.okButton = Button("OkButton", null, 0, 0, -17, 6, 3);
 	}
 
 	// Scene 6, currency: a product tile per InAppManager key with its "Button" (confirm popup, OK asks
@@ -67,10 +60,10 @@ public static partial class Scenes
 		GameObject coins = StoreCoins();
 		currency.textCoins = coins.transform.Find("TextCoins").GetComponent<TextMesh>();
 		currency.textPremiumCoins = coins.transform.Find("TextPremiumCoins").GetComponent<TextMesh>();
-		currency.backButton = StoreButton("BackButton", null, -10, 0, 17);
-		currency.settingsButton = StoreButton("SettingsButton", null, 10, 0, 17);
-		currency.freeCandyButton = StoreButton("FreeCandyButton", null, -6, 0, 13, 4);
-		currency.premiumStoreButton = StoreButton("PremiumStoreButton", null, 6, 0, 13, 4);
+		currency.backButton = Button("BackButton", null, -10, 0, 17);
+		currency.settingsButton = Button("SettingsButton", null, 10, 0, 17);
+		currency.freeCandyButton = Button("FreeCandyButton", null, -6, 0, 13, 4);
+		currency.premiumStoreButton = Button("PremiumStoreButton", null, 6, 0, 13, 4);
 		string[] keys = { "candynormal", "candybig", "candyhuge", "candysuper", "capsnormal", "capsbig", "capshuge", "capssuper" };
 		currency.productButtons = new GameObject[keys.Length];
 		for (int i = 0; i < keys.Length; i++)
@@ -78,7 +71,7 @@ public static partial class Scenes
 			float x = i < 4 ? -6 : 6, z = 8 - 5 * (i % 4);
 			GameObject tile = Obj(keys[i], null, x - 2, 0, z);
 			Add<MeshRenderer>(tile).material.mainTexture = Tex(keys[i]);
-			currency.productButtons[i] = StoreButton("Button", tile, x + 2, 1, z);
+			currency.productButtons[i] = Button("Button", tile, x + 2, 1, z);
 		}
 		// The popup is built after the controller, so the controller's Update sees it open first
 		// and leaves Escape to it.
@@ -90,8 +83,8 @@ public static partial class Scenes
 		confirm.itemQty = Text("Quantity", popup, 5, 6, 4);
 		confirm.candyIcon = Tex("candy_icon");
 		confirm.bottlecapIcon = Tex("bottlecap_icon");
-		confirm.okButton = StoreButton("OkButton", popup, -4, 6, -3, 5, 3);
-		confirm.cancelButton = StoreButton("CancelButton", popup, 4, 6, -3, 5, 3);
+		confirm.okButton = Button("OkButton", popup, -4, 6, -3, 5, 3);
+		confirm.cancelButton = Button("CancelButton", popup, 4, 6, -3, 5, 3);
 		currency.popup = confirm;
 		popup.SetActiveRecursively(false);
 	}
@@ -101,8 +94,8 @@ public static partial class Scenes
 	{
 		MainCamera(0, 20, 0, 20);
 		SettingsViewController settings = Add<SettingsViewController>(Obj("SettingsViewController", null, 0, 0, 0));
-		settings.backButton = StoreButton("BackButton", null, -10, 0, 17);
-		settings.moreAppsButton = StoreButton("MoreAppsButton", null, 0, 0, -12, 6, 3);
+		settings.backButton = Button("BackButton", null, -10, 0, 17);
+		settings.moreAppsButton = Button("MoreAppsButton", null, 0, 0, -12, 6, 3);
 		string[] names = { "MusicSlider", "SoundSlider" };
 		for (int i = 0; i < 2; i++)
 		{
@@ -126,10 +119,10 @@ public static partial class Scenes
 		GameObject coins = StoreCoins();
 		store.textCoins = coins.transform.Find("TextCoins").GetComponent<TextMesh>();
 		store.textPremiumCoins = coins.transform.Find("TextPremiumCoins").GetComponent<TextMesh>();
-		store.mapButton = StoreButton("MapButton", null, -10, 0, 17);
-		store.settingsButton = StoreButton("SettingsButton", null, 10, 0, 17);
-		store.freeCandyButton = StoreButton("FreeCandyButton", null, -6, 0, 13, 4);
-		store.currencyButton = StoreButton("CurrencyButton", null, 6, 0, 13, 4);
+		store.mapButton = Button("MapButton", null, -10, 0, 17);
+		store.settingsButton = Button("SettingsButton", null, 10, 0, 17);
+		store.freeCandyButton = Button("FreeCandyButton", null, -6, 0, 13, 4);
+		store.currencyButton = Button("CurrencyButton", null, 6, 0, 13, 4);
 		// Cells are named ButtonN until Start renames them after the items for sale.
 		store.itemButtonsHandle = Obj("ForSaleButtons", null, 0, 0, 0);
 		for (int i = 0; i < 12; i++)
@@ -138,7 +131,7 @@ public static partial class Scenes
 			GameObject button = Sprite("Button" + i, store.itemButtonsHandle, x, 0, z, 4, 4);
 			Text("packCount", button, x - 1, 1, z + 1.5f);
 			Text("inventoryCount", button, x - 1, 1, z - 1.5f);
-			StoreButton("buy", button, x, 1, z - 2.6f, 0.75f, 0.3f);
+			Button("buy", button, x, 1, z - 2.6f, 0.75f, 0.3f);
 		}
 		// The popup, built after the controller (see Currency). Each currency's price and button
 		// sit in its handle; Set moves the candy handle and resizes its button.
@@ -153,19 +146,19 @@ public static partial class Scenes
 		confirm.coinsHandle = Obj("CoinsPrice", popup, -6, 6, -2);
 		Add<MeshRenderer>(Obj("BottleCapIcon", confirm.coinsHandle, -7, 6, -1, 1.5f, 1.5f)).material.mainTexture = Tex("bottlecap_icon");
 		confirm.amountCoins = Text("AmountCoins", confirm.coinsHandle, -5, 6, -1);
-		confirm.bottleCapOkButton = StoreButton("BottleCapOkButton", confirm.coinsHandle, -6, 6, -4, 4, 2);
+		confirm.bottleCapOkButton = Button("BottleCapOkButton", confirm.coinsHandle, -6, 6, -4, 4, 2);
 		confirm.or = Text("Or", popup, 0, 6, -2, "or").gameObject;
 		confirm.premiumCoinsHandle = Obj("PremiumCoinsPrice", popup, 6, 6, -2);
 		Add<MeshRenderer>(Obj("CandyIcon", confirm.premiumCoinsHandle, 5, 6, -1, 1.5f, 1.5f)).material.mainTexture = Tex("candy_icon");
 		confirm.amountPremiumCoins = Text("AmountPremiumCoins", confirm.premiumCoinsHandle, 7, 6, -1);
-		confirm.candyOkButton = StoreButton("CandyOkButton", confirm.premiumCoinsHandle, 6, 6, -4, 4, 2);
+		confirm.candyOkButton = Button("CandyOkButton", confirm.premiumCoinsHandle, 6, 6, -4, 4, 2);
 		confirm.doubleCurrencyCandyX = 6;
 		confirm.singleCurrencyCandyX = 0;
 		confirm.shortPurchaseScaleX = 4;
 		confirm.longPurchaseScaleX = 8;
 		confirm.shortPurchaseTexture = Tex("purchase_short");
 		confirm.longPurchaseTexture = Tex("purchase_long");
-		confirm.cancelButton = StoreButton("CancelButton", popup, 0, 6, -9, 5, 2);
+		confirm.cancelButton = Button("CancelButton", popup, 0, 6, -9, 5, 2);
 		store.confirmPopup = confirm;
 		popup.SetActiveRecursively(false);
 	}
