@@ -10,7 +10,7 @@ public static partial class Scenes
 		GameObject go = Picture(name, parent, x, 0, z);
 		go.tag = "Player";
 		Add<SphereCollider>(go);
-		Add<Rigidbody>(go).useGravity = false;
+		Add<Rigidbody>(go);
 		Add<Ball>(go);
 		Add<PlaySoundOnHit_Pitch>(go).Sound = Clip("SFX/ball_hit");
 		Add<EmitParticlesOnHit>(go);
@@ -182,7 +182,7 @@ public static partial class Scenes
 		GameObject pellet = Picture("Pellet", null, 0, 0, 0, 0.5f, 0.5f);
 		pellet.tag = "Player";
 		Add<SphereCollider>(pellet).isTrigger = true;
-		Add<Rigidbody>(pellet).useGravity = false;
+		Add<Rigidbody>(pellet);
 		Add<Pellet>(pellet);
 		Add<Bullet>(pellet);
 		EngineHost.Prefab("Pellet", pellet, true);

@@ -139,47 +139,6 @@ namespace UnityEngine
             return new Quaternion(n.x * s, n.y * s, n.z * s, (float)Math.Cos(half));
         }
 
-        /// <summary>Euler angles in degrees (0..360), the inverse of Euler.</summary>
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                // Rotation matrix elements needed for the Y*X*Z decomposition.
-                float m12 = 2f * (y * z - w * x);   // row 1, col 2  = -sin(ex)
-                float sx = -m12;
-                float ex, ey, ez;
-                if (sx > 0.9999f || sx < -0.9999f)
-                {
-                    // Looking straight up or down: the z turn folds into y.
-                    ex = (float)(Math.Sign(sx) * Math.PI / 2);
-                    float m20 = 2f * (x * z - w * y);
-                    float m00 = 1f - 2f * (y * y + z * z);
-                    ey = (float)Math.Atan2(-m20, m00);
-                    ez = 0f;
-                }
-                else
-                {
-                    ex = (float)Math.Asin(sx);
-                    float m02 = 2f * (x * z + w * y);
-                    float m22 = 1f - 2f * (x * x + y * y);
-                    float m10 = 2f * (x * y + w * z);
-                    float m11 = 1f - 2f * (x * x + z * z);
-                    ey = (float)Math.Atan2(m02, m22);
-                    ez = (float)Math.Atan2(m10, m11);
-                }
-                return new Vector3(Wrap360(ex * Mathf.Rad2Deg), Wrap360(ey * Mathf.Rad2Deg), Wrap360(ez * Mathf.Rad2Deg));
-            }
-            set { this = Euler(value); }
-        }
-
-        private static float Wrap360(float a)
-        {
-            a %= 360f;
-            if (a < 0f) a += 360f;
-            if (a >= 360f - 1e-4f || a == 0f) a = 0f;
-            return a;
-        }
-
         public static Quaternion Inverse(Quaternion q)
         {
             float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w;
@@ -290,9 +249,7 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public const float Infinity = float.PositiveInfinity;
         public const float Deg2Rad = (float)(Math.PI / 180.0);
-        public const float Rad2Deg = (float)(180.0 / Math.PI);
 
         public static float Abs(float f) { return Math.Abs(f); }
 

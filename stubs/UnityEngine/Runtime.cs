@@ -124,7 +124,6 @@ namespace UnityEngine
 		{
 			GameObject go = new GameObject(src.name, false);
 			go.tag = src.tag;
-			go.layer = src.layer;
 			go.activeSelf = src.isPrefab ? src.prefabActive : src.activeSelf;
 			map[src] = go;
 			foreach (Component c in src.components)
@@ -190,8 +189,7 @@ namespace UnityEngine
 		}
 
 		internal static void AddInvoke(MonoBehaviour owner, string name, float delay) { invokes.Add(new Invocation { owner = owner, name = name, time = Time.time + delay }); }
-		internal static void CancelInvoke(MonoBehaviour owner, string name) { invokes.RemoveAll(i => i.owner == (object)owner && (name == null || i.name == name)); }
-		internal static bool IsInvoking(MonoBehaviour owner, string name) { return invokes.Exists(i => i.owner == (object)owner && i.name == name); }
+		internal static void CancelInvoke(MonoBehaviour owner) { invokes.RemoveAll(i => i.owner == (object)owner); }
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
@@ -316,6 +314,5 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get { return Runtime.pendingLevel < 0; } }
-		public float progress { get { return isDone ? 1f : 0f; } }
 	}
 }

@@ -13,7 +13,6 @@ namespace UnityEngine
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
-		public static int frameCount { get { return Runtime.frame; } }
 		public static float timeScale { get { return scale; } set { scale = Mathf.Max(0f, value); } }
 		internal static void Advance(float dt)
 		{
@@ -33,15 +32,10 @@ namespace UnityEngine
 		static bool buttonDown, buttonHeld;
 
 		public static Touch[] touches { get { return current; } }
-		public static int touchCount { get { return current.Length; } }
-		public static Touch GetTouch(int index) { return current[index]; }
 		public static Vector3 mousePosition { get; private set; }
 		public static bool GetMouseButton(int button) { return button == 0 && buttonHeld; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && buttonDown; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && current.Length > 0 && current[0].phase == TouchPhase.Ended; }
 		public static bool GetKeyUp(KeyCode key) { return currentKeys.Contains(key); }
-		public static bool GetKeyDown(KeyCode key) { return currentKeys.Contains(key); }
-		public static bool GetKey(KeyCode key) { return currentKeys.Contains(key); }
 
 		// What the host fed since the last frame becomes this frame's input.
 		internal static void BeginFrame()
@@ -65,7 +59,6 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static int loadedLevel { get; internal set; }
-		public static bool isLoadingLevel { get { return Runtime.pendingLevel >= 0; } }
 		public static string persistentDataPath { get { Directory.CreateDirectory(EngineHost.DataFolder); return EngineHost.DataFolder; } }
 		public static NetworkReachability internetReachability
 		{
@@ -73,7 +66,6 @@ namespace UnityEngine
 		}
 		public static void LoadLevel(int index) { Runtime.pendingLevel = index; Runtime.pendingAdditive = false; }
 		public static void LoadLevelAdditive(int index) { Runtime.pendingLevel = index; Runtime.pendingAdditive = true; }
-		public static AsyncOperation LoadLevelAsync(int index) { LoadLevel(index); return new AsyncOperation(); }
 		public static void OpenURL(string url) { Debug.Write("url: " + url); }
 		public static void Quit() { EngineHost.QuitRequested = true; }
 		public static void CaptureScreenshot(string filename)
@@ -86,37 +78,25 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider { get; internal set; }
-		public Vector3 point { get; internal set; }
 		public float distance { get; internal set; }
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
 	}
 
 	public static class Physics
 	{
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, Mathf.Infinity); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
-		{
-			RaycastHit[] hits = RaycastAll(ray, distance);
-			hitInfo = hits.Length > 0 ? hits[0] : new RaycastHit();
-			return hits.Length > 0;
-		}
-		public static bool Raycast(Ray ray) { return RaycastAll(ray, Mathf.Infinity).Length > 0; }
-		public static bool Raycast(Ray ray, float distance) { return RaycastAll(ray, distance).Length > 0; }
 		// Each enabled collider of an active object is a box from its transform's position and scale;
-		// the nearest hit comes first.
-		public static RaycastHit[] RaycastAll(Ray ray, float distance)
+		// the nearest hit is the one reported.
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo)
 		{
-			List<RaycastHit> hits = new List<RaycastHit>();
+			hitInfo = new RaycastHit();
 			foreach (Object o in Object.FindObjectsOfType(typeof(Collider)))
 			{
 				Collider c = (Collider)o;
 				float d;
-				if (c.enabled && c.bounds.IntersectRay(ray, out d) && d <= distance)
-					hits.Add(new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d) });
+				if (c.enabled && c.bounds.IntersectRay(ray, out d) && (hitInfo.collider == null || d < hitInfo.distance))
+					hitInfo = new RaycastHit { collider = c, distance = d };
 			}
-			hits.Sort((a, b) => a.distance.CompareTo(b.distance));
-			return hits.ToArray();
+			return hitInfo.collider != null;
 		}
 	}
 
@@ -124,8 +104,6 @@ namespace UnityEngine
 	{
 		public Vector3 point { get; internal set; }
 		public Vector3 normal { get; internal set; }
-		public Collider thisCollider { get; internal set; }
-		public Collider otherCollider { get; internal set; }
 	}
 
 	public class Collision
@@ -142,7 +120,6 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		public string text { get; internal set; }
-		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
 	}
 
 	public static class Resources
@@ -197,11 +174,8 @@ namespace UnityEngine
 			string v; float f;
 			return All.TryGetValue(key, out v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out f) ? f : defaultValue;
 		}
-		public static string GetString(string key) { string v; return All.TryGetValue(key, out v) ? v : ""; }
 		public static void SetInt(string key, int value) { All[key] = value.ToString(CultureInfo.InvariantCulture); Save(); }
 		public static void SetFloat(string key, float value) { All[key] = value.ToString("R", CultureInfo.InvariantCulture); Save(); }
-		public static void SetString(string key, string value) { All[key] = value; Save(); }
-		public static void DeleteAll() { All.Clear(); Save(); }
 		public static void Save()
 		{
 			Directory.CreateDirectory(EngineHost.DataFolder);
@@ -215,9 +189,7 @@ namespace UnityEngine
 	{
 		internal static void Write(string line) { EngineHost.Output(line); }
 		public static void Log(object message) { Write("log: " + message); }
-		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { Write("warning: " + message); }
 		public static void LogError(object message) { Write("error: " + message); }
-		public static void LogError(object message, Object context) { LogError(message); }
 	}
 }

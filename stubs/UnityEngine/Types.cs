@@ -191,19 +191,6 @@ namespace UnityEngine
         ReachableViaLocalAreaNetwork = 2,
     }
 
-    public enum Space
-    {
-        World = 0,
-        Self = 1,
-    }
-
-    public enum ForceMode
-    {
-        Force = 0,
-        Impulse = 1,
-        VelocityChange = 2,
-    }
-
     public enum SendMessageOptions
     {
         RequireReceiver = 0,
