@@ -27,6 +27,13 @@ public static partial class Scenes
 		if (drop != null) Add<DropPowerUpOnHit>(go).PowerUpPrefab = drop;
 		return go;
 	}
+	// A power-up: a picture whose trigger the paddle catches.
+	static GameObject PowerUp(string name)
+	{
+		GameObject go = Picture(name, null, 0, 0, 0, 1.5f, 1.5f);
+		Add<BoxCollider>(go).isTrigger = true;
+		return go;
+	}
 	// A popup root (inactive until a script shows it) with a backdrop that takes the taps under it.
 	static GameObject Popup(string name, float x, float y, float z)
 	{
@@ -193,18 +200,15 @@ public static partial class Scenes
 		EngineHost.Prefab("Laser", laser, true);
 
 		// Power-ups: the one blocks drop, and the walls' extra ball and bigger paddle.
-		GameObject testPowerup = Picture("TestPowerup", null, 0, 0, 0, 1.5f, 1.5f);
-		Add<BoxCollider>(testPowerup).isTrigger = true;
+		GameObject testPowerup = PowerUp("TestPowerup");
 		Add<TestPowerup>(testPowerup);
 		EngineHost.Prefab("TestPowerup", testPowerup, true);
 
-		GameObject extraBall = Picture("ExtraBall", null, 0, 0, 0, 1.5f, 1.5f);
-		Add<BoxCollider>(extraBall).isTrigger = true;
+		GameObject extraBall = PowerUp("ExtraBall");
 		Add<ExtraBall>(extraBall).BallPrefab = ball;
 		EngineHost.Prefab("ExtraBall", extraBall, true);
 
-		GameObject changeSize = Picture("ChangeSize", null, 0, 0, 0, 1.5f, 1.5f);
-		Add<BoxCollider>(changeSize).isTrigger = true;
+		GameObject changeSize = PowerUp("ChangeSize");
 		Add<ChangeSize>(changeSize).SizeIncrease = new Vector3(2, 0, 0);
 		EngineHost.Prefab("ChangeSize", changeSize, true);
 

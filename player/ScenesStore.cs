@@ -6,12 +6,11 @@ using UnityEngine;
 public static partial class Scenes
 {
 	// The balance labels AppManager updates: CoinsHandle/TextCoins and CoinsHandle/TextPremiumCoins.
-	static GameObject StoreCoins()
+	static void StoreCoins(out TextMesh textCoins, out TextMesh textPremiumCoins)
 	{
 		GameObject coins = Obj("CoinsHandle", null, 0, 0, 17);
-		Text("TextCoins", coins, -5, 1, 17);
-		Text("TextPremiumCoins", coins, 3, 1, 17);
-		return coins;
+		textCoins = Text("TextCoins", coins, -5, 1, 17);
+		textPremiumCoins = Text("TextPremiumCoins", coins, 3, 1, 17);
 	}
 
 	// Scene 5, the item store before play: owned items in a 4x3 grid (tap for details, "set" equips),
@@ -20,9 +19,7 @@ public static partial class Scenes
 	{
 		MainCamera(0, 20, 0, 20);
 		StoreViewController store = Add<StoreViewController>(Obj("StoreViewController", null, 0, 0, 0));
-		GameObject coins = StoreCoins();
-		store.textCoins = coins.transform.Find("TextCoins").GetComponent<TextMesh>();
-		store.textPremiumCoins = coins.transform.Find("TextPremiumCoins").GetComponent<TextMesh>();
+		StoreCoins(out store.textCoins, out store.textPremiumCoins);
 		store.mapButton = Button("MapButton", null, -10, 0, 17);
 		store.settingsButton = Button("SettingsButton", null, 10, 0, 17);
 		store.currencyButton = Button("CurrencyButton", null, -6, 0, 13, 4);
@@ -57,9 +54,7 @@ public static partial class Scenes
 	{
 		MainCamera(0, 20, 0, 20);
 		CurrencyViewController currency = Add<CurrencyViewController>(Obj("CurrencyViewController", null, 0, 0, 0));
-		GameObject coins = StoreCoins();
-		currency.textCoins = coins.transform.Find("TextCoins").GetComponent<TextMesh>();
-		currency.textPremiumCoins = coins.transform.Find("TextPremiumCoins").GetComponent<TextMesh>();
+		StoreCoins(out currency.textCoins, out currency.textPremiumCoins);
 		currency.backButton = Button("BackButton", null, -10, 0, 17);
 		currency.settingsButton = Button("SettingsButton", null, 10, 0, 17);
 		currency.freeCandyButton = Button("FreeCandyButton", null, -6, 0, 13, 4);
@@ -116,9 +111,7 @@ public static partial class Scenes
 	{
 		MainCamera(0, 20, 0, 20);
 		PremiumStoreViewController store = Add<PremiumStoreViewController>(Obj("PremiumStoreViewController", null, 0, 0, 0));
-		GameObject coins = StoreCoins();
-		store.textCoins = coins.transform.Find("TextCoins").GetComponent<TextMesh>();
-		store.textPremiumCoins = coins.transform.Find("TextPremiumCoins").GetComponent<TextMesh>();
+		StoreCoins(out store.textCoins, out store.textPremiumCoins);
 		store.mapButton = Button("MapButton", null, -10, 0, 17);
 		store.settingsButton = Button("SettingsButton", null, 10, 0, 17);
 		store.freeCandyButton = Button("FreeCandyButton", null, -6, 0, 13, 4);

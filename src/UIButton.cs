@@ -16,23 +16,22 @@ public static class UIButton {
 
 	public static void enableButton(GameObject btn)
 	{
-		if (btn.collider)
-			btn.collider.enabled = true;
-		if (btn.guiTexture)
-		{
-			Color c = btn.guiTexture.color;
-			btn.guiTexture.color = new Color(ENABLED_GREY, ENABLED_GREY, ENABLED_GREY, c.a);
-		}
+		setButton(btn, true, ENABLED_GREY);
 	}
 
 	public static void disableButton(GameObject btn)
 	{
+		setButton(btn, false, DISABLED_GREY);
+	}
+
+	private static void setButton(GameObject btn, bool enabled, float grey)
+	{
 		if (btn.collider)
-			btn.collider.enabled = false;
+			btn.collider.enabled = enabled;
 		if (btn.guiTexture)
 		{
 			Color c = btn.guiTexture.color;
-			btn.guiTexture.color = new Color(DISABLED_GREY, DISABLED_GREY, DISABLED_GREY, c.a);
+			btn.guiTexture.color = new Color(grey, grey, grey, c.a);
 		}
 	}
 
