@@ -13,7 +13,7 @@ namespace UnityEngine
 		static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
 		static readonly List<Invocation> invokes = new List<Invocation>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		static readonly Dictionary<string, MethodInfo[]> methods = new Dictionary<string, MethodInfo[]>();
+		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 		static List<Component> deferred;
 		internal static int frame;
 		internal static int pendingLevel = -1;
@@ -48,18 +48,16 @@ namespace UnityEngine
 		}
 		static MethodInfo FindMethod(Type type, string name, int argCount)
 		{
-			string key = type.FullName + ":" + name + ":" + argCount;
-			MethodInfo[] found;
-			if (!methods.TryGetValue(key, out found))
+			MethodInfo best;
+			if (!methods.TryGetValue((type, name, argCount), out best))
 			{
-				MethodInfo best = null;
 				for (Type t = type; t != null && best == null; t = t.BaseType)
 					foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 						if (m.Name == name && (m.GetParameters().Length == argCount || (best == null && m.GetParameters().Length == 0)))
 							best = m;
-				methods[key] = found = new MethodInfo[] { best };
+				methods[(type, name, argCount)] = best;
 			}
-			return found[0];
+			return best;
 		}
 		static void Message(Component c, string name, params object[] args)
 		{
@@ -217,17 +215,9 @@ namespace UnityEngine
 				}
 				object y = top.Current;
 				if (y is IEnumerator) { c.stack.Push((IEnumerator)y); continue; }
-				c.waitingOn = y;
 				c.resumeAt = y is WaitForSeconds ? Time.time + ((WaitForSeconds)y).seconds : 0f;
 				return;
 			}
-		}
-		static bool Ready(Coroutine c)
-		{
-			if (c.waitingOn is WaitForSeconds) return Time.time >= c.resumeAt;
-			if (c.waitingOn is Coroutine) return ((Coroutine)c.waitingOn).done;
-			if (c.waitingOn is AsyncOperation) return ((AsyncOperation)c.waitingOn).isDone;
-			return true;
 		}
 		static bool Alive(MonoBehaviour mb) { return mb && mb.gameObject && mb.gameObject.activeSelf; }
 
@@ -251,7 +241,7 @@ namespace UnityEngine
 				if (Alive(i.owner)) Message(i.owner, i.name);
 			}
 			foreach (Coroutine c in coroutines.ToArray())
-				if (!c.done && c.startFrame < frame && Alive(c.owner) && Ready(c)) Advance(c);
+				if (!c.done && c.startFrame < frame && Alive(c.owner) && Time.time >= c.resumeAt) Advance(c);
 			coroutines.RemoveAll(c => c.done || !c.owner);
 			Renderer.CheckVisibility();
 			EndOfFrame();
@@ -273,19 +263,16 @@ namespace UnityEngine
 				Debug.Write("scene: " + level);
 				if (!additive) Application.loadedLevel = level;
 				Defer(delegate { EngineHost.BuildScene(level); });
-				if (!additive)
-					foreach (GameObject go in Snapshot())
-						if (go.activeSelf) foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour && !c.destroyed) Message(c, "OnLevelWasLoaded", level);
+				if (!additive) SendToAll("OnLevelWasLoaded", level);
 			}
 		}
-		internal static void SendTo(GameObject go, string name, object arg)
+		internal static void SendTo(GameObject go, string name, params object[] args)
 		{
-			if (go && go.activeSelf) foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour && !c.destroyed) Message(c, name, arg);
+			if (go && go.activeSelf) foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour && !c.destroyed) Message(c, name, args);
 		}
 		internal static void SendToAll(string name, params object[] args)
 		{
-			foreach (GameObject go in Snapshot())
-				if (go.activeSelf) foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour && !c.destroyed) Message(c, name, args);
+			foreach (GameObject go in Snapshot()) SendTo(go, name, args);
 		}
 		internal static void Reset()
 		{
@@ -306,13 +293,9 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-		internal object waitingOn;
 		internal float resumeAt;
 		internal int startFrame;
 		internal bool done;
 	}
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone { get { return Runtime.pendingLevel < 0; } }
-	}
+	public class AsyncOperation : YieldInstruction { }
 }
