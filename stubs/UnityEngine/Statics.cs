@@ -70,8 +70,7 @@ namespace UnityEngine
 		public static void Quit() { EngineHost.QuitRequested = true; }
 		public static void CaptureScreenshot(string filename)
 		{
-			Directory.CreateDirectory(EngineHost.DataFolder);
-			File.WriteAllBytes(Path.Combine(EngineHost.DataFolder, filename), EngineHost.BlankPng);
+			File.WriteAllBytes(Path.Combine(persistentDataPath, filename), EngineHost.BlankPng);
 		}
 	}
 
@@ -142,7 +141,7 @@ namespace UnityEngine
 	public static class PlayerPrefs
 	{
 		static Dictionary<string, string> values;
-		static string FilePath { get { return Path.Combine(EngineHost.DataFolder, "PlayerPrefs.txt"); } }
+		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"); } }
 		internal static Dictionary<string, string> All
 		{
 			get
@@ -178,7 +177,6 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) { All[key] = value.ToString("R", CultureInfo.InvariantCulture); Save(); }
 		public static void Save()
 		{
-			Directory.CreateDirectory(EngineHost.DataFolder);
 			List<string> lines = new List<string>();
 			foreach (KeyValuePair<string, string> kv in All) lines.Add(kv.Key + "=" + kv.Value);
 			File.WriteAllLines(FilePath, lines);
