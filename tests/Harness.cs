@@ -15,7 +15,9 @@ public class Harness
 
 	// Starts at scene 0 with an empty data folder and waits until the title is shown.
 	public Harness() : this(true) { }
-	public Harness(bool toTitle)
+	public Harness(bool toTitle) { Launch(toTitle); }
+
+	void Launch(bool toTitle)
 	{
 		Scenes.Setup(Data);
 		EngineHost.Output = line => Printed.AppendLine(line);
@@ -33,10 +35,7 @@ public class Harness
 	// Restarts the game on the same data folder, as a new launch would.
 	public Harness Relaunch()
 	{
-		Scenes.Setup(Data);
-		EngineHost.Output = line => Printed.AppendLine(line);
-		EngineHost.Start(0);
-		Do("wait 4");
+		Launch(true);
 		return this;
 	}
 
