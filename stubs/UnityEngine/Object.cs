@@ -242,6 +242,15 @@ namespace UnityEngine
 		public int childCount { get { return children.Count; } }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
+		// A box from the position and scale: what colliders and renderers take up.
+		internal Bounds Box
+		{
+			get
+			{
+				Vector3 s = lossyScale;
+				return new Bounds(position, new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z)));
+			}
+		}
 		public Vector3 lossyScale { get { return parent == null ? localScale : Vector3.Scale(parent.lossyScale, localScale); } }
 		public Vector3 position
 		{
