@@ -18,19 +18,18 @@ public static partial class Scenes
 	}
 	public static T Add<T>(GameObject go) where T : Component { return go.GetComponent<T>() ?? go.AddComponent<T>(); }
 
-	// A drawn, tappable 3D object (renderer and box collider); y is its height toward the camera.
-	public static GameObject Sprite(string name, GameObject parent, float x, float y, float z, float sx = 1, float sz = 1)
-	{
-		GameObject go = Obj(name, parent, x, y, z, sx, sz);
-		Add<MeshRenderer>(go).material.mainTexture = Tex(name);
-		Add<BoxCollider>(go);
-		return go;
-	}
 	// A drawn picture that takes no taps (renderer, no collider).
 	public static GameObject Picture(string name, GameObject parent, float x, float y, float z, float sx = 1, float sz = 1)
 	{
 		GameObject go = Obj(name, parent, x, y, z, sx, sz);
 		Add<MeshRenderer>(go).material.mainTexture = Tex(name);
+		return go;
+	}
+	// A drawn, tappable 3D object (renderer and box collider); y is its height toward the camera.
+	public static GameObject Sprite(string name, GameObject parent, float x, float y, float z, float sx = 1, float sz = 1)
+	{
+		GameObject go = Picture(name, parent, x, y, z, sx, sz);
+		Add<BoxCollider>(go);
 		return go;
 	}
 	// A tappable 3D button with press feedback and the button sound.
@@ -48,23 +47,24 @@ public static partial class Scenes
 		t.text = text;
 		return t;
 	}
+	// A screen-space GUI element at a viewport position; z orders it (labels above buttons).
+	static GameObject GuiObj(string name, GameObject parent, float vx, float vy, float z)
+	{
+		GameObject go = Obj(name, parent, vx, vy, z);
+		go.transform.localScale = Vector3.zero;
+		return go;
+	}
 	// A screen-space GUI button: viewport position, size in pixels, centred.
 	public static GUITexture GuiButton(string name, GameObject parent, float vx, float vy, float w = 80, float h = 60)
 	{
-		GameObject go = Obj(name, parent, vx, vy, 0);
-		go.transform.localScale = Vector3.zero;
-		go.transform.position = new Vector3(vx, vy, 1);
-		GUITexture g = Add<GUITexture>(go);
+		GUITexture g = Add<GUITexture>(GuiObj(name, parent, vx, vy, 1));
 		g.texture = Tex(name);
 		g.pixelInset = new Rect(-w / 2, -h / 2, w, h);
 		return g;
 	}
 	public static GUIText GuiLabel(string name, GameObject parent, float vx, float vy, string text = "")
 	{
-		GameObject go = Obj(name, parent, vx, vy, 0);
-		go.transform.localScale = Vector3.zero;
-		go.transform.position = new Vector3(vx, vy, 2);
-		GUIText g = Add<GUIText>(go);
+		GUIText g = Add<GUIText>(GuiObj(name, parent, vx, vy, 2));
 		g.text = text;
 		return g;
 	}
