@@ -55,7 +55,10 @@ public static class Program
 			case "credits/1": Muneris.Inbox.Add(new Muneris.Message(Muneris.MessageType.CREDITS, long.Parse(w[1]))); break;
 			case "show/0": foreach (GameObject go in Object.FindObjectsOfType(typeof(GameObject))) if (go.transform.parent == null) Show(go, 0); break;
 			case "show/1": Show(Find(w[1]), 0); break;
-			case "prefs/0": Console.WriteLine(File.Exists(Path.Combine(EngineHost.DataFolder, "PlayerPrefs.txt")) ? File.ReadAllText(Path.Combine(EngineHost.DataFolder, "PlayerPrefs.txt")).TrimEnd() : ""); break;
+			case "prefs/0":
+				string prefs = Path.Combine(EngineHost.DataFolder, "PlayerPrefs.txt");
+				Console.WriteLine(File.Exists(prefs) ? File.ReadAllText(prefs).TrimEnd() : "");
+				break;
 			default: Console.WriteLine("unknown command: " + line); break;
 		}
 	}
