@@ -17,12 +17,6 @@ public class PowerUpBase : MonoBehaviour {
 		transform.position += Vector3.back * speed * Time.deltaTime;
 	}
 
-	void OnCollisionEnter(Collision c)
-	{
-		if (c.gameObject.tag == "Paddle")
-			OnPickup();
-	}
-
 	void OnTriggerEnter(Collider c)
 	{
 		if (c.gameObject.tag == "Paddle")

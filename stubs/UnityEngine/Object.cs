@@ -98,9 +98,9 @@ namespace UnityEngine
 		public Component AddComponent(Type componentType)
 		{
 			if (componentType == null) { Debug.LogError("AddComponent: unknown class"); return null; }
-			foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type t in new Type[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-					if (t != null && GetComponent(t) == null) AddComponent(t);
+			foreach (RequireComponent requirement in componentType.GetCustomAttributes(typeof(RequireComponent), true))
+				if (GetComponent(requirement.required) == null)
+					AddComponent(requirement.required);
 			Component c = (Component)Activator.CreateInstance(componentType, true);
 			c.gameObject = this;
 			components.Add(c);
@@ -187,7 +187,6 @@ namespace UnityEngine
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
-		public bool active { get { return gameObject.active; } set { gameObject.active = value; } }
 
 		public Renderer renderer { get { return gameObject.renderer; } }
 		public Collider collider { get { return gameObject.collider; } }
@@ -200,7 +199,6 @@ namespace UnityEngine
 
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(string type) { return gameObject.GetComponent(type); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return gameObject.GetComponentsInChildren<T>(); }
 
 		internal virtual Component CloneFor(GameObject owner)
