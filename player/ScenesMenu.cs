@@ -45,8 +45,9 @@ public static partial class Scenes
 		Add<RandomColor>(Picture("Balloon", handle, 4, 1, 8, 1.5f, 2));
 		Add<PlayMusic>(Obj("Music", handle, 0, 0, 0)).BackgroundMusic = Clip("Music/title", 60);
 
-		foreach (Transform t in handle.GetComponentsInChildren<Transform>())
-			if (t != handle.transform) t.gameObject.active = false;
+		foreach (Transform child in handle.GetComponentsInChildren<Transform>())
+			if (child != handle.transform)
+				child.gameObject.active = false;
 	}
 
 	// Scene 2: the map: a button per stage (locked ones shown locked), endless mode, currency,

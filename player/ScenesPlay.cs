@@ -7,39 +7,39 @@ public static partial class Scenes
 	// A ball: tagged Player, a body, sound with rising pitch, particles and screen shake on hits.
 	static GameObject BallObj(string name, GameObject parent, float x, float z)
 	{
-		GameObject go = Picture(name, parent, x, 0, z);
-		go.tag = "Player";
-		Add<SphereCollider>(go);
-		Add<Rigidbody>(go);
-		Add<Ball>(go);
-		Add<PlaySoundOnHit_Pitch>(go).Sound = Clip("SFX/ball_hit");
-		Add<EmitParticlesOnHit>(go);
-		Add<ScreenShakerNotifier>(go);
-		return go;
+		GameObject ball = Picture(name, parent, x, 0, z);
+		ball.tag = "Player";
+		Add<SphereCollider>(ball);
+		Add<Rigidbody>(ball);
+		Add<Ball>(ball);
+		Add<PlaySoundOnHit_Pitch>(ball).Sound = Clip("SFX/ball_hit");
+		Add<EmitParticlesOnHit>(ball);
+		Add<ScreenShakerNotifier>(ball);
+		return ball;
 	}
-	// A wall: sound, shake and particles on hits, and maybe a power-up drop.
+	// A wall: sound and particles on hits, and maybe a power-up drop.
 	static GameObject Wall(string name, float x, float z, float sx, float sz, PowerUpBase drop)
 	{
-		GameObject go = Sprite(name, null, x, 0, z, sx, sz);
-		Add<PlaySoundOnHit_Simple>(go).Sound = Clip("SFX/wall_hit");
-		Add<ScreenShakerNotifier>(go);
-		Add<EmitParticlesOnHit>(go);
-		if (drop != null) Add<DropPowerUpOnHit>(go).PowerUpPrefab = drop;
-		return go;
+		GameObject wall = Sprite(name, null, x, 0, z, sx, sz);
+		Add<PlaySoundOnHit_Simple>(wall).Sound = Clip("SFX/wall_hit");
+		Add<EmitParticlesOnHit>(wall);
+		if (drop != null)
+			Add<DropPowerUpOnHit>(wall).PowerUpPrefab = drop;
+		return wall;
 	}
 	// A power-up: a picture whose trigger the paddle catches.
 	static GameObject PowerUp(string name)
 	{
-		GameObject go = Picture(name, null, 0, 0, 0, 1.5f, 1.5f);
-		Add<BoxCollider>(go).isTrigger = true;
-		return go;
+		GameObject powerUp = Picture(name, null, 0, 0, 0, 1.5f, 1.5f);
+		Add<BoxCollider>(powerUp).isTrigger = true;
+		return powerUp;
 	}
 	// A popup root (inactive until a script shows it) with a backdrop that takes the taps under it.
 	static GameObject Popup(string name, float x, float y, float z)
 	{
-		GameObject go = Obj(name, null, x, y, z);
-		Sprite("Backdrop", go, x, y, z, 42, 70);
-		return go;
+		GameObject popup = Obj(name, null, x, y, z);
+		Sprite("Backdrop", popup, x, y, z, 42, 70);
+		return popup;
 	}
 
 	// Scene 4, play: the camera, field (background, jets, walls, monster grid, paddle, ball), HUD,
@@ -48,12 +48,12 @@ public static partial class Scenes
 	{
 		// The view is x -21..21, z -35..35: HUD on top, the grid (z 10.5-22), the paddle at z -14,
 		// the menu below MENU_UPPERBOUND (-17.26); a lost ball leaves it at the bottom.
-		Camera cam = MainCamera(0, 50, 0, 35);
+		Camera camera = MainCamera(0, 50, 0, 35);
 		// Spring settings that settle at 30 frames a second (the defaults, applied each frame, diverge).
-		ScreenShaker shaker = Add<ScreenShaker>(cam.gameObject);
+		ScreenShaker shaker = Add<ScreenShaker>(camera.gameObject);
 		shaker.Drag = 0.4f;
 		shaker.Elasticity = 6f;
-		Add<ScreenFlash>(cam.gameObject);
+		Add<ScreenFlash>(camera.gameObject);
 		Add<ScreenCaptureManager>(Obj("ScreenCaptureManager", null, 0, 0, 0));
 
 		Renderer background = Picture("Background", null, 0, -10, 0, 42, 70).renderer;
@@ -85,10 +85,10 @@ public static partial class Scenes
 			GameObject handle = Obj("HANDLE" + row, blocks, 0, 0, 22 - 2.3f * row);
 			for (int col = 0; col < 10; col++)
 			{
-				GameObject go = Sprite("Monster" + col, handle, -9 + 2 * col, 0, 22 - 2.3f * row, 1.9f, 2.1f);
-				go.tag = "Pickup";
-				Add<AudioSource>(go);
-				MonsterBlock block = Add<MonsterBlock>(go);
+				GameObject monster = Sprite("Monster" + col, handle, -9 + 2 * col, 0, 22 - 2.3f * row, 1.9f, 2.1f);
+				monster.tag = "Pickup";
+				Add<AudioSource>(monster);
+				MonsterBlock block = Add<MonsterBlock>(monster);
 				block.animation.AddClip(new AnimationClip { length = 0.5f }, "Woggle");
 				block.Sound = Clip("SFX/woggle");
 				block.PowerUpPrefab = powerUp;
@@ -97,7 +97,8 @@ public static partial class Scenes
 
 		Text("TextCurrentPoints", null, -18, 1, 31, "0");
 		GameObject life = Text("TextCurrentLife", null, 4, 1, 31, "3").gameObject;
-		for (int i = 0; i < 3; i++) Picture("HPIcon" + i, life, 7 + 2 * i, 1, 31);
+		for (int i = 0; i < 3; i++)
+			Picture("HPIcon" + i, life, 7 + 2 * i, 1, 31);
 		Text("TextCurrentPaddle", null, -18, 1, 28, "Paddle: Normal");
 		GUIText feedback = GuiLabel("FeedbackText", null, 0.5f, 0.45f);
 
@@ -132,7 +133,8 @@ public static partial class Scenes
 		failView.quitButton = GuiButton("QuitButton", fail, 0.5f, 0.42f, 160, 60).gameObject;
 		failView.confirmPopup = pause;
 		failView.topScores = Obj("TopScores", null, 0, 0, 0);
-		for (int i = 0; i < 3; i++) GuiLabel("TopScores" + i, failView.topScores, 0.5f, 0.3f - 0.05f * i);
+		for (int i = 0; i < 3; i++)
+			GuiLabel("TopScores" + i, failView.topScores, 0.5f, 0.3f - 0.05f * i);
 
 		GameObject complete = Popup("LevelComplete", 0, 30, 0);
 		Add<FadeInBehaviour>(complete.transform.Find("Backdrop").gameObject).LIFETIME = 1f;
@@ -170,7 +172,8 @@ public static partial class Scenes
 		manager.bg = Texs("bg_bedroom", "bg_linen", "bg_attic", "bg_basement", "bg_backyard");
 		manager.backgroundRend = background;
 
-		foreach (GameObject hidden in new GameObject[] { pause, fail, failView.topScores, complete, monsterPopup }) hidden.SetActiveRecursively(false);
+		foreach (GameObject hidden in new GameObject[] { pause, fail, failView.topScores, complete, monsterPopup })
+			hidden.SetActiveRecursively(false);
 		genTutorial.active = false;
 	}
 
@@ -221,8 +224,10 @@ public static partial class Scenes
 			grow.speed = 2;
 			Add<HitEffect>(effect);
 			Add<SetRenderQueue>(effect);
-			if (name == "Hit_Normal") Add<RandomColor>(effect);
-			if (name == "Cherrybomb") Add<RotateBehaviour>(effect).speed = 360;
+			if (name == "Hit_Normal")
+				Add<RandomColor>(effect);
+			if (name == "Cherrybomb")
+				Add<RotateBehaviour>(effect).speed = 360;
 			EngineHost.Prefab("Effects/" + name, effect, true);
 		}
 		// The sticky paddle's bubblegum: drifts up, cycles its frames, fades in and out, then goes.
