@@ -65,6 +65,7 @@ public static class Program
 				break;
 			case "hit/2":
 				EngineHost.Collide(Find(words[1]), Find(words[2]));
+				EngineHost.Step();
 				break;
 			case "move/3":
 				Transform transform = Find(words[1]).transform;
