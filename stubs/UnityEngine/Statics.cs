@@ -14,13 +14,19 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
 		public static float timeScale { get { return scale; } set { scale = Mathf.Max(0f, value); } }
-		internal static void Advance(float dt)
+		internal static void Advance(float seconds)
 		{
-			deltaTime = dt * scale;
+			deltaTime = seconds * scale;
 			time += deltaTime;
-			realtimeSinceStartup += dt;
+			realtimeSinceStartup += seconds;
 		}
-		internal static void Reset() { time = deltaTime = realtimeSinceStartup = 0f; scale = 1f; }
+		internal static void Reset()
+		{
+			time = 0f;
+			deltaTime = 0f;
+			realtimeSinceStartup = 0f;
+			scale = 1f;
+		}
 	}
 
 	public static class Input
@@ -29,7 +35,8 @@ namespace UnityEngine
 		internal static readonly HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
 		static Touch[] current = new Touch[0];
 		static HashSet<KeyCode> currentKeys = new HashSet<KeyCode>();
-		static bool buttonDown, buttonHeld;
+		static bool buttonDown;
+		static bool buttonHeld;
 
 		public static Touch[] touches { get { return current; } }
 		public static Vector3 mousePosition { get; private set; }
@@ -46,7 +53,8 @@ namespace UnityEngine
 			keysUp.Clear();
 			buttonDown = current.Length > 0 && current[0].phase == TouchPhase.Began;
 			buttonHeld = current.Length > 0 && current[0].phase != TouchPhase.Ended && current[0].phase != TouchPhase.Canceled;
-			if (current.Length > 0) mousePosition = current[0].position;
+			if (current.Length > 0)
+				mousePosition = current[0].position;
 		}
 	}
 
@@ -59,13 +67,28 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static int loadedLevel { get; internal set; }
-		public static string persistentDataPath { get { Directory.CreateDirectory(EngineHost.DataFolder); return EngineHost.DataFolder; } }
+		public static string persistentDataPath
+		{
+			get
+			{
+				Directory.CreateDirectory(EngineHost.DataFolder);
+				return EngineHost.DataFolder;
+			}
+		}
 		public static NetworkReachability internetReachability
 		{
 			get { return EngineHost.Reachable ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable; }
 		}
-		public static void LoadLevel(int index) { Runtime.pendingLevel = index; Runtime.pendingAdditive = false; }
-		public static void LoadLevelAdditive(int index) { Runtime.pendingLevel = index; Runtime.pendingAdditive = true; }
+		public static void LoadLevel(int index)
+		{
+			Runtime.pendingLevel = index;
+			Runtime.pendingAdditive = false;
+		}
+		public static void LoadLevelAdditive(int index)
+		{
+			Runtime.pendingLevel = index;
+			Runtime.pendingAdditive = true;
+		}
 		public static void OpenURL(string url) { Debug.Write("url: " + url); }
 		public static void Quit() { EngineHost.QuitRequested = true; }
 		public static void CaptureScreenshot(string filename)
@@ -78,7 +101,6 @@ namespace UnityEngine
 	{
 		public Collider collider { get; internal set; }
 		public float distance { get; internal set; }
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
 
 	public static class Physics
@@ -88,12 +110,11 @@ namespace UnityEngine
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo)
 		{
 			hitInfo = new RaycastHit();
-			foreach (Object o in Object.FindObjectsOfType(typeof(Collider)))
+			foreach (Collider collider in Object.FindObjectsOfType(typeof(Collider)))
 			{
-				Collider c = (Collider)o;
-				float d;
-				if (c.enabled && c.bounds.IntersectRay(ray, out d) && (hitInfo.collider == null || d < hitInfo.distance))
-					hitInfo = new RaycastHit { collider = c, distance = d };
+				float distance;
+				if (collider.enabled && collider.bounds.IntersectRay(ray, out distance) && (hitInfo.collider == null || distance < hitInfo.distance))
+					hitInfo = new RaycastHit { collider = collider, distance = distance };
 			}
 			return hitInfo.collider != null;
 		}
@@ -113,7 +134,6 @@ namespace UnityEngine
 		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
 		public GameObject gameObject { get { return collider == null ? null : collider.gameObject; } }
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Collision() { contacts = new ContactPoint[0]; }
 	}
 
 	public class TextAsset : Object
@@ -129,7 +149,8 @@ namespace UnityEngine
 		public static Object Load(string path, Type systemTypeInstance)
 		{
 			Object found;
-			if (EngineHost.prefabs.TryGetValue(path, out found) && found) return found;
+			if (EngineHost.prefabs.TryGetValue(path, out found) && found)
+				return found;
 			string folder = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path));
 			if (Directory.Exists(folder))
 				foreach (string file in Directory.GetFiles(folder, Path.GetFileName(path) + ".*"))
@@ -152,8 +173,9 @@ namespace UnityEngine
 					if (File.Exists(FilePath))
 						foreach (string line in File.ReadAllLines(FilePath))
 						{
-							int eq = line.IndexOf('=');
-							if (eq > 0) values[line.Substring(0, eq)] = line.Substring(eq + 1);
+							int equals = line.IndexOf('=');
+							if (equals > 0)
+								values[line.Substring(0, equals)] = line.Substring(equals + 1);
 						}
 				}
 				return values;
@@ -164,21 +186,32 @@ namespace UnityEngine
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue)
 		{
-			string v; int i;
-			return All.TryGetValue(key, out v) && int.TryParse(v, out i) ? i : defaultValue;
+			string text;
+			int number;
+			return All.TryGetValue(key, out text) && int.TryParse(text, out number) ? number : defaultValue;
 		}
 		public static float GetFloat(string key) { return GetFloat(key, 0f); }
 		public static float GetFloat(string key, float defaultValue)
 		{
-			string v; float f;
-			return All.TryGetValue(key, out v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out f) ? f : defaultValue;
+			string text;
+			float number;
+			return All.TryGetValue(key, out text) && float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out number) ? number : defaultValue;
 		}
-		public static void SetInt(string key, int value) { All[key] = value.ToString(CultureInfo.InvariantCulture); Save(); }
-		public static void SetFloat(string key, float value) { All[key] = value.ToString("R", CultureInfo.InvariantCulture); Save(); }
+		public static void SetInt(string key, int value)
+		{
+			All[key] = value.ToString(CultureInfo.InvariantCulture);
+			Save();
+		}
+		public static void SetFloat(string key, float value)
+		{
+			All[key] = value.ToString("R", CultureInfo.InvariantCulture);
+			Save();
+		}
 		public static void Save()
 		{
 			List<string> lines = new List<string>();
-			foreach (KeyValuePair<string, string> kv in All) lines.Add(kv.Key + "=" + kv.Value);
+			foreach (KeyValuePair<string, string> pair in All)
+				lines.Add(pair.Key + "=" + pair.Value);
 			File.WriteAllLines(FilePath, lines);
 		}
 	}
