@@ -19,17 +19,23 @@ namespace UnityEngine
 		internal static int pendingLevel = -1;
 		internal static bool pendingAdditive;
 
-		class Invocation { public MonoBehaviour owner; public string name; public float time; }
+		class Invocation
+		{
+			public MonoBehaviour owner;
+			public string name;
+			public float time;
+		}
 
-		internal static void Register(GameObject go) { objects.Add(go); }
-		internal static List<GameObject> Snapshot() { return objects.FindAll(go => !go.destroyed); }
+		internal static void Register(GameObject gameObject) { objects.Add(gameObject); }
+		internal static List<GameObject> Snapshot() { return objects.FindAll(gameObject => !gameObject.destroyed); }
 
 		internal static Type FindType(string name)
 		{
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+			foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
 			{
-				Type t = a.GetType(name) ?? a.GetType("UnityEngine." + name);
-				if (t != null && typeof(Component).IsAssignableFrom(t)) return t;
+				Type type = assembly.GetType(name) ?? assembly.GetType("UnityEngine." + name);
+				if (type != null && typeof(Component).IsAssignableFrom(type))
+					return type;
 			}
 			return null;
 		}
@@ -39,11 +45,12 @@ namespace UnityEngine
 		internal static bool Call(object target, string name, object[] args, out object result)
 		{
 			result = null;
-			MethodInfo m = FindMethod(target.GetType(), name, args.Length);
-			if (m == null) return false;
-			try { result = m.Invoke(target, m.GetParameters().Length == 0 ? new object[0] : args); }
-			catch (TargetInvocationException e) { Debug.LogError(name + ": " + e.InnerException); }
-			catch (ArgumentException e) { Debug.LogError(name + ": " + e.Message); }
+			MethodInfo method = FindMethod(target.GetType(), name, args.Length);
+			if (method == null)
+				return false;
+			try { result = method.Invoke(target, method.GetParameters().Length == 0 ? new object[0] : args); }
+			catch (TargetInvocationException exception) { Debug.LogError(name + ": " + exception.InnerException); }
+			catch (ArgumentException exception) { Debug.LogError(name + ": " + exception.Message); }
 			return true;
 		}
 		static MethodInfo FindMethod(Type type, string name, int argCount)
@@ -51,25 +58,26 @@ namespace UnityEngine
 			MethodInfo best;
 			if (!methods.TryGetValue((type, name, argCount), out best))
 			{
-				for (Type t = type; t != null && best == null; t = t.BaseType)
-					foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-						if (m.Name == name && (m.GetParameters().Length == argCount || (best == null && m.GetParameters().Length == 0)))
-							best = m;
+				for (Type current = type; current != null && best == null; current = current.BaseType)
+					foreach (MethodInfo method in current.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						if (method.Name == name && (method.GetParameters().Length == argCount || (best == null && method.GetParameters().Length == 0)))
+							best = method;
 				methods[(type, name, argCount)] = best;
 			}
 			return best;
 		}
-		static void Message(Component c, string name, params object[] args)
+		static void Message(Component component, string name, params object[] args)
 		{
-			if (Call(c, name, args, out object result) && result is IEnumerator)
-				((MonoBehaviour)c).StartCoroutine((IEnumerator)result);
+			if (Call(component, name, args, out object result) && result is IEnumerator)
+				((MonoBehaviour)component).StartCoroutine((IEnumerator)result);
 		}
 
 		// Awake and OnEnable wait while a scene or a clone is being put together.
 		internal static void Defer(Action build)
 		{
 			bool outer = deferred == null;
-			if (outer) deferred = new List<Component>();
+			if (outer)
+				deferred = new List<Component>();
 			try { build(); }
 			finally
 			{
@@ -77,181 +85,247 @@ namespace UnityEngine
 				{
 					List<Component> list = deferred;
 					deferred = null;
-					foreach (Component c in list) if (!c.destroyed && c.gameObject.activeSelf) Activate(c);
+					foreach (Component component in list)
+						if (!component.destroyed && component.gameObject.activeSelf)
+							Activate(component);
 				}
 			}
 		}
-		internal static void Added(Component c)
+		internal static void Added(Component component)
 		{
-			if (deferred != null) deferred.Add(c);
-			else if (c.gameObject.activeSelf) Activate(c);
+			if (deferred != null)
+				deferred.Add(component);
+			else if (component.gameObject.activeSelf)
+				Activate(component);
 		}
-		internal static void Activate(Component c)
+		internal static void Activate(Component component)
 		{
-			MonoBehaviour mb = c as MonoBehaviour;
-			if (mb == null) return;
-			if (!mb.awoken) { mb.awoken = true; Message(mb, "Awake"); }
-			if (mb.enabledFlag && !mb.destroyed && mb.gameObject.activeSelf) Message(mb, "OnEnable");
+			MonoBehaviour script = component as MonoBehaviour;
+			if (script == null)
+				return;
+			if (!script.awoken)
+			{
+				script.awoken = true;
+				Message(script, "Awake");
+			}
+			if (script.enabledFlag && !script.destroyed && script.gameObject.activeSelf)
+				Message(script, "OnEnable");
 		}
-		internal static void Deactivate(Component c)
+		internal static void Deactivate(Component component)
 		{
-			MonoBehaviour mb = c as MonoBehaviour;
-			if (mb == null) return;
-			StopCoroutines(mb);
-			if (mb.enabledFlag && mb.awoken) Message(mb, "OnDisable");
+			MonoBehaviour script = component as MonoBehaviour;
+			if (script == null)
+				return;
+			StopCoroutines(script);
+			if (script.enabledFlag && script.awoken)
+				Message(script, "OnDisable");
 		}
 
 		internal static Object Instantiate(Object original, Vector3? position, Quaternion? rotation)
 		{
-			if (!original) { Debug.LogError("Instantiate: the object is null"); return null; }
+			if (!original)
+			{
+				Debug.LogError("Instantiate: the object is null");
+				return null;
+			}
 			GameObject source = original as GameObject ?? (original is Component ? ((Component)original).gameObject : null);
-			if (source == null) return original.CloneObject();
+			if (source == null)
+				return original.CloneObject();
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject clone = null;
 			Defer(delegate
 			{
 				clone = CloneTree(source, null, map);
 				clone.name = source.name + "(Clone)";
-				if (position.HasValue) clone.transform.position = position.Value;
-				if (rotation.HasValue) clone.transform.rotation = rotation.Value;
-				foreach (Object o in map.Values) if (o is MonoBehaviour) Remap(o, map);
+				if (position.HasValue)
+					clone.transform.position = position.Value;
+				if (rotation.HasValue)
+					clone.transform.rotation = rotation.Value;
+				foreach (Object copy in map.Values)
+					if (copy is MonoBehaviour)
+						Remap(copy, map);
 			});
 			return map[original];
 		}
-		static GameObject CloneTree(GameObject src, Transform parent, Dictionary<Object, Object> map)
+		static GameObject CloneTree(GameObject source, Transform parent, Dictionary<Object, Object> map)
 		{
-			GameObject go = new GameObject(src.name, false);
-			go.tag = src.tag;
-			go.activeSelf = src.isPrefab ? src.prefabActive : src.activeSelf;
-			map[src] = go;
-			foreach (Component c in src.components)
+			GameObject gameObject = new GameObject(source.name, false);
+			gameObject.tag = source.tag;
+			gameObject.activeSelf = source.isPrefab ? source.prefabActive : source.activeSelf;
+			map[source] = gameObject;
+			foreach (Component component in source.components)
 			{
-				Component copy = c is Transform ? new Transform() : c.CloneFor(go);
-				copy.gameObject = go;
-				go.components.Add(copy);
-				map[c] = copy;
+				Component copy = component is Transform ? new Transform() : component.CloneFor(gameObject);
+				copy.gameObject = gameObject;
+				gameObject.components.Add(copy);
+				map[component] = copy;
 				if (copy is Transform)
 				{
-					Transform t = (Transform)copy, s = (Transform)c;
-					t.localPosition = s.localPosition; t.localRotation = s.localRotation; t.localScale = s.localScale;
-					t.SetParentKeepLocal(parent);
+					Transform transform = (Transform)copy;
+					Transform sourceTransform = (Transform)component;
+					transform.localPosition = sourceTransform.localPosition;
+					transform.localRotation = sourceTransform.localRotation;
+					transform.localScale = sourceTransform.localScale;
+					transform.SetParentKeepLocal(parent);
 				}
-				else Added(copy);
+				else
+					Added(copy);
 			}
-			foreach (Transform child in src.transform.children) CloneTree(child.gameObject, go.transform, map);
-			return go;
+			foreach (Transform child in source.transform.children)
+				CloneTree(child.gameObject, gameObject.transform, map);
+			return gameObject;
 		}
 		static void Remap(Object target, Dictionary<Object, Object> map)
 		{
-			for (Type t = target.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			for (Type type = target.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
+				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					object v = f.GetValue(target);
-					Object o = v as Object;
-					if (!ReferenceEquals(o, null) && map.ContainsKey(o)) f.SetValue(target, map[o]);
-					else if (v is Object[] && f.FieldType.IsArray)
+					object value = field.GetValue(target);
+					Object reference = value as Object;
+					if (!ReferenceEquals(reference, null) && map.ContainsKey(reference))
+						field.SetValue(target, map[reference]);
+					else if (value is Object[] && field.FieldType.IsArray)
 					{
-						Array a = (Array)v;
-						for (int i = 0; i < a.Length; i++)
+						Array array = (Array)value;
+						for (int i = 0; i < array.Length; i++)
 						{
-							Object e = a.GetValue(i) as Object;
-							if (!ReferenceEquals(e, null) && map.ContainsKey(e)) a.SetValue(map[e], i);
+							Object element = array.GetValue(i) as Object;
+							if (!ReferenceEquals(element, null) && map.ContainsKey(element))
+								array.SetValue(map[element], i);
 						}
 					}
 				}
 		}
 
-		internal static void QueueDestroy(Object obj, float delay) { destroyQueue.Add(new KeyValuePair<Object, float>(obj, Time.time + delay)); }
+		internal static void QueueDestroy(Object obj) { destroyQueue.Add(new KeyValuePair<Object, float>(obj, Time.time)); }
 		internal static void DestroyNow(Object obj)
 		{
-			if (obj.destroyed) return;
-			GameObject go = obj as GameObject;
-			if (go != null)
+			if (obj.destroyed)
+				return;
+			GameObject gameObject = obj as GameObject;
+			if (gameObject != null)
 			{
-				foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
-				foreach (Component c in go.components.ToArray()) if (go.activeSelf) Deactivate(c);
-				foreach (Component c in go.components.ToArray()) { if (c is MonoBehaviour && ((MonoBehaviour)c).awoken) Message(c, "OnDestroy"); c.destroyed = true; }
-				go.transform.Detach();
-				go.destroyed = true;
-				objects.Remove(go);
+				foreach (Transform child in gameObject.transform.children.ToArray())
+					DestroyNow(child.gameObject);
+				foreach (Component component in gameObject.components.ToArray())
+					if (gameObject.activeSelf)
+						Deactivate(component);
+				foreach (Component component in gameObject.components.ToArray())
+				{
+					if (component is MonoBehaviour && ((MonoBehaviour)component).awoken)
+						Message(component, "OnDestroy");
+					component.destroyed = true;
+				}
+				gameObject.transform.Detach();
+				gameObject.destroyed = true;
+				objects.Remove(gameObject);
 			}
 			else if (obj is Component)
 			{
-				Component c = (Component)obj;
-				if (c.gameObject.activeSelf) Deactivate(c);
-				if (c is MonoBehaviour && ((MonoBehaviour)c).awoken) Message(c, "OnDestroy");
-				c.gameObject.components.Remove(c);
-				c.destroyed = true;
+				Component component = (Component)obj;
+				if (component.gameObject.activeSelf)
+					Deactivate(component);
+				if (component is MonoBehaviour && ((MonoBehaviour)component).awoken)
+					Message(component, "OnDestroy");
+				component.gameObject.components.Remove(component);
+				component.destroyed = true;
 			}
-			else obj.destroyed = true;
+			else
+				obj.destroyed = true;
 		}
 
 		internal static void AddInvoke(MonoBehaviour owner, string name, float delay) { invokes.Add(new Invocation { owner = owner, name = name, time = Time.time + delay }); }
-		internal static void CancelInvoke(MonoBehaviour owner) { invokes.RemoveAll(i => i.owner == (object)owner); }
+		internal static void CancelInvoke(MonoBehaviour owner) { invokes.RemoveAll(invocation => invocation.owner == (object)owner); }
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			Coroutine c = new Coroutine { owner = owner };
-			c.stack.Push(routine);
-			c.startFrame = frame;
-			coroutines.Add(c);
-			Advance(c);
-			return c;
+			Coroutine coroutine = new Coroutine { owner = owner };
+			coroutine.stack.Push(routine);
+			coroutine.startFrame = frame;
+			coroutines.Add(coroutine);
+			Advance(coroutine);
+			return coroutine;
 		}
-		internal static void StopCoroutines(MonoBehaviour owner) { foreach (Coroutine c in coroutines) if (c.owner == (object)owner) c.done = true; coroutines.RemoveAll(c => c.done); }
-		static void Advance(Coroutine c)
+		internal static void StopCoroutines(MonoBehaviour owner)
 		{
-			while (!c.done)
+			foreach (Coroutine coroutine in coroutines)
+				if (coroutine.owner == (object)owner)
+					coroutine.done = true;
+			coroutines.RemoveAll(coroutine => coroutine.done);
+		}
+		static void Advance(Coroutine coroutine)
+		{
+			while (!coroutine.done)
 			{
-				IEnumerator top = c.stack.Peek();
+				IEnumerator top = coroutine.stack.Peek();
 				bool more;
 				try { more = top.MoveNext(); }
-				catch (Exception e) { Debug.LogError("coroutine: " + e); more = false; c.stack.Clear(); }
+				catch (Exception exception)
+				{
+					Debug.LogError("coroutine: " + exception);
+					more = false;
+					coroutine.stack.Clear();
+				}
 				if (!more)
 				{
-					if (c.stack.Count > 0) c.stack.Pop();
-					if (c.stack.Count == 0) c.done = true;
+					if (coroutine.stack.Count > 0)
+						coroutine.stack.Pop();
+					if (coroutine.stack.Count == 0)
+						coroutine.done = true;
 					continue;
 				}
-				object y = top.Current;
-				if (y is IEnumerator) { c.stack.Push((IEnumerator)y); continue; }
-				c.resumeAt = y is WaitForSeconds ? Time.time + ((WaitForSeconds)y).seconds : 0f;
+				object yielded = top.Current;
+				if (yielded is IEnumerator)
+				{
+					coroutine.stack.Push((IEnumerator)yielded);
+					continue;
+				}
+				coroutine.resumeAt = yielded is WaitForSeconds ? Time.time + ((WaitForSeconds)yielded).seconds : 0f;
 				return;
 			}
 		}
-		static bool Alive(MonoBehaviour mb) { return mb && mb.gameObject && mb.gameObject.activeSelf; }
+		static bool Alive(MonoBehaviour script) { return script && script.gameObject && script.gameObject.activeSelf; }
 
 		// One frame: Start, Update, due Invokes and coroutines, visibility, then the end of the frame
 		// (destruction and level loads).
-		internal static void Step(float dt)
+		internal static void Step(float deltaTime)
 		{
 			frame++;
-			Time.Advance(dt);
+			Time.Advance(deltaTime);
 			Input.BeginFrame();
 			List<MonoBehaviour> scripts = new List<MonoBehaviour>();
-			foreach (GameObject go in Snapshot())
-				foreach (Component c in go.components) if (c is MonoBehaviour) scripts.Add((MonoBehaviour)c);
-			foreach (MonoBehaviour mb in scripts)
-				if (Alive(mb) && mb.enabledFlag && mb.awoken && !mb.started) { mb.started = true; Message(mb, "Start"); }
-			foreach (MonoBehaviour mb in scripts.FindAll(m => Alive(m) && m.enabledFlag && m.started)) // ones switched on during the pass wait a frame
-				if (Alive(mb) && mb.enabledFlag && mb.started) Message(mb, "Update");
-			foreach (Invocation i in invokes.FindAll(i => i.time <= Time.time))
+			foreach (GameObject gameObject in Snapshot())
+				foreach (Component component in gameObject.components)
+					if (component is MonoBehaviour)
+						scripts.Add((MonoBehaviour)component);
+			foreach (MonoBehaviour script in scripts)
+				if (Alive(script) && script.enabledFlag && script.awoken && !script.started)
+				{
+					script.started = true;
+					Message(script, "Start");
+				}
+			foreach (MonoBehaviour script in scripts.FindAll(script => Alive(script) && script.enabledFlag && script.started)) // ones switched on during the pass wait a frame
+				if (Alive(script) && script.enabledFlag && script.started)
+					Message(script, "Update");
+			foreach (Invocation invocation in invokes.FindAll(invocation => invocation.time <= Time.time))
 			{
-				invokes.Remove(i);
-				if (Alive(i.owner)) Message(i.owner, i.name);
+				invokes.Remove(invocation);
+				if (Alive(invocation.owner))
+					Message(invocation.owner, invocation.name);
 			}
-			foreach (Coroutine c in coroutines.ToArray())
-				if (!c.done && c.startFrame < frame && Alive(c.owner) && Time.time >= c.resumeAt) Advance(c);
-			coroutines.RemoveAll(c => c.done || !c.owner);
+			foreach (Coroutine coroutine in coroutines.ToArray())
+				if (!coroutine.done && coroutine.startFrame < frame && Alive(coroutine.owner) && Time.time >= coroutine.resumeAt)
+					Advance(coroutine);
+			coroutines.RemoveAll(coroutine => coroutine.done || !coroutine.owner);
 			Renderer.CheckVisibility();
 			EndOfFrame();
 		}
 		internal static void EndOfFrame()
 		{
-			foreach (KeyValuePair<Object, float> d in destroyQueue.FindAll(d => d.Value <= Time.time))
+			foreach (KeyValuePair<Object, float> entry in destroyQueue.FindAll(entry => entry.Value <= Time.time))
 			{
-				destroyQueue.Remove(d);
-				DestroyNow(d.Key);
+				destroyQueue.Remove(entry);
+				DestroyNow(entry.Key);
 			}
 			if (pendingLevel >= 0)
 			{
@@ -259,25 +333,38 @@ namespace UnityEngine
 				bool additive = pendingAdditive;
 				pendingLevel = -1;
 				if (!additive)
-					foreach (GameObject go in Snapshot()) if (go.transform.parent == null && !go.keptOnLoad) DestroyNow(go);
+					foreach (GameObject gameObject in Snapshot())
+						if (gameObject.transform.parent == null && !gameObject.keptOnLoad)
+							DestroyNow(gameObject);
 				Debug.Write("scene: " + level);
-				if (!additive) Application.loadedLevel = level;
+				if (!additive)
+					Application.loadedLevel = level;
 				Defer(delegate { EngineHost.BuildScene(level); });
-				if (!additive) SendToAll("OnLevelWasLoaded", level);
+				if (!additive)
+					SendToAll("OnLevelWasLoaded", level);
 			}
 		}
-		internal static void SendTo(GameObject go, string name, params object[] args)
+		internal static void SendTo(GameObject gameObject, string name, params object[] args)
 		{
-			if (go && go.activeSelf) foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour && !c.destroyed) Message(c, name, args);
+			if (gameObject && gameObject.activeSelf)
+				foreach (Component component in gameObject.components.ToArray())
+					if (component is MonoBehaviour && !component.destroyed)
+						Message(component, name, args);
 		}
 		internal static void SendToAll(string name, params object[] args)
 		{
-			foreach (GameObject go in Snapshot()) SendTo(go, name, args);
+			foreach (GameObject gameObject in Snapshot())
+				SendTo(gameObject, name, args);
 		}
 		internal static void Reset()
 		{
-			foreach (GameObject go in Snapshot()) if (go.transform.parent == null) DestroyNow(go);
-			objects.Clear(); destroyQueue.Clear(); invokes.Clear(); coroutines.Clear();
+			foreach (GameObject gameObject in Snapshot())
+				if (gameObject.transform.parent == null)
+					DestroyNow(gameObject);
+			objects.Clear();
+			destroyQueue.Clear();
+			invokes.Clear();
+			coroutines.Clear();
 			pendingLevel = -1;
 			frame = 0;
 		}
