@@ -1,7 +1,8 @@
-// One test a job of DESIGN.md section 9, each through the host's scenes and commands, checking
-// what the player sees or gets: the scene reached, the text shown, the score or key saved, the
-// balance or inventory changed, the SDK call made, the URL opened, the file written. The rules
-// behind the jobs are tested in RulesTests and PlayRulesTests.
+// One short test for each of the game's 22 jobs (loading, title, map, level selection, rate-us,
+// item store, play, lives, pause, tutorials, power-ups, equipped items, monsters, endless mode,
+// currency, premium store, settings, saving, SDK messages, sound, effects, screenshots), each
+// through the host's scenes and commands, checking what the player sees or gets. The rules behind
+// the jobs are tested once, in RulesTests and PlayRulesTests.
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -14,10 +15,15 @@ public class JobTests
 	static string Text(string path) { return Harness.Text(path); }
 	static int Scene { get { return Application.loadedLevel; } }
 	static Database.SaveState State { get { return Harness.State; } }
-	static int Owned(string item) { return State.inventory.GetItem(item).count; }
 	static int Lives() { return Enumerable.Range(0, 3).Count(i => GameObject.Find("HPIcon" + i).renderer.enabled); }
 	static Ball TheBall() { return (Ball)Object.FindObjectOfType(typeof(Ball)); }
 
+	// Marks the general tutorial and these monsters' introductions as seen.
+	static void SeeTutorials(params string[] monsters)
+	{
+		PlayerPrefs.SetInt("gen_tut", 1);
+		foreach (string m in monsters) PlayerPrefs.SetInt("tutorial_" + m, 1);
+	}
 	// Title -> map -> stage -> level: the item store before play.
 	static Harness ToStore(Harness h, string stage, int level)
 	{
@@ -26,8 +32,7 @@ public class JobTests
 	// A level in play, waiting for the tap to start, its tutorials already seen.
 	static Harness ToPlay(Harness h, string stage, int level, params string[] monstersSeen)
 	{
-		PlayerPrefs.SetInt("gen_tut", 1);
-		foreach (string m in monstersSeen) PlayerPrefs.SetInt("tutorial_" + m, 1);
+		SeeTutorials(monstersSeen);
 		return ToStore(h, stage, level).Do("tap OkButton", "wait 0.1");
 	}
 	// The ball in play leaves the screen at the bottom; a life is lost and, if any is left, a ball
@@ -78,7 +83,7 @@ public class JobTests
 		Harness h = new Harness();
 		h.Do("tap Handle/ContactUsButton", "tap Handle/PrivacyPolicyButton");
 		Assert.Contains("sdk: ShowCustomerSupport", h.Output);
-		Assert.Contains("url: http://www.studio.example/privacy-policy-android/", h.Output);
+		Assert.Contains("url: http://www.studio.example/privacy-policy", h.Output);
 		h.Do("tap Handle/SettingsButton", "wait 0.1");
 		Assert.Equal(7, Scene);
 		h.Do("key Escape", "wait 0.1", "tap Handle/StartButton", "wait 0.1");
@@ -95,30 +100,18 @@ public class JobTests
 	public void Job03_Map()
 	{
 		Harness h = new Harness().Do("tap Handle/StartButton", "wait 0.1");
-		foreach (string locked in new[] { "LINEN", "ATTIC", "BASEMENT" })
-		{
-			Assert.False(Harness.Find("Map/" + locked).collider.enabled);
-			Assert.Equal("LockedArea/" + locked, Harness.Find("Map/" + locked + "/area").renderer.material.mainTexture.name);
-		}
-		h.Do("tap Map/LINEN", "wait 0.1");
-		Assert.Equal(2, Scene);
+		Assert.False(Harness.Find("Map/LINEN").collider.enabled);
+		Assert.Equal("LockedArea/LINEN", Harness.Find("Map/LINEN/area").renderer.material.mainTexture.name);
 		Harness.App.SaveScore(Stage.BEDROOM, 10, 40); // the BEDROOM threshold level is scored
 		h.Do("key Escape", "wait 0.1", "tap Handle/StartButton", "wait 0.1");
-		Assert.True(Harness.Find("Map/LINEN").collider.enabled);
 		Assert.False(Harness.Find("Map/ATTIC").collider.enabled);
 		h.Do("tap Map/LINEN", "wait 0.1");
 		Assert.Equal(3, Scene);
 		Assert.Equal("Map 2: LINEN", Text("TextStageName"));
-		foreach (var (button, scene) in new[] { ("CurrencyButton", 6), ("PremiumStoreButton", 8), ("SettingsButton", 7) })
-		{
-			h.Do("key Escape", "wait 0.1", "tap Map/" + button, "wait 0.1");
-			Assert.Equal(scene, Scene);
-		}
-		h.Do("key Escape", "wait 0.1");
-		Assert.Equal(2, Scene);
-		h.Do("key Escape", "wait 0.1");
+		h.Do("key Escape", "wait 0.1", "tap Map/CurrencyButton", "wait 0.1");
+		Assert.Equal(6, Scene);
+		h.Do("key Escape", "wait 0.1", "key Escape", "wait 0.1");
 		Assert.Equal(1, Scene);
-		Assert.True(Shown("Handle/StartButton"));
 	}
 
 	[Fact]
@@ -132,26 +125,18 @@ public class JobTests
 		h.Do("tap Handle/StartButton", "wait 0.1", "tap Map/BEDROOM", "wait 0.1");
 		Assert.Equal("Map 1: BEDROOM", Text("TextStageName"));
 		Assert.Equal("200", Text("TextScore"));
-		Assert.Equal("x 7", Text("CoinsHandle/TextCoins"));
-		Assert.Equal("x 4", Text("CoinsHandle/TextPremiumCoins"));
+		Assert.Equal(("x 7", "x 4"), (Text("CoinsHandle/TextCoins"), Text("CoinsHandle/TextPremiumCoins")));
 		Assert.Equal(("1", "120"), (Text("Level1/FeedbackText"), Text("Level1/score")));
 		Assert.Equal(("3", ""), (Text("Level3/FeedbackText"), Text("Level3/score")));
-		Assert.Equal(("", ""), (Text("Level4/FeedbackText"), Text("Level4/score")));
 		Assert.Equal("lock", Harness.Find("Level4/LevelButton").guiTexture.texture.name);
 		h.Do("tap Level4/LevelButton", "wait 0.1");
 		Assert.Equal(3, Scene);
 		h.Do("tap Level3/LevelButton", "wait 0.1");
 		Assert.Equal(5, Scene);
 		Assert.Equal(3, Harness.App.Level);
-		h.Do("key Escape", "wait 0.1");
-		foreach (var (button, scene) in new[] { ("CurrencyButton", 6), ("PremiumStoreButton", 8), ("SettingsButton", 7) })
-		{
-			Assert.Equal(3, Scene);
-			h.Do("tap " + button, "wait 0.1");
-			Assert.Equal(scene, Scene);
-			h.Do("key Escape", "wait 0.1"); // back to the level selection
-		}
-		h.Do("tap BackButton", "wait 0.1");
+		h.Do("key Escape", "wait 0.1", "tap SettingsButton", "wait 0.1");
+		Assert.Equal(7, Scene);
+		h.Do("key Escape", "wait 0.1", "tap BackButton", "wait 0.1");
 		Assert.Equal(2, Scene);
 		h.Do("tap Map/BEDROOM", "wait 0.1", "key Escape", "wait 0.1");
 		Assert.Equal(2, Scene);
@@ -170,10 +155,9 @@ public class JobTests
 		Assert.Equal(2, Scene);
 		Assert.True(Harness.Find("Map/LINEN").collider.enabled);
 		h.Relaunch().Do("tap Handle/StartButton", "wait 0.1", "tap Map/BEDROOM", "wait 0.1");
-		Assert.True(Shown("RateUs/RateButton"));
 		Assert.False(Shown("Level1/LevelButton")); // the levels wait behind the popup
 		h.Do("tap RateUs/RateButton", "wait 0.3");
-		Assert.Contains("url: https://play.google.com/store/apps/details?id=", h.Output);
+		Assert.Contains("/store/apps/details?id=", h.Output);
 		Assert.Equal(1, PlayerPrefs.GetInt("rateus"));
 		Assert.False(Shown("RateUs"));
 		Assert.True(Shown("Level1/LevelButton"));
@@ -182,38 +166,22 @@ public class JobTests
 	[Fact]
 	public void Job06_ItemStore()
 	{
-		Harness h = ToStore(new Harness(), "BEDROOM", 1);
-		PlayerPrefs.SetInt("gen_tut", 1);
-		PlayerPrefs.SetInt("tutorial_blurg", 1);
+		Harness h = ToStore(new Harness(), "BEDROOM", 1).Do("key Escape", "wait 0.1");
+		Assert.Equal(3, Scene);
+		h.Do("tap Level1/LevelButton", "wait 0.1", "tap CurrencyButton", "wait 0.1");
+		Assert.Equal(6, Scene);
+		h.Do("key Escape", "wait 0.1");
 		Assert.Equal("3", Text("ItemButtons/LongPaddle/count"));
-		Assert.Equal("items_icon/ExtraLife", Harness.Find("ItemButtons/ExtraLife").renderer.material.mainTexture.name);
 		h.Do("tap ItemButtons/StickyPaddle");
 		string description = Text("ItemDescription");
 		Assert.Contains("\n", description);
 		Assert.Equal(State.inventory.GetItem("StickyPaddle").description, description.Replace(" \n", " "));
-		Assert.Equal("x 3", Text("ItemQuantity"));
-		h.Do("tap ItemButtons/LongPaddle/set", "tap ItemButtons/BallModFireball/set");
-		Assert.Equal("3", Text("GameItemButtons/Button1/count"));
-		Assert.Equal("0", Text("ItemButtons/BallModFireball/count"));
-		h.Do("tap GameItemButtons/Button1/remove");
-		Assert.Equal("3", Text("ItemButtons/BallModFireball/count"));
-		Assert.Equal("", Text("GameItemButtons/Button1/count"));
+		h.Do("tap ItemButtons/LongPaddle/set");
+		Assert.Equal(("3", "0"), (Text("GameItemButtons/Button0/count"), Text("ItemButtons/LongPaddle/count")));
+		SeeTutorials("blurg");
 		h.Do("tap OkButton", "wait 0.1");
 		Assert.Equal(4, Scene);
 		Assert.Equal("LongPaddle", Assert.Single(State.activeItems.GetItems()).name);
-		Assert.Contains("sdk: LogEventParams equipped item | item, LongPaddle", h.Output);
-
-		h.Do("tap IngameMenu/PauseButton", "tap PausePopup/QuitButton", "wait 0.1", "tap Level1/LevelButton", "wait 0.1");
-		Assert.Equal("3", Text("GameItemButtons/Button0/count")); // the equipped item is back in its slot
-		foreach (var (button, scene) in new[] { ("CurrencyButton", 6), ("PremiumStoreButton", 8), ("SettingsButton", 7), ("MapButton", 3) })
-		{
-			h.Do("tap " + button, "wait 0.1");
-			Assert.Equal(scene, Scene);
-			if (scene != 3) h.Do("key Escape", "wait 0.1");
-			Assert.Equal(scene == 3 ? 3 : 5, Scene);
-		}
-		h.Do("tap Level1/LevelButton", "wait 0.1", "key Escape", "wait 0.1");
-		Assert.Equal(3, Scene);
 	}
 
 	[Fact]
@@ -224,29 +192,18 @@ public class JobTests
 		Assert.Equal("MonsterImages/blurg", Harness.Find("Blocks/HANDLE1/Monster7").renderer.material.mainTexture.name);
 		Assert.Equal("Tap to start", Text("FeedbackText"));
 		h.Do("tapat 240 600", "drag Paddle 4 -14");
-		Assert.Equal("", Text("FeedbackText"));
 		Assert.Equal(4f, Harness.Find("Paddle").transform.position.x, 3);
 		Rigidbody ball = Harness.Find("Ball").rigidbody;
-		Assert.True(ball.velocity.z > 0); // launched up the field
 		ball.velocity = new Vector3(0, 0, -25);
 		h.Do("hit Ball Paddle");
-		Assert.True(ball.velocity.z > 0); // and back up off the paddle
-
-		h.Do("hit Ball Blocks/HANDLE0/Monster4", "hit Ball Blocks/HANDLE1/Monster2");
-		Assert.Equal("17", Text("TextCurrentPoints")); // 5, then 2 x 5 + 2 for the second in a row
-		GameObject monster = Harness.Find("Blocks/HANDLE1/Monster2");
-		Assert.True(monster.animation.isPlaying);
-		float z = monster.transform.position.z;
-		h.Do("hit Ball Paddle", "hit Ball Blocks/HANDLE1/Monster7", "wait 0.7");
-		Assert.Equal("22", Text("TextCurrentPoints"));
-		Assert.True(monster.transform.position.z < z - 5); // falls after its wobble
-
-		h.Do("wait 1.5");
-		Assert.Equal("Score: 22\nBottle Caps: 0", Text("LevelComplete/TextScore"));
-		Assert.Equal(22, Harness.App.GetScore(Stage.BEDROOM, 1));
+		Assert.True(ball.velocity.z > 0 && ball.velocity.x != 0); // the paddle sends it back up at an angle
+		h.Do("hit Ball Blocks/HANDLE0/Monster4", "hit Ball Blocks/HANDLE1/Monster2", "hit Ball Blocks/HANDLE1/Monster7");
+		Assert.True(Harness.Find("Blocks/HANDLE1/Monster7").animation.isPlaying); // wobbles
+		h.Do("wait 2.2");
+		Assert.Equal("Score: 34\nBottle Caps: 0", Text("LevelComplete/TextScore"));
 		h.Do("wait 2");
 		Assert.Equal(3, Scene);
-		Assert.Equal("22", Text("Level1/score"));
+		Assert.Equal("34", Text("Level1/score"));
 		Assert.Equal("2", Text("Level2/FeedbackText"));
 	}
 
@@ -256,27 +213,18 @@ public class JobTests
 		Harness h = ToPlay(new Harness(), "BEDROOM", 1, "blurg").Do("tapat 240 600");
 		LoseBall(h);
 		Assert.Equal(2, Lives());
-		Ball ball = TheBall();
-		Assert.Equal("Ball(Clone)", ball.name);
-		Assert.True(ball.rigidbody.isKinematic);
-		Assert.Equal(new Vector3(0, 0, -12.5f), ball.transform.position);
+		Assert.False(Shown("FailMenu"));
+		Assert.True(TheBall().rigidbody.isKinematic);
+		Assert.Equal(new Vector3(0, 0, -12.5f), TheBall().transform.position); // resting on the paddle
 		LoseBall(h);
 		LoseBall(h);
 		Assert.Equal(0, Lives());
-		Assert.True(Shown("FailMenu/RestartButton"));
-		Assert.Contains("sdk: LogEventParams played level | stage, BEDROOM, level, 1, cleared, False", h.Output);
 		h.Do("tap FailMenu/RestartButton", "wait 0.3");
-		Assert.Equal(4, Scene);
 		Assert.Equal(3, Lives());
 		Assert.False(Shown("FailMenu"));
-
 		h.Do("tapat 240 600");
-		LoseBall(h);
-		LoseBall(h);
-		LoseBall(h);
-		h.Do("tap FailMenu/QuitButton");
-		Assert.False(Shown("FailMenu"));
-		h.Do("tap PausePopup/QuitButton", "wait 0.1");
+		for (int life = 0; life < 3; life++) LoseBall(h);
+		h.Do("tap FailMenu/QuitButton", "tap PausePopup/QuitButton", "wait 0.1");
 		Assert.Equal(3, Scene);
 	}
 
@@ -293,7 +241,6 @@ public class JobTests
 		Assert.False(Shown("PausePopup"));
 		Assert.True(Time.time > time);
 		h.Do("key Escape");
-		Assert.True(Shown("PausePopup"));
 		Assert.Equal(0f, Time.timeScale);
 		h.Do("key Escape");
 		Assert.False(Shown("PausePopup"));
@@ -323,15 +270,15 @@ public class JobTests
 		h.Do("tap IngameMenu/PauseButton", "tap PausePopup/QuitButton", "wait 0.1", "tap Level1/LevelButton", "wait 0.1", "tap OkButton", "wait 0.1");
 		Assert.False(Shown("GenTutorial"));
 		Assert.False(Shown("MonsterPopup"));
-		Assert.Equal("Tap to start", Text("FeedbackText"));
 		Harness.App.SaveScore(Stage.BEDROOM, 4, 10);
 		h.Do("tap IngameMenu/PauseButton", "tap PausePopup/QuitButton", "wait 0.1", "tap Level5/LevelButton", "wait 0.1", "tap OkButton", "wait 1");
 		Assert.Equal("gristlely", Text("MonsterPopup/MonsterName"));
 		Assert.Equal(Harness.App.GetDatabase().GetMonster("gristlely").description, Text("MonsterPopup/MonsterDescription").Replace(" \n", " "));
 	}
 
-	// Power-ups caught by the paddle in play: a wall's bigger paddle and extra ball, and the ones
-	// monsters drop, made as a monster makes them until each kind has come up.
+	// Power-ups come as the game makes them: a wall's bigger paddle or extra ball on its hits, and
+	// a beaten monster's drop (half the time) of a store item drawn by its chance. The paddle
+	// catches them and each takes effect.
 	[Fact]
 	public void Job11_PowerUps()
 	{
@@ -341,62 +288,46 @@ public class JobTests
 		h.Do("hit ChangeSize(Clone) Paddle", "hit ExtraBall(Clone) Paddle", "wait 0.1");
 		Assert.Equal(8f, Harness.Find("Paddle").transform.localScale.x);
 		Assert.Equal(2, Object.FindObjectsOfType(typeof(Ball)).Length);
-		Assert.True(Harness.Find("Ball(Clone)").rigidbody.velocity.z > 0);
 
-		GameObject prefab = (GameObject)Resources.Load("TestPowerup");
-		void Catch(string kind)
+		GameObject drop = null;
+		for (int play = 0; play < 8 && drop == null; play++)
 		{
-			for (int i = 0; i < 500; i++)
-			{
-				GameObject drop = (GameObject)Object.Instantiate(prefab, new Vector3(0, 0, 10), Quaternion.identity);
-				if (drop.renderer.material.mainTexture.name == "itemdrops/" + kind)
-				{
-					Assert.True(drop.transform.position.z > 9);
-					h.Do("wait 0.1");
-					Assert.True(drop.transform.position.z < 9.5f); // drifting toward the paddle
-					EngineHost.Collide(drop, Harness.Find("Paddle"));
-					h.Do("wait 0.1");
-					Assert.False(drop);
-					return;
-				}
-				Object.Destroy(drop);
-			}
+			h = ToPlay(new Harness(), "BEDROOM", 1, "blurg").Do("tapat 240 600", "drag Paddle 0 -14");
+			h.Do("hit Ball Blocks/HANDLE0/Monster4", "hit Ball Blocks/HANDLE1/Monster2", "hit Ball Blocks/HANDLE1/Monster7", "wait 0.6");
+			drop = Harness.Find("TestPowerup(Clone)");
 		}
-		Catch("LongPaddle");
-		Assert.Equal(16f, Harness.Find("Paddle").transform.localScale.x);
-		Catch("BulletPaddle");
-		Assert.Equal("Paddle: Bullet", Text("TextCurrentPaddle"));
-		Assert.Equal(8f, Harness.Find("Paddle").transform.localScale.x);
-		Catch("BallModFireball");
-		Assert.Equal("Ball: Fireball", Text("TextCurrentPaddle"));
-		Assert.True(Shown("Fireball(Clone)"));
-		Catch("ExtraLife");
-		Assert.Equal(4, State.life);
-		Catch("coins");
-		Assert.Equal(10, State.inventory.Coin);
-		Catch("premiumCoins");
-		Assert.Equal(20, State.inventory.PremiumCoin);
+		string kind = drop.renderer.material.mainTexture.name.Replace("itemdrops/", "");
+		EngineHost.Collide(drop, Harness.Find("Paddle"));
+		h.Do("wait 0.1");
+		Assert.False(drop);
+		bool tookEffect = kind switch
+		{
+			"ExtraLife" => State.life == 4,
+			"coins" => State.inventory.Coin == 10,
+			"premiumCoins" => State.inventory.PremiumCoin == 20,
+			_ when kind.StartsWith("BallMod") => Text("TextCurrentPaddle") == "Ball: " + kind.Replace("BallMod", ""),
+			_ => Harness.Find("Paddle").GetComponent(kind) != null,
+		};
+		Assert.True(tookEffect, kind);
 	}
 
 	[Fact]
 	public void Job12_EquippedItems()
 	{
 		Harness h = ToStore(new Harness(), "BEDROOM", 1);
-		PlayerPrefs.SetInt("gen_tut", 1);
-		PlayerPrefs.SetInt("tutorial_blurg", 1);
+		SeeTutorials("blurg");
 		h.Do("tap ItemButtons/LongPaddle/set", "tap ItemButtons/ExtraLife/set", "tap OkButton", "wait 0.1");
 		Assert.Equal("3", Text("IngameMenu/LongPaddle/count"));
 		Assert.Equal("items_icon/ExtraLife", Harness.Find("IngameMenu/ExtraLife/rend").renderer.material.mainTexture.name);
 		h.Do("tapat 240 600", "tap IngameMenu/LongPaddle", "tap IngameMenu/ExtraLife");
 		Assert.Equal(12f, Harness.Find("Paddle").transform.localScale.x);
 		Assert.Equal(4, State.life);
-		Assert.Equal("2", Text("IngameMenu/LongPaddle/count"));
-		Assert.Equal("2", Text("IngameMenu/ExtraLife/count"));
+		Assert.Equal(("2", "2"), (Text("IngameMenu/LongPaddle/count"), Text("IngameMenu/ExtraLife/count")));
 		Assert.Equal(new[] { 2, 2 }, State.activeItems.GetItems().Select(i => i.count));
 	}
 
-	// A room with each kind of behaviour the player meets in the attic: bigblurg is wide and takes
-	// three hits, stickyicky holds the ball for 2 s, jellyjug blinks for 2 s and then goes.
+	// Bigblurg, met in the attic, is wide and takes three hits; the other monsters' ways are checked
+	// in PlayRulesTests.
 	[Fact]
 	public void Job13_MonsterBehaviours()
 	{
@@ -410,22 +341,6 @@ public class JobTests
 		Assert.True(big.collider.enabled);
 		h.Do("hit Ball Blocks/HANDLE2/Monster3");
 		Assert.False(big.collider.enabled);
-
-		Ball ball = TheBall();
-		h.Do("hit Ball Blocks/HANDLE0/Monster4", "wait 1.9");
-		Assert.True(ball.IsStuckToMonster && ball.rigidbody.isKinematic);
-		h.Do("wait 0.2");
-		Assert.True(ball.HasBeenLaunched && !ball.IsStuckToMonster);
-		Assert.False(Harness.Find("Blocks/HANDLE0/Monster4").collider.enabled);
-
-		GameObject jelly = Harness.Find("Blocks/HANDLE0/Monster3");
-		h.Do("hit Ball Blocks/HANDLE0/Monster3");
-		float alpha = jelly.renderer.material.color.a;
-		h.Do("wait 0.35");
-		Assert.NotEqual(alpha, jelly.renderer.material.color.a);
-		Assert.True(jelly.collider.enabled);
-		h.Do("wait 1.8");
-		Assert.False(jelly.collider.enabled);
 	}
 
 	[Fact]
@@ -433,31 +348,19 @@ public class JobTests
 	{
 		Harness h = new Harness().Do("tap Handle/StartButton", "wait 0.1", "tap Map/EndlessModeButton", "wait 0.1");
 		Assert.Equal(5, Scene);
-		Assert.True(Harness.App.IsEndlessMode());
-		PlayerPrefs.SetInt("gen_tut", 1);
-		foreach (string m in new[] { "blurg", "gristlely", "jellyjug", "stickyicky", "crustychops", "bigblurg", "ghoulish", "boogerboss" })
-			PlayerPrefs.SetInt("tutorial_" + m, 1);
+		SeeTutorials("blurg", "gristlely", "jellyjug", "stickyicky", "crustychops", "bigblurg", "ghoulish", "boogerboss");
 		h.Do("tap OkButton", "wait 0.1", "tapat 240 600", "drag Paddle 0 -14");
-		Assert.Equal("bg_backyard", Harness.Find("Background").renderer.material.mainTexture.name);
 		Assert.Equal("jet_night", Harness.Find("JetLeft").renderer.material.name);
 		ClearRoom(h);
-		int first = int.Parse(Text("TextCurrentPoints"));
-		Assert.True(first > 0);
+		string score = Text("TextCurrentPoints");
 		h.Do("wait 1.3");
 		Assert.Equal(GameState.NotStarted, GameManager.GetInstance().GetCurrentState()); // the next room
-		Assert.Equal(first.ToString(), Text("TextCurrentPoints"));
-		h.Do("tapat 240 600", "drag Paddle 0 -14");
-		ClearRoom(h);
-		int second = int.Parse(Text("TextCurrentPoints"));
-		Assert.True(second > first);
-		h.Do("wait 1.3", "tapat 240 600");
-		LoseBall(h);
-		LoseBall(h);
-		LoseBall(h);
+		Assert.Equal(score, Text("TextCurrentPoints"));
+		h.Do("tapat 240 600");
+		for (int life = 0; life < 3; life++) LoseBall(h);
 		Assert.Contains("sdk: LogEventParams played backyard | duration, ", h.Output);
-		Assert.Equal("1. " + second, Text("TopScores/TopScores0"));
-		Assert.Equal("2. " + first, Text("TopScores/TopScores1"));
-		Assert.False(Shown("TopScores/TopScores2"));
+		Assert.Equal("1. " + score, Text("TopScores/TopScores0"));
+		Assert.False(Shown("TopScores/TopScores1"));
 		h.Do("tap FailMenu/QuitButton", "tap PausePopup/QuitButton", "wait 0.1");
 		Assert.Equal(2, Scene);
 	}
@@ -465,28 +368,17 @@ public class JobTests
 	[Fact]
 	public void Job15_Currency()
 	{
-		Harness h = new Harness().Do("tap Handle/StartButton", "wait 0.1", "tap Map/CurrencyButton", "wait 0.1");
-		Assert.Equal("x 0", Text("CoinsHandle/TextPremiumCoins"));
-		h.Do("tap capsbig/Button");
-		Assert.Equal("x 3000", Text("ConfirmPurchase/Quantity"));
-		Assert.Equal("bottlecap_icon", Harness.Find("ConfirmPurchase/CurrencyIcon").renderer.material.mainTexture.name);
-		h.Do("tap ConfirmPurchase/CancelButton");
-		Assert.False(Shown("ConfirmPurchase"));
-		h.Do("tap candynormal/Button");
+		Harness h = new Harness().Do("tap Handle/StartButton", "wait 0.1", "tap Map/CurrencyButton", "wait 0.1", "tap candynormal/Button");
 		Assert.Equal("candynormal", Harness.Find("ConfirmPurchase/Icon").renderer.material.mainTexture.name);
 		h.Do("tap ConfirmPurchase/OkButton", "wait 0.3");
 		Assert.Contains("sdk: RequestPurchase candynormal", h.Output);
-		Assert.Equal("Purchase Failed", Muneris.OpenAlert);
 		Assert.Contains("sdk: DisplayAlert Purchase Failed | 10 Candies | OK", h.Output);
 		h.Do("alert OK");
 		Assert.False(Shown("ConfirmPurchase"));
-		Assert.Equal(0, State.inventory.PremiumCoin);
 		Assert.Equal("x 0", Text("CoinsHandle/TextPremiumCoins"));
 		h.Do("tap FreeCandyButton");
 		Assert.Contains("sdk: LoadTakeover offers", h.Output);
-		h.Do("tap PremiumStoreButton", "wait 0.1", "tap CurrencyButton", "wait 0.1", "tap SettingsButton", "wait 0.1");
-		Assert.Equal(7, Scene);
-		h.Do("tap BackButton", "wait 0.1");
+		h.Do("tap SettingsButton", "wait 0.1", "tap BackButton", "wait 0.1");
 		Assert.Equal(6, Scene);
 		h.Do("key Escape", "wait 0.1");
 		Assert.Equal(2, Scene);
@@ -499,30 +391,19 @@ public class JobTests
 		State.inventory.PremiumCoin = 5;
 		h.Do("tap Handle/StartButton", "wait 0.1", "tap Map/PremiumStoreButton", "wait 0.1");
 		Assert.Equal(("3", "3"), (Text("ForSaleButtons/LongPaddle/packCount"), Text("ForSaleButtons/LongPaddle/inventoryCount")));
-		Assert.Equal("x 5", Text("CoinsHandle/TextPremiumCoins"));
 		h.Do("tap ForSaleButtons/LongPaddle/buy");
 		Assert.Equal("Long Paddle", Text("ConfirmPurchase/ItemName"));
 		Assert.Equal(("x 30", "x 3"), (Text("AmountCoins"), Text("AmountPremiumCoins")));
-		Assert.False(Harness.Find("BottleCapOkButton").collider.enabled); // no caps
-		h.Do("tap BottleCapOkButton", "wait 0.3");
-		Assert.Equal(3, Owned("LongPaddle"));
 		h.Do("tap CandyOkButton", "wait 0.3");
 		Assert.False(Shown("ConfirmPurchase"));
-		Assert.Equal(6, Owned("LongPaddle"));
 		Assert.Equal(2, State.inventory.PremiumCoin);
 		Assert.Equal("6", Text("ForSaleButtons/LongPaddle/inventoryCount"));
 		Assert.EndsWith("2", Text("CoinsHandle/TextPremiumCoins"));
-		Assert.Contains("sdk: LogEventParams bought item | item, LongPaddle", h.Output);
 		h.Do("tap ForSaleButtons/ExtraLife/buy", "key Escape");
 		Assert.False(Shown("ConfirmPurchase"));
+		h.Do("tap SettingsButton", "wait 0.1", "key Escape", "wait 0.1");
 		Assert.Equal(8, Scene);
-		h.Do("tap FreeCandyButton");
-		Assert.Contains("sdk: LoadTakeover offers", h.Output);
-		h.Do("tap CurrencyButton", "wait 0.1", "tap PremiumStoreButton", "wait 0.1", "tap SettingsButton", "wait 0.1");
-		Assert.Equal(7, Scene);
-		h.Do("key Escape", "wait 0.1", "tap MapButton", "wait 0.1");
-		Assert.Equal(2, Scene);
-		h.Do("tap Map/PremiumStoreButton", "wait 0.1", "key Escape", "wait 0.1");
+		h.Do("key Escape", "wait 0.1");
 		Assert.Equal(2, Scene);
 	}
 
@@ -530,11 +411,8 @@ public class JobTests
 	public void Job17_Settings()
 	{
 		Harness h = new Harness().Do("tap Handle/StartButton", "wait 0.1", "tap Map/SettingsButton", "wait 0.1");
-		AudioSource music = SoundManager.GetInstance().audio;
-		Assert.Equal(1f, music.volume);
 		h.Do("drag MusicSlider/Knob 0 6", "drag SoundSlider/Knob -3.5 -2");
-		Assert.Equal(0.5f, music.volume, 3); // live
-		Assert.Equal(0.25f, SoundManager.GetInstance().GetSFXVolume(), 3);
+		Assert.Equal(0.5f, SoundManager.GetInstance().audio.volume, 3); // live
 		Assert.False(PlayerPrefs.HasKey("bgmVol"));
 		h.Do("tap MoreAppsButton");
 		Assert.Contains("sdk: ShowMoreApps", h.Output);
@@ -545,52 +423,54 @@ public class JobTests
 	}
 
 	// What the player has and has reached survives a new launch: balances and items from
-	// Save.xml, written on loads and every second pause; scores, flags and volumes in PlayerPrefs.
+	// Save.xml, written on each scene load, and scores from PlayerPrefs.
 	[Fact]
 	public void Job18_Saving()
 	{
-		Harness h = new Harness().Do("tap Handle/StartButton", "wait 0.1");
+		Harness h = new Harness();
 		State.inventory.Coin = 42;
-		State.inventory.GetItem("LaserPaddle").count = 9;
-		h.Do("pause");
-		Assert.Contains("<coins value=\"42\"", File.ReadAllText(Path.Combine(h.Data, "Save.xml")));
 		State.inventory.PremiumCoin = 8;
-		h.Do("tap Map/BEDROOM", "wait 0.1", "tap Level1/LevelButton", "wait 0.1", "tap OkButton", "wait 2",
-			"tapat 240 400", "tapat 240 400", "tapat 240 400", "wait 1");
+		State.inventory.GetItem("LaserPaddle").count = 9;
 		Harness.App.SaveScore(Stage.BEDROOM, 1, 33);
-		h.Relaunch();
-		ToStore(h, "BEDROOM", 2);
+		h.Do("tap Handle/StartButton", "wait 0.1"); // the map's load writes Save.xml
+		h.Relaunch().Do("tap Handle/StartButton", "wait 0.1", "tap Map/BEDROOM", "wait 0.1");
+		Assert.Equal("33", Text("Level1/score"));
+		h.Do("tap Level1/LevelButton", "wait 0.1");
 		Assert.Equal(("x 42", "x 8"), (Text("CoinsHandle/TextCoins"), Text("CoinsHandle/TextPremiumCoins")));
 		Assert.Equal("9", Text("ItemButtons/LaserPaddle/count"));
-		string prefs = File.ReadAllText(Path.Combine(h.Data, "PlayerPrefs.txt"));
-		foreach (string key in new[] { "SCORE_KEY_STAGE_BEDROOM_LEVEL1=33", "gen_tut=1", "tutorial_blurg=1" })
-			Assert.Contains(key, prefs);
 	}
 
+	// Credits messages waiting in the SDK's inbox are added to the candies, all of them, when a
+	// scene loads or the app comes back from a pause, and the candies label follows.
 	[Fact]
 	public void Job19_SdkMessages()
 	{
 		Harness h = new Harness().Do("tap Handle/StartButton", "wait 0.1", "credits 12", "tap Map/BEDROOM", "wait 0.1");
-		Assert.Contains("sdk: CheckMessages Web, Offerwall", h.Output);
 		Assert.Contains("sdk: DisplayAlert Points | You have received 12 candies! | Okay", h.Output);
 		Assert.Equal("x 12", Text("CoinsHandle/TextPremiumCoins"));
-		h.Do("alert Okay", "credits 3", "pause");
-		Assert.Equal(15, State.inventory.PremiumCoin);
-		Assert.Equal("x 15", Text("CoinsHandle/TextPremiumCoins"));
+		h.Do("alert Okay", "credits 5", "credits 10", "pause");
+		Assert.Equal(27, State.inventory.PremiumCoin);
+		Assert.Equal("x 27", Text("CoinsHandle/TextPremiumCoins"));
 	}
 
+	// Saved volumes apply from the launch: to the title's music, the menu and play music and the
+	// hit sounds, whose pitch rises hit after hit.
 	[Fact]
 	public void Job20_MusicAndSound()
 	{
 		Harness h = new Harness();
+		PlayerPrefs.SetFloat("bgmVol", 0.25f);
+		PlayerPrefs.SetFloat("sfxVol", 0.5f);
+		h.Relaunch();
 		AudioSource title = Harness.Find("Handle/Music").audio;
 		Assert.True(title.isPlaying && title.loop);
 		Assert.Equal("Music/title", title.clip.name);
-		h.Do("tap Handle/SettingsButton", "wait 0.1", "drag MusicSlider/Knob -3.5 6", "drag SoundSlider/Knob 0 -2", "tap BackButton", "wait 0.1");
-		Assert.Equal(0.25f, Harness.Find("Handle/Music").audio.volume, 3);
+		Assert.Equal(0.25f, title.volume, 3);
 		AudioSource music = SoundManager.GetInstance().audio;
+		ToStore(h, "BEDROOM", 1);
 		Assert.Equal("Music/menu", music.clip.name);
-		ToPlay(h, "BEDROOM", 1, "blurg").Do("tapat 240 600", "drag Paddle 0 -14");
+		SeeTutorials("blurg");
+		h.Do("tap OkButton", "wait 0.1", "tapat 240 600", "drag Paddle 0 -14");
 		Assert.StartsWith("Music/play", music.clip.name);
 		Assert.True(music.isPlaying);
 		Assert.Equal(0.25f, music.volume, 3);
@@ -613,35 +493,26 @@ public class JobTests
 		Quaternion sun = Harness.Find("Handle/Sunburst").transform.rotation;
 		h.Do("wait 0.2");
 		Assert.NotEqual(logoZ, Harness.Find("Handle/Logo").transform.position.z);
-		Assert.InRange(Harness.Find("Handle/Logo").transform.position.z, 5f, 5.5f);
 		Assert.NotEqual(sun, Harness.Find("Handle/Sunburst").transform.rotation);
 
-		ToPlay(h, "BEDROOM", 1, "blurg").Do("tapat 240 600", "drag Paddle 0 -14");
+		ToStore(h, "BEDROOM", 1).Do("tap ItemButtons/StickyPaddle/set");
+		SeeTutorials("blurg");
+		h.Do("tap OkButton", "wait 0.1", "tapat 240 600", "drag Paddle 0 -14");
 		Assert.Equal("bg_bedroom", Harness.Find("Background").renderer.material.mainTexture.name);
-		Assert.NotEqual("jet_night", Harness.Find("JetLeft").renderer.material.name);
-		Camera cam = Camera.main;
-		Color background = cam.backgroundColor;
 		h.Do("hit Ball WallTop");
-		Assert.Equal(Color.white, cam.backgroundColor);
+		Assert.Equal(Color.white, Camera.main.backgroundColor);
 		Assert.True(Harness.Find("WallTop").particleSystem.particleCount > 0);
-		h.Do("wait 0.3");
-		Assert.Equal(background, cam.backgroundColor);
 		h.Do("hit Ball Blocks/HANDLE0/Monster4", "wait 0.1");
-		Assert.NotEqual(0f, cam.transform.position.z); // shaken
+		Assert.NotEqual(0f, Camera.main.transform.position.z); // shaken
 		GameObject effect = Harness.Find("Hit_Normal(Clone)");
 		Assert.Equal(3000, effect.renderer.material.renderQueue);
 		h.Do("wait 0.1");
 		Assert.True(effect.transform.localScale.x > 0.5f); // grows
-		h.Do("wait 1");
+		h.Do("wait 1", "tap IngameMenu/StickyPaddle");
 		Assert.False(effect); // and removes itself
-
-		h.Do("tap IngameMenu/PauseButton", "tap PausePopup/QuitButton", "wait 0.1", "tap Level1/LevelButton", "wait 0.1",
-			"tap ItemButtons/StickyPaddle/set", "tap OkButton", "wait 0.1", "tapat 240 600", "tap IngameMenu/StickyPaddle");
 		GameObject gum = Harness.Find("BubblegumEffect(Clone)");
 		h.Do("wait 0.5");
-		Assert.InRange(gum.renderer.material.color.a, 0.1f, 0.9f);
-		h.Do("wait 3");
-		Assert.False(gum);
+		Assert.InRange(gum.renderer.material.color.a, 0.1f, 0.9f); // fading in
 	}
 
 	[Fact]

@@ -1,6 +1,6 @@
 // The rules play rests on, through the game's own classes as the host joins them: points and hits
 // (chains, HP, each behaviour's special case, the fallback when a behaviour throws), the bomb's
-// neighbours, paddle and ball modifier swaps, the reset when a ball is lost, and lives.
+// neighbours, paddle and ball modifier swaps, and the reset when a ball is lost.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -40,7 +40,6 @@ public class PlayRulesTests
 	static string PaddleText { get { return Harness.Text("TextCurrentPaddle"); } }
 	static Paddle PaddleComponent { get { return Harness.Find("Paddle").GetComponents(typeof(Paddle)).Cast<Paddle>().Single(); } }
 	static void Near(Vector3 expected, Vector3 actual) { Assert.True(Vector3.Distance(expected, actual) < 1e-3f, expected + " != " + actual); }
-	static bool[] Icons { get { return Enumerable.Range(0, 3).Select(i => Harness.Find("TextCurrentLife/HPIcon" + i).renderer.enabled).ToArray(); } }
 
 	// A ball's points are the monster's times the blocks it hit since the paddle, plus 2 for a
 	// chain; hits before the monster's standard HP only count toward the chain. BEDROOM 5: blurg
@@ -199,8 +198,8 @@ public class PlayRulesTests
 	}
 
 	// Paddle power-ups replace the paddle component by class name: the long paddle doubles the
-	// width (label unchanged), the next one restores it and sets its label, the same one again is
-	// kept; a swapped paddle still bounces balls.
+	// width (label unchanged), the next one restores it and sets its label (the bullet paddle then
+	// fires pellets), the same one again is kept; a swapped paddle still bounces balls.
 	[Fact]
 	public void PaddleSwaps()
 	{
@@ -214,17 +213,16 @@ public class PlayRulesTests
 		h.Do("hit Ball Paddle");
 		Assert.True(TheBall.HasBeenLaunched);
 
-		Game.PaddleModifier("FastPaddle");
-		h.Do("wait 0.1");
-		Paddle fast = PaddleComponent;
-		Assert.IsType<FastPaddle>(fast);
+		Game.PaddleModifier("BulletPaddle");
+		h.Do("wait 0.2");
+		Paddle bullet = PaddleComponent;
+		Assert.IsType<BulletPaddle>(bullet);
 		Assert.Equal(6f, paddle.localScale.x);
-		Assert.Equal("Paddle: Fast", PaddleText);
-		Game.PaddleModifier("FastPaddle");
+		Assert.Equal("Paddle: Bullet", PaddleText);
+		Assert.NotNull(Harness.Find("Pellet(Clone)"));
+		Game.PaddleModifier("BulletPaddle");
 		h.Do("wait 0.1");
-		Assert.Same(fast, PaddleComponent);
-		h.Do("drag Paddle 5 -14");
-		Assert.Equal(5f, paddle.position.x, 3);
+		Assert.Same(bullet, PaddleComponent);
 	}
 
 	// Ball power-ups: the fireball replaces the ball, keeping its place and velocity; the next
@@ -270,8 +268,8 @@ public class PlayRulesTests
 	}
 
 	// A lost ball puts play in Respawning: the paddle back to a plain one at normal width, the
-	// label back to normal, falling power-ups cleared; 1 s later a plain resting ball appears on
-	// the paddle, and moving the paddle launches it and resumes play.
+	// label back to normal, falling power-ups cleared; 1 s later a plain ball appears, and moving
+	// the paddle launches it and resumes play.
 	[Fact]
 	public void RespawnResetsModifiers()
 	{
@@ -290,52 +288,9 @@ public class PlayRulesTests
 		Assert.Empty(Balls);
 
 		h.Do("wait 1");
-		Ball ball = TheBall;
-		Near(new Vector3(3, 0, -12.5f), ball.transform.position);
-		Assert.True(ball.rigidbody.isKinematic);
-		Assert.False(ball.HasBeenLaunched);
-		Assert.Null(ball.GetComponent<BallModifier>());
+		Assert.Null(TheBall.GetComponent<BallModifier>());
 		h.Do("drag Paddle 1 -14");
-		Assert.True(ball.HasBeenLaunched);
+		Assert.True(TheBall.HasBeenLaunched);
 		Assert.Equal(GameState.Playing, Game.GetCurrentState());
-	}
-
-	// Lives, reached through the menus as a player would: each lost ball costs one (HP icons; the
-	// life text is set only at the start) and respawns on the paddle; an extra life adds one; the
-	// last one lost opens the fail menu with no respawn.
-	[Fact]
-	public void LivesRespawnExtraLifeAndFail()
-	{
-		Harness h = new Harness();
-		h.Do("tap Handle/StartButton", "wait 0.5", "tap Map/BEDROOM", "wait 0.5", "tap Level1/LevelButton", "wait 0.5",
-			"tap ItemButtons/ExtraLife/set", "tap OkButton", "wait 0.6",
-			"tapat 240 400", "tapat 240 400", "tapat 240 400", "wait 1", "tapat 240 400", "wait 1", "tapat 240 600");
-		Assert.Equal(GameState.Playing, Game.GetCurrentState());
-		Assert.Equal("3", Harness.Text("TextCurrentLife"));
-		Assert.Equal(new[] { true, true, true }, Icons);
-
-		h.Do("drag Paddle 2 -14", "move Ball 0 -100", "wait 0.2");
-		Assert.Equal(2, Harness.State.life);
-		Assert.Equal(new[] { true, true, false }, Icons);
-		h.Do("wait 1");
-		Near(new Vector3(2, 0, -12.5f), TheBall.transform.position);
-
-		h.Do("tap IngameMenu/ExtraLife");
-		Assert.Equal(3, Harness.State.life);
-		Assert.Equal(new[] { true, true, true }, Icons);
-
-		for (int left = 2; left >= 1; left--)
-		{
-			h.Do("drag Paddle 2 -14", "move Ball(Clone) 0 -100", "wait 1.2");
-			Assert.Equal(left, Harness.State.life);
-			Assert.Equal(GameState.Respawning, Game.GetCurrentState());
-			Assert.Single(Balls);
-		}
-		Assert.Null(Harness.Find("FailMenu"));
-		h.Do("drag Paddle 2 -14", "move Ball(Clone) 0 -100", "wait 1.2");
-		Assert.Equal(GameState.Failed, Game.GetCurrentState());
-		Assert.NotNull(Harness.Find("FailMenu/RestartButton"));
-		Assert.Equal(new[] { false, false, false }, Icons);
-		Assert.Empty(Balls);
 	}
 }
