@@ -501,9 +501,9 @@ public class JobTests
 		Assert.Equal("bg_bedroom", Harness.Find("Background").renderer.material.mainTexture.name);
 		h.Do("hit Ball WallTop");
 		Assert.Equal(Color.white, Camera.main.backgroundColor);
+		Assert.NotEqual(0f, Camera.main.transform.position.z); // shaken
 		Assert.True(Harness.Find("WallTop").particleSystem.particleCount > 0);
 		h.Do("hit Ball Blocks/HANDLE0/Monster4", "wait 0.1");
-		Assert.NotEqual(0f, Camera.main.transform.position.z); // shaken
 		GameObject effect = Harness.Find("Hit_Normal(Clone)");
 		Assert.Equal(3000, effect.renderer.material.renderQueue);
 		h.Do("wait 0.1");

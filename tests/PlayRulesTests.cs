@@ -52,6 +52,8 @@ public class PlayRulesTests
 		Assert.Equal(5, Score);
 		Assert.Equal("5", Harness.Text("TextCurrentPoints"));
 		Assert.True(Defeated(0, 4));
+		h.Do("hit Ball " + Cell(0, 4));
+		Assert.Equal(5, Score); // a defeated monster takes no more hits while it wobbles
 
 		h.Do("hit Ball " + Cell(1, 4), "wait 1");
 		Assert.Equal(5, Score); // first of two hits: no points, no wobble, no fall
