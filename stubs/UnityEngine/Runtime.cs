@@ -10,7 +10,7 @@ namespace UnityEngine
 	internal static class Runtime
 	{
 		static readonly List<GameObject> objects = new List<GameObject>();
-		static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
+		static readonly List<Object> destroyQueue = new List<Object>();
 		static readonly List<Invocation> invokes = new List<Invocation>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
@@ -197,7 +197,7 @@ namespace UnityEngine
 				}
 		}
 
-		internal static void QueueDestroy(Object obj) { destroyQueue.Add(new KeyValuePair<Object, float>(obj, Time.time)); }
+		internal static void QueueDestroy(Object obj) { destroyQueue.Add(obj); }
 		internal static void DestroyNow(Object obj)
 		{
 			if (obj.destroyed)
@@ -322,10 +322,10 @@ namespace UnityEngine
 		}
 		internal static void EndOfFrame()
 		{
-			foreach (KeyValuePair<Object, float> entry in destroyQueue.FindAll(entry => entry.Value <= Time.time))
+			foreach (Object obj in destroyQueue.ToArray())
 			{
-				destroyQueue.Remove(entry);
-				DestroyNow(entry.Key);
+				destroyQueue.Remove(obj);
+				DestroyNow(obj);
 			}
 			if (pendingLevel >= 0)
 			{
