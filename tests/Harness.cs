@@ -39,8 +39,24 @@ public class Harness
 		return this;
 	}
 
+	// Title -> map -> a stage's level selection.
+	public Harness ToLevels(string stage)
+	{
+		return Do("tap Handle/StartButton", "wait 0.1", "tap Map/" + stage, "wait 0.1");
+	}
+
+	// Marks the general tutorial and these monsters' introductions as seen.
+	public static void SeeTutorials(params string[] monsters)
+	{
+		PlayerPrefs.SetInt("gen_tut", 1);
+		foreach (string monster in monsters)
+			PlayerPrefs.SetInt("tutorial_" + monster, 1);
+	}
+	public static readonly string[] AllMonsters = { "blurg", "gristlely", "jellyjug", "stickyicky", "crustychops", "bigblurg", "ghoulish", "boogerboss" };
+
 	public string Output { get { return Printed.ToString(); } }
 	public static GameObject Find(string path) { return GameObject.Find(path); }
+	public static bool Shown(string path) { return GameObject.Find(path) != null; }
 	public static string Text(string path)
 	{
 		GameObject go = GameObject.Find(path);

@@ -7,27 +7,19 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Harness;
 using Object = UnityEngine.Object;
 
 public class JobTests
 {
-	static bool Shown(string path) { return GameObject.Find(path) != null; }
-	static string Text(string path) { return Harness.Text(path); }
 	static int Scene { get { return Application.loadedLevel; } }
-	static Database.SaveState State { get { return Harness.State; } }
 	static int Lives() { return Enumerable.Range(0, 3).Count(i => GameObject.Find("HPIcon" + i).renderer.enabled); }
 	static Ball TheBall() { return (Ball)Object.FindObjectOfType(typeof(Ball)); }
 
-	// Marks the general tutorial and these monsters' introductions as seen.
-	static void SeeTutorials(params string[] monsters)
-	{
-		PlayerPrefs.SetInt("gen_tut", 1);
-		foreach (string m in monsters) PlayerPrefs.SetInt("tutorial_" + m, 1);
-	}
 	// Title -> map -> stage -> level: the item store before play.
 	static Harness ToStore(Harness h, string stage, int level)
 	{
-		return h.Do("tap Handle/StartButton", "wait 0.1", "tap Map/" + stage, "wait 0.1", "tap Level" + level + "/LevelButton", "wait 0.1");
+		return h.ToLevels(stage).Do("tap Level" + level + "/LevelButton", "wait 0.1");
 	}
 	// A level in play, waiting for the tap to start, its tutorials already seen.
 	static Harness ToPlay(Harness h, string stage, int level, params string[] monstersSeen)
@@ -348,7 +340,7 @@ public class JobTests
 	{
 		Harness h = new Harness().Do("tap Handle/StartButton", "wait 0.1", "tap Map/EndlessModeButton", "wait 0.1");
 		Assert.Equal(5, Scene);
-		SeeTutorials("blurg", "gristlely", "jellyjug", "stickyicky", "crustychops", "bigblurg", "ghoulish", "boogerboss");
+		SeeTutorials(AllMonsters);
 		h.Do("tap OkButton", "wait 0.1", "tapat 240 600", "drag Paddle 0 -14");
 		Assert.Equal("jet_night", Harness.Find("JetLeft").renderer.material.name);
 		ClearRoom(h);

@@ -21,9 +21,7 @@ public class PlayRulesTests
 		Harness h = new Harness();
 		Harness.App.StageName = stage;
 		Harness.App.Level = level;
-		PlayerPrefs.SetInt("gen_tut", 1);
-		foreach (string m in new[] { "blurg", "gristlely", "jellyjug", "stickyicky", "crustychops", "bigblurg", "ghoulish", "boogerboss" })
-			PlayerPrefs.SetInt("tutorial_" + m, 1);
+		Harness.SeeTutorials(Harness.AllMonsters);
 		Application.LoadLevel(4);
 		h.Do("wait 0.1", "tapat 240 600");
 		Assert.Equal(GameState.Playing, Game.GetCurrentState());

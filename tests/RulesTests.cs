@@ -6,6 +6,7 @@ using System.Linq;
 using System.Xml;
 using UnityEngine;
 using Xunit;
+using static Harness;
 
 public class RulesTests
 {
@@ -19,13 +20,7 @@ public class RulesTests
 	}
 
 	static Inventory.InventoryItem Owned(string name) { return Harness.State.inventory.GetItem(name); }
-	static bool Shown(string path) { return GameObject.Find(path) != null; }
 	static string SaveFile(Harness h) { return File.ReadAllText(Path.Combine(h.Data, "Save.xml")); }
-	// Title -> map -> a stage's level selection.
-	static Harness ToLevels(Harness h, string stage)
-	{
-		return h.Do("tap Handle/StartButton", "wait 0.1", "tap Map/" + stage, "wait 0.1");
-	}
 
 	// Level n opens once level n-1 of the same stage has any score (0 counts, -1 is none); a
 	// stage's level 1 opens once the previous stage's threshold level (10, 15, 20) is scored.
@@ -157,7 +152,7 @@ public class RulesTests
 	{
 		Harness h = new Harness();
 		Owned("BallModMultiball").count = 0; // all used up
-		ToLevels(h, "BEDROOM").Do("tap Level1/LevelButton", "wait 0.1", "tap ItemButtons/LongPaddle/set", "tap ItemButtons/BallModMultiball/set");
+		h.ToLevels("BEDROOM").Do("tap Level1/LevelButton", "wait 0.1", "tap ItemButtons/LongPaddle/set", "tap ItemButtons/BallModMultiball/set");
 		Assert.Equal("", Harness.Text("GameItemButtons/Button1/count"));
 		Owned("LongPaddle").count = 2; // two more bought
 		h.Do("tap ItemButtons/LongPaddle/set", "tap ItemButtons/ExtraLife/set");
@@ -218,7 +213,7 @@ public class RulesTests
 	{
 		Harness h = new Harness();
 		for (int level = 1; level <= 9; level++) Harness.App.SaveScore(Stage.BEDROOM, level, 10);
-		ToLevels(h, "BEDROOM");
+		h.ToLevels("BEDROOM");
 		Assert.False(Shown("RateUs"));
 		Harness.App.SaveScore(Stage.BEDROOM, 10, 10);
 		h.Do("key Escape", "wait 0.1", "tap Map/BEDROOM", "wait 0.1", "tap RateUs/NotNowButton", "wait 0.1");
@@ -235,7 +230,7 @@ public class RulesTests
 		}
 		h.Do("tap RateUs/NeverButton", "wait 0.1");
 		h.Relaunch(); // the count starts over, and level 11 is open: only the flag keeps it away
-		ToLevels(h, "BEDROOM");
+		h.ToLevels("BEDROOM");
 		Assert.False(Shown("RateUs"));
 	}
 
