@@ -49,10 +49,7 @@ public static partial class Scenes
 		// The view is x -21..21, z -35..35: HUD on top, the grid (z 10.5-22), the paddle at z -14,
 		// the menu below MENU_UPPERBOUND (-17.26); a lost ball leaves it at the bottom.
 		Camera camera = MainCamera(0, 50, 0, 35);
-		// Spring settings that settle at 30 frames a second (the defaults, applied each frame, diverge).
-		ScreenShaker shaker = Add<ScreenShaker>(camera.gameObject);
-		shaker.Drag = 0.4f;
-		shaker.Elasticity = 6f;
+		Add<ScreenShaker>(camera.gameObject);
 		Add<ScreenFlash>(camera.gameObject);
 		Add<ScreenCaptureManager>(Obj("ScreenCaptureManager", null, 0, 0, 0));
 

@@ -73,8 +73,9 @@ public class AppManager : MonoBehaviour {
 
 		numPaused++;
 		
-		// Saves on every second call only: as the count goes 1, 2, 3, 4, SaveData runs on 2 and 4.
-		if ( numPaused % 2 == 0 ) {
+		// Saves on the pause of each pause and resume pair: as the count goes 1, 2, 3, 4, SaveData
+		// runs on 1 and 3, before the system may end the paused app.
+		if ( numPaused % 2 == 1 ) {
 			SaveData();
 		}
 	}

@@ -1,5 +1,5 @@
 /*
- * Base for powerups that change how the ball behaves. OnPickup first ends any modifier on the
+ * Base for powerups that change how the ball behaves. OnPickup first ends any other modifier on the
  * Player-tagged ball. It then finds the ball by name, adds the component whose type name is the
  * pickup class name without "BallMod", calls its Execute and updates the ball label. Subclasses
  * spawn replacement balls through InstantiatePrefab from Resources. By default, OnFinish spawns a
@@ -68,7 +68,9 @@ public abstract class BallModifier : Powerup {
 		}
 		
 		((TextMesh)GameObject.Find("TextCurrentPaddle").GetComponent(typeof(TextMesh))).text = "Ball: Normal";
-		// Destroys the whole game object, not just this component.
+		// Destroys the whole game object, not just this component, and hides it at once so that
+		// lookups by name or tag in this frame find the new ball.
+		gameObject.active = false;
 		Destroy(gameObject);
 	}
 		
@@ -85,8 +87,8 @@ public abstract class BallModifier : Powerup {
 		}
 		
 		BallModifier modifier = ball.GetComponent(typeof(BallModifier)) as BallModifier; 
-		if ( modifier ) {		
-			// Ends the current ball's modifier before the new one is added.
+		if ( modifier && modifier.GetType().Name != className ) {		
+			// Ends the current ball's modifier before the new one is added; the same one is kept.
 			modifier.OnFinish();
 			Debug.Log("destroying ballmodif: " + modifier.name);
 		}

@@ -245,7 +245,7 @@ public class BreakoutDatabase : Database
         output += "\n";
         output += "</save>\n";
 
-        FileStream fs = new FileStream(Application.persistentDataPath + "/Save.xml", FileMode.OpenOrCreate, FileAccess.Write);
+        FileStream fs = new FileStream(Application.persistentDataPath + "/Save.xml", FileMode.Create, FileAccess.Write);
 
         StreamWriter writer = new StreamWriter(fs);
         writer.Write(output);

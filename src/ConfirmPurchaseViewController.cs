@@ -95,6 +95,9 @@ public class ConfirmPurchaseViewController : UIViewController {
 	void SetPurchaseButtons(string itemName)
 	{
 		Inventory.InventoryItem item = AppManager.GetInstance().GetDatabase().store.GetItem(itemName);
+		// Buttons disabled for an earlier item start enabled again.
+		ThreeDUIButton.enableButton(candyOkButton);
+		ThreeDUIButton.enableButton(bottleCapOkButton);
 		
 		// An item with no coin price sells only for candies: the coin price is hidden, the candy
 		// price moves to singleCurrencyCandyX, the candy button takes the long texture and width,

@@ -21,6 +21,8 @@ public class GameManager : MonoBehaviour
 	private GameState currentState = GameState.NotStarted;
 	private Block[] allBlocks;
 	private Ball[] allBalls;
+	// Whether the completed level goes on to the map; set when the level completes.
+	private bool loadMap = false;
 	private static TextMesh textPoints = null;
     private static TextMesh textLife = null;
 	
@@ -187,7 +189,7 @@ public class GameManager : MonoBehaviour
                 {
                     AppManager.GetInstance().SaveEndlessModeScore(saveState.score);
                 }
-				Restart(AppManager.GetInstance().Level >= 20);
+				Restart(loadMap);
 			}
 			break;
         case GameState.Respawning:
@@ -278,7 +280,7 @@ public class GameManager : MonoBehaviour
 		case GameState.Completed:
 			Debug.Log("game COMPLETED");
 			audio.PlayOneShot (StartSound);
-            bool loadMap = false;
+            loadMap = false;
             if (AppManager.GetInstance().IsEndlessMode())
             {
                 //endless mode
@@ -510,7 +512,7 @@ public class GameManager : MonoBehaviour
         if (player == null)
             return;
         BallModifier b = player.GetComponent(typeof(BallModifier)) as BallModifier;
-        if (b)
+        if (b && b.GetType().Name != className)
         {
             b.OnFinish();
             Debug.Log("destroying ballmodif: " + b.name);

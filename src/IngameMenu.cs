@@ -85,7 +85,7 @@ public class IngameMenu : UIViewController
 			if( player == null ) return;
 			
 			BallModifier ballModScript = (BallModifier)player.GetComponent( typeof(BallModifier) );
-			if( ballModScript ) ballModScript.OnFinish();
+			if( ballModScript && ballModScript.GetType().Name != ballModi ) ballModScript.OnFinish();
 			
 			GameObject ball = GameObject.Find( "Ball" );
 			if( ball == null ) ball = GameObject.Find( "Ball(Clone)" );

@@ -92,7 +92,7 @@ public class Inventory {
             storedItems.Find((obj) =>
             {
                 return obj.name == item.name;
-            }).count++;
+            }).count += item.count;
         }
         catch
         {

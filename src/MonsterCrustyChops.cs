@@ -1,5 +1,6 @@
 /*
- * Makes the monster vulnerable from one side only, playing a hit effect for each contact point.
+ * Makes the monster vulnerable from one side only, playing a hit effect for each contact point up
+ * to the first that lands a hit.
  */
 using UnityEngine;
 
@@ -17,6 +18,7 @@ public class MonsterCrustyChops : Monster.RoomMonsterBehaviour
 				if( contact.point.z > behaviour.transform.position.z )
 				{
 					base.OnHit(monster, behaviour, collision, defeatPoints);
+					break;
 				}
 			}
 		}

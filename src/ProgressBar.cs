@@ -1,6 +1,6 @@
 /*
- * Slides the bar along x from origX toward destX over three seconds and shows the share of that
- * distance covered as a loading percentage.
+ * Slides the bar along x from origX toward destX over three seconds, stopping at destX, and shows
+ * the share of that distance covered as a loading percentage.
  */
 using UnityEngine;
 
@@ -32,7 +32,7 @@ public class ProgressBar : MonoBehaviour
 
 	void Update() {
 		float newPos = myTransform.position.x;
-		myTransform.position = new Vector3(newPos + (Time.deltaTime * speed), origY, origZ);
+		myTransform.position = new Vector3(Mathf.Min(newPos + (Time.deltaTime * speed), destX), origY, origZ);
 		// Reads the position from before this frame's move, so the text trails the bar by a frame;
 		// with origX 0 and destX 2, x at 1 shows 50%.
 		loadingProgress.text = "Loading... " + Mathf.RoundToInt(Mathf.Abs((newPos - origX) / (destX - origX)) * 100) + "%";

@@ -15,7 +15,7 @@ public class ScreenShaker : MonoBehaviour
 	private void Start()
 	{
 		// The spring rests at zero on x and z, not at this start value. With Elasticity 200, x at
-		// 0.1 and no velocity, one frame subtracts 20 from velocity.x.
+		// 0.1 and no velocity, one frame of 1/30 s subtracts 20/30 from velocity.x.
 		position = transform.position;
 	}
 	
@@ -23,10 +23,10 @@ public class ScreenShaker : MonoBehaviour
 	{
 		// The velocity imparted is proportional to how far away we are
 		// from our original position ("stretching" a spring or rubber band).
-		// The equation is V = V - K1*X - K2*V (K1 = elasticity, K2 = drag)
+		// The equation is V = V - (K1*X + K2*V) * dt (K1 = elasticity, K2 = drag)
 		// Where X is the stretch spring amount
-		velocity.x -= position.x * Elasticity + velocity.x * Drag;
-		velocity.z -= position.z * Elasticity + velocity.z * Drag;
+		velocity.x -= (position.x * Elasticity + velocity.x * Drag) * Time.deltaTime;
+		velocity.z -= (position.z * Elasticity + velocity.z * Drag) * Time.deltaTime;
 		
 		// The velocity directly dictates how far away we get
 		position.x += velocity.x * Time.deltaTime;

@@ -209,7 +209,7 @@ public class StoreViewController : UIViewController
 					i.count = 0;
 				}
 				
-				trans.Find("count").GetComponent<TextMesh>().text =""+0;
+				trans.Find("count").GetComponent<TextMesh>().text =""+i.count;
 				return;
 			}
 		}
@@ -343,9 +343,11 @@ public class StoreViewController : UIViewController
 	public override void Update()
 	{
 		base.Update();
-        // Escape, which is also the Android back key in Unity, loads scene 3.
+        // Escape, which is also the Android back key in Unity, saves the equipped items and loads
+        // scene 3.
         if (Input.GetKeyUp (KeyCode.Escape))
         {
+        	SaveItems();
         	Application.LoadLevel(3);
         }
 	}
@@ -585,6 +587,7 @@ public class ThreeDUIButton : UIViewController
 	private Color keyUpColor = new Color(0.5f,0.5f,0.5f,1.0f);
 	private Color keyDownColor = new Color(0.3f,0.3f,0.3f,1.0f);
 	private Color disableColor = new Color(0.25f,0.25f,0.25f,1.0f);
+	private bool pressed = false;
 	
 	public override void OnTouchBegan(UITouch touch)
 	{
@@ -619,10 +622,15 @@ public class ThreeDUIButton : UIViewController
 				SoundManager.GetInstance().PlayClip("generic_button");
 			}
 		}
+		else if(pressed) // dragged off the button: it comes up, without the click
+		{
+			keyUp();
+		}
 	}
 	
 	private void keyDown()
 	{
+		pressed = true;
 		if(highlightedButton == null) // no highlight? Lets just darken the color
 		{
 			renderer.material.color = keyDownColor;
@@ -633,6 +641,7 @@ public class ThreeDUIButton : UIViewController
 	}
 	private void keyUp()
 	{
+		pressed = false;
 		// repeat of keydown
 		if(normalButton == null)
 		{
@@ -651,6 +660,15 @@ public class ThreeDUIButton : UIViewController
 	{
 		btn.collider.enabled = false;
 		btn.renderer.material.color = new Color(0.2f,0.2f,0.2f,1.0f);
+	}
+	
+	/// <summary>
+	/// Undoes disableButton, giving the button back its collider and the up colour.
+	/// </summary>
+	public static void enableButton(GameObject btn)
+	{
+		btn.collider.enabled = true;
+		btn.renderer.material.color = new Color(0.5f,0.5f,0.5f,1.0f);
 	}
 	
 }

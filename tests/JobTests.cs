@@ -134,8 +134,8 @@ public class JobTests
 		Assert.Equal(2, Scene);
 	}
 
-	// Level 10 played to the end opens the next stage and goes to the map; from the next launch
-	// the prompt comes up on the level selection.
+	// Level 10 played to the end opens the next stage and goes to the map, also at a tap during the
+	// level-complete display; from the next launch the prompt comes up on the level selection.
 	[Fact]
 	public void Job05_RateUs()
 	{
@@ -143,7 +143,7 @@ public class JobTests
 		for (int level = 1; level <= 9; level++) Harness.App.SaveScore(Stage.BEDROOM, level, 10);
 		ToPlay(h, "BEDROOM", 10).Do("tapat 240 600", "drag Paddle 0 -14");
 		ClearRoom(h);
-		h.Do("wait 2.5");
+		h.Do("tapat 240 600", "wait 0.1");
 		Assert.Equal(2, Scene);
 		Assert.True(Harness.Find("Map/LINEN").collider.enabled);
 		h.Relaunch().Do("tap Handle/StartButton", "wait 0.1", "tap Map/BEDROOM", "wait 0.1");
@@ -158,18 +158,18 @@ public class JobTests
 	[Fact]
 	public void Job06_ItemStore()
 	{
-		Harness h = ToStore(new Harness(), "BEDROOM", 1).Do("key Escape", "wait 0.1");
+		Harness h = ToStore(new Harness(), "BEDROOM", 1).Do("tap ItemButtons/LongPaddle/set");
+		Assert.Equal(("3", "0"), (Text("GameItemButtons/Button0/count"), Text("ItemButtons/LongPaddle/count")));
+		h.Do("key Escape", "wait 0.1");
 		Assert.Equal(3, Scene);
 		h.Do("tap Level1/LevelButton", "wait 0.1", "tap CurrencyButton", "wait 0.1");
 		Assert.Equal(6, Scene);
 		h.Do("key Escape", "wait 0.1");
-		Assert.Equal("3", Text("ItemButtons/LongPaddle/count"));
+		Assert.Equal(("3", "0"), (Text("GameItemButtons/Button0/count"), Text("ItemButtons/LongPaddle/count"))); // still equipped
 		h.Do("tap ItemButtons/StickyPaddle");
 		string description = Text("ItemDescription");
 		Assert.Contains("\n", description);
 		Assert.Equal(State.inventory.GetItem("StickyPaddle").description, description.Replace(" \n", " "));
-		h.Do("tap ItemButtons/LongPaddle/set");
-		Assert.Equal(("3", "0"), (Text("GameItemButtons/Button0/count"), Text("ItemButtons/LongPaddle/count")));
 		SeeTutorials("blurg");
 		h.Do("tap OkButton", "wait 0.1");
 		Assert.Equal(4, Scene);
@@ -420,11 +420,14 @@ public class JobTests
 	public void Job18_Saving()
 	{
 		Harness h = new Harness();
+		State.inventory.Coin = 4200;
+		h.Do("tap Handle/StartButton", "wait 0.1"); // the map's load writes Save.xml
 		State.inventory.Coin = 42;
 		State.inventory.PremiumCoin = 8;
 		State.inventory.GetItem("LaserPaddle").count = 9;
 		Harness.App.SaveScore(Stage.BEDROOM, 1, 33);
-		h.Do("tap Handle/StartButton", "wait 0.1"); // the map's load writes Save.xml
+		h.Do("tap Map/BEDROOM", "wait 0.1");
+		System.Xml.Linq.XDocument.Load(Path.Combine(h.Data, "Save.xml")); // no trailing bytes of the longer save
 		h.Relaunch().Do("tap Handle/StartButton", "wait 0.1", "tap Map/BEDROOM", "wait 0.1");
 		Assert.Equal("33", Text("Level1/score"));
 		h.Do("tap Level1/LevelButton", "wait 0.1");
@@ -494,6 +497,8 @@ public class JobTests
 		h.Do("hit Ball WallTop");
 		Assert.Equal(Color.white, Camera.main.backgroundColor);
 		Assert.NotEqual(0f, Camera.main.transform.position.z); // shaken
+		h.Do("wait 1.5");
+		Assert.InRange(Camera.main.transform.position.z, -0.01f, 0.01f); // and settled
 		Assert.True(Harness.Find("WallTop").particleSystem.particleCount > 0);
 		h.Do("hit Ball Blocks/HANDLE0/Monster4", "wait 0.1");
 		GameObject effect = Harness.Find("Hit_Normal(Clone)");

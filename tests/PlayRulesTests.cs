@@ -171,15 +171,19 @@ public class PlayRulesTests
 	}
 
 	// A bomb ball hits the 8 cells around the block it leaves (flat points, as no ball), cells
-	// beyond the grid's top row are skipped, farther cells untouched; then the bomb is spent.
+	// beyond the grid's top row are skipped, farther cells untouched; then the bomb is spent. The
+	// bomb ends a multiball, going to the ball that replaces it; the same bomb again is kept.
 	// BEDROOM 18: blurgs at 0,4 0,5 2,4 2,5; gristlely (2 HP) at 1,4.
 	[Fact]
 	public void BombballHitsNeighbours()
 	{
 		Harness h = Play(Stage.BEDROOM, 18);
+		Game.BallModifier("BallModMultiball");
 		Game.BallModifier("BallModBombball");
+		Game.BallModifier("BallModBombball");
+		h.Do("wait 0.1");
 		Assert.Equal("Ball: Bombball", PaddleText);
-		h.Do("hit Ball " + Cell(0, 5));
+		h.Do("hit Ball(Clone) " + Cell(0, 5));
 		Assert.Equal(1, Block(0, 4).GetHits());
 		Assert.True(Defeated(0, 4));
 		Assert.Equal(1, Block(1, 4).GetHits());
@@ -190,8 +194,8 @@ public class PlayRulesTests
 		Assert.Equal(5 + 5, Score);
 		Assert.Equal("Ball: Normal", PaddleText);
 
-		h.Do("wait 0.1", "hit Ball " + Cell(2, 4));
-		Assert.Null(Harness.Find("Ball").GetComponent<Bombball>());
+		h.Do("wait 0.1", "hit Ball(Clone) " + Cell(2, 4));
+		Assert.Null(Harness.Find("Ball(Clone)").GetComponent<Bombball>());
 		Assert.Equal(0, Block(2, 5).GetHits());
 		Assert.Equal(1, Block(1, 4).GetHits());
 		Assert.Equal(10 + 5 * 2 + 2, Score);

@@ -92,9 +92,8 @@ public class RulesTests
 		Assert.Equal(new[] { 600, 500, 400 }, app.GetEndlessModeScores());
 	}
 
-	// A new game owns 3 of each non-currency item and has nothing equipped; of the pause callbacks
-	// only every second one writes Save.xml; a removed item stays removed and the equipped items
-	// come back at launch.
+	// A new game owns 3 of each non-currency item and has nothing equipped; going to the background
+	// writes Save.xml; a removed item stays removed and the equipped items come back at launch.
 	[Fact]
 	public void SaveFileRoundTrip()
 	{
@@ -110,7 +109,7 @@ public class RulesTests
 		s.activeItems.Add(new Inventory.InventoryItem(fire.name, 2, fire.itemType, fire.image, fire.title,
 			fire.priceCoin, fire.pricePremiumCoin, fire.packContent, fire.probability, fire.description));
 		EngineHost.Pause(true);
-		Assert.False(File.Exists(Path.Combine(h.Data, "Save.xml")));
+		Assert.True(File.Exists(Path.Combine(h.Data, "Save.xml"))); // saved on going to the background
 		EngineHost.Pause(false);
 		h.Relaunch();
 		Assert.Null(Owned("FastPaddle"));
@@ -198,6 +197,7 @@ public class RulesTests
 		Assert.True(Shown("ConfirmPurchase/Or"));
 		Assert.Equal((4f, 6f), (candy.transform.localScale.x, candyPrice.localPosition.x));
 		Assert.Equal("purchase_short", candy.renderer.material.mainTexture.name);
+		Assert.True(candy.collider.enabled); // 3 candies held, enabled again
 		Assert.False(GameObject.Find("BottleCapOkButton").collider.enabled);
 
 		h.Do("tap CancelButton", "tap MapButton", "wait 0.1");
