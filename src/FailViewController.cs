@@ -60,14 +60,14 @@ public class FailViewController : UIViewController {
 			int[] scores = AppManager.GetInstance().GetEndlessModeScores();
 			for(int i = 0 ; i < scores.Length; i++){
 				
-				Transform tt = topScores.transform.Find("TopScores"+i);
+				Transform row = topScores.transform.Find("TopScores"+i);
 				Debug.Log("scores: i: "+i+" score: "+scores[i]);
 				// A row with a negative score is hidden; other rows read like "1. 250" for index 0
 				// with score 250. Each index needs a child named TopScores plus that index.
 				if(scores[i] >= 0){
-					tt.guiText.text = string.Concat(i+1,". ",scores[i]);
+					row.guiText.text = string.Concat(i+1,". ",scores[i]);
 				}else{
-					tt.gameObject.active = false;
+					row.gameObject.active = false;
 				}
 			}
 			

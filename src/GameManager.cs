@@ -84,9 +84,9 @@ public class GameManager : MonoBehaviour
         foreach (RoomMonsterEntry rme in room.monsters)
         {
             GameObject block = GameObject.Find("Blocks/" + "HANDLE" + rme.y + "/" + "Monster" + rme.x);
-            MonsterBlock mf = block.GetComponent(typeof(MonsterBlock)) as MonsterBlock;
-            mf.shouldBeVisible = true;
-            mf.SetMonster(rme.monster);
+            MonsterBlock monsterBlock = block.GetComponent(typeof(MonsterBlock)) as MonsterBlock;
+            monsterBlock.shouldBeVisible = true;
+            monsterBlock.SetMonster(rme.monster);
             block.renderer.material.mainTexture = Resources.Load("MonsterImages/" + rme.monster.image) as Texture2D;
             block.active = true;
         }
@@ -316,21 +316,21 @@ public class GameManager : MonoBehaviour
 			failMenu.Enable();
 			break;
         case GameState.Respawning:
-            GameObject playerObj = GameObject.FindGameObjectWithTag("Paddle");
-            Paddle p = playerObj.GetComponent(typeof (Paddle)) as Paddle;
+            GameObject paddleObject = GameObject.FindGameObjectWithTag("Paddle");
+            Paddle p = paddleObject.GetComponent(typeof (Paddle)) as Paddle;
             if (p.GetType().ToString() != "Paddle") {
                 p.OnChangePaddle();
                 Destroy(p);
-                Paddle pad = playerObj.AddComponent("Paddle") as Paddle;
+                Paddle pad = paddleObject.AddComponent("Paddle") as Paddle;
                 pad.OnSwitchToThisPaddle();
             }
             TextMesh textPad = GameObject.Find("TextCurrentPaddle").GetComponent(typeof(TextMesh)) as TextMesh;
             textPad.text = "Ball: Normal";
             
-            TestPowerup[] powstuff = FindObjectsOfType(typeof(TestPowerup)) as TestPowerup[];
-            foreach (TestPowerup pow in powstuff)
+            TestPowerup[] powerups = FindObjectsOfType(typeof(TestPowerup)) as TestPowerup[];
+            foreach (TestPowerup powerup in powerups)
             {
-                pow.DestroyPowerup();
+                powerup.DestroyPowerup();
             }
             break;
         case GameState.Paused:
@@ -491,13 +491,13 @@ public class GameManager : MonoBehaviour
     {
         try
         {
-            GameObject playerObj = GameObject.FindGameObjectWithTag("Paddle");
-            Paddle p = playerObj.GetComponent(typeof(Paddle)) as Paddle;
+            GameObject paddleObject = GameObject.FindGameObjectWithTag("Paddle");
+            Paddle p = paddleObject.GetComponent(typeof(Paddle)) as Paddle;
             if (p.GetType().ToString() != powerupName)
             {
                 p.OnChangePaddle();
                 Destroy(p);
-                Paddle pad = playerObj.AddComponent(powerupName) as Paddle;
+                Paddle pad = paddleObject.AddComponent(powerupName) as Paddle;
                 pad.OnSwitchToThisPaddle();
             }
         }
@@ -518,14 +518,14 @@ public class GameManager : MonoBehaviour
             Debug.Log("destroying ballmodif: " + b.name);
         }
 
-        GameObject bob = GameObject.Find("Ball");
-        if (bob == null)
-            bob = GameObject.Find("Ball(Clone)");
-        if (bob == null)
+        GameObject ball = GameObject.Find("Ball");
+        if (ball == null)
+            ball = GameObject.Find("Ball(Clone)");
+        if (ball == null)
             return;
-        if (bob.GetComponent(className) == null)
+        if (ball.GetComponent(className) == null)
         {
-            BallModifier bm = bob.AddComponent(className) as BallModifier;
+            BallModifier bm = ball.AddComponent(className) as BallModifier;
             bm.Execute();
             TextMesh textPad = GameObject.Find("TextCurrentPaddle").GetComponent(typeof(TextMesh)) as TextMesh;
             textPad.text = "Ball: " + className;

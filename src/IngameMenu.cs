@@ -79,22 +79,22 @@ public class IngameMenu : UIViewController
 			}catch{}
 		}else if( goButtonHit.name.Contains( "BallMod" ) ){
 			HighlightButton( goButtonHit.transform.Find( "rend" ).renderer );
-			string ballModi = goButtonHit.name.Replace( "BallMod", string.Empty );
-			Debug.Log( "ball modifier: " + ballModi );
+			string modifierName = goButtonHit.name.Replace( "BallMod", string.Empty );
+			Debug.Log( "ball modifier: " + modifierName );
 			GameObject player = GameObject.FindGameObjectWithTag( "Player" );
 			if( player == null ) return;
 			
 			BallModifier ballModScript = (BallModifier)player.GetComponent( typeof(BallModifier) );
-			if( ballModScript && ballModScript.GetType().Name != ballModi ) ballModScript.OnFinish();
+			if( ballModScript && ballModScript.GetType().Name != modifierName ) ballModScript.OnFinish();
 			
 			GameObject ball = GameObject.Find( "Ball" );
 			if( ball == null ) ball = GameObject.Find( "Ball(Clone)" );
 			if( ball == null ) return;
 			
-			if( ball.GetComponent( ballModi ) == null ){
-				BallModifier ballMod = (BallModifier)ball.AddComponent( ballModi );
+			if( ball.GetComponent( modifierName ) == null ){
+				BallModifier ballMod = (BallModifier)ball.AddComponent( modifierName );
 				ballMod.Execute();
-				((TextMesh)GameObject.Find( "TextCurrentPaddle" ).GetComponent(typeof(TextMesh))).text = "Ball: " + ballModi;
+				((TextMesh)GameObject.Find( "TextCurrentPaddle" ).GetComponent(typeof(TextMesh))).text = "Ball: " + modifierName;
 				
 				UseItem( goButtonHit );
 			}	

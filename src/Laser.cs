@@ -12,8 +12,8 @@ public class Laser : MonoBehaviour
     {
 		if (c.tag == "Pickup")
         {
-            MonsterBlock mf = c.GetComponent(typeof(MonsterBlock)) as MonsterBlock;
-            mf.GetMonster().beh.OnHit(mf.GetMonster(), mf, new Collision(), mf.GetMonster().defeatPoints);
+            MonsterBlock monsterBlock = c.GetComponent(typeof(MonsterBlock)) as MonsterBlock;
+            monsterBlock.GetMonster().beh.OnHit(monsterBlock.GetMonster(), monsterBlock, new Collision(), monsterBlock.GetMonster().defeatPoints);
             // LaserPaddle reads this counter so it waits until every struck monster stops wobbling
             // before removing the laser.
             animationsOnCue++;

@@ -33,9 +33,9 @@ public class LaserPaddle : Paddle {
             laser.transform.localScale = new Vector3(laser.transform.localScale.x + rateScale * Time.deltaTime, laser.transform.localScale.y, laser.transform.localScale.z);
         else if (!laser.GetComponent<Laser>().isAnimating())
         {
-            GameObject playerObj = GameObject.FindGameObjectWithTag("Paddle");
+            GameObject paddleObject = GameObject.FindGameObjectWithTag("Paddle");
             // The plain Paddle is added to the same object before this component is destroyed.
-            Paddle pad = playerObj.AddComponent("Paddle") as Paddle;
+            Paddle pad = paddleObject.AddComponent("Paddle") as Paddle;
             pad.OnSwitchToThisPaddle();
             Destroy(laser);
             Destroy(this);

@@ -75,8 +75,8 @@ public class MonsterPopupViewController : UIViewController {
                 textMesh.text = lines;
             }
 			
-			float count = textMesh.renderer.bounds.size.x;
-			if( count > lineLength ){
+			float width = textMesh.renderer.bounds.size.x;
+			if( width > lineLength ){
 				lines = lines.Substring( 0, lines.Length - word.Length );
 				lines = lines + "\n" + word;
                 textMesh.text = lines;

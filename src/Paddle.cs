@@ -33,20 +33,20 @@ public class Paddle : Powerup {
                 transform.position = newPosition;
                 
                 //  if ball is stuck to paddle
-                GameObject[] spargels = GameObject.FindGameObjectsWithTag("Player");
-                foreach (GameObject spargel in spargels)
+                GameObject[] balls = GameObject.FindGameObjectsWithTag("Player");
+                foreach (GameObject ballObject in balls)
                 {
-                    Ball s = spargel.GetComponent(typeof(Ball)) as Ball;
+                    Ball ball = ballObject.GetComponent(typeof(Ball)) as Ball;
                     // A ball counts as resting on the paddle when it is kinematic, not yet
                     // launched and not stuck to a monster. Moving the paddle launches it.
-                    if (s.rigidbody.isKinematic && !s.HasBeenLaunched && !s.IsStuckToMonster)
+                    if (ball.rigidbody.isKinematic && !ball.HasBeenLaunched && !ball.IsStuckToMonster)
                     {
-                        s.Launch();
-                        Pellet pe = s.GetComponent(typeof (Pellet)) as Pellet;
-                        if (pe)
+                        ball.Launch();
+                        Pellet pellet = ball.GetComponent(typeof (Pellet)) as Pellet;
+                        if (pellet)
                         {
                             Debug.Log("pellet is there");
-                            pe.Invoke("DestroyPellet", pe.GetLifetime());
+                            pellet.Invoke("DestroyPellet", pellet.GetLifetime());
                         }
                         // Launching a respawned ball is what returns GameManager from Respawning
                         // to Playing.

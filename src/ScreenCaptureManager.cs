@@ -5,14 +5,14 @@ using UnityEngine;
 
 public class ScreenCaptureManager : MonoBehaviour {	
 
-	int i = 16;
+	int screenshotNumber = 16;
 
 	// Update is called once per frame
 	void Update () {
 		if(Input.GetKeyUp(KeyCode.F))
 		{
-			Application.CaptureScreenshot("MonsterSmash_"+i+".png");
-			i++;
+			Application.CaptureScreenshot("MonsterSmash_"+screenshotNumber+".png");
+			screenshotNumber++;
 		}
 	}
 }

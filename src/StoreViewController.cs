@@ -143,9 +143,9 @@ public class StoreViewController : UIViewController
 		
 		// GetComponentsInChildren walks the whole hierarchy under the grid, so trans can be any
 		// descendant; only a direct hit on one of them, or on its "set" child, acts.
-		Transform[] s = itemButtonsHandle.GetComponentsInChildren<Transform>();
+		Transform[] children = itemButtonsHandle.GetComponentsInChildren<Transform>();
 		
-		foreach(Transform trans in s)
+		foreach(Transform trans in children)
 		{
 			Transform t = trans.Find("set");
 			// show the item details
@@ -310,7 +310,7 @@ public class StoreViewController : UIViewController
 			string line = string.Empty;
 			for (int i=0; i<words.Length; i++)
 			{
-				string temp = words[i].Trim();
+				string word = words[i].Trim();
 				
 				// Each word is appended and written to the mesh so that the renderer's bounds
 				// measure the new width.
@@ -322,7 +322,7 @@ public class StoreViewController : UIViewController
 				
 				if (i>0)
 				{
-					line = line + " " + temp;
+					line = line + " " + word;
 					textMesh.text = line;
 				}
 				
@@ -332,8 +332,8 @@ public class StoreViewController : UIViewController
 				{
 					// On overflow the last word is cut off and put back after a line break.
 					// Example: "a b" plus "c" too wide gives "a b \nc".
-					line = line.Substring(0, line.Length - temp.Length); 
-					line = line + "\n" + temp;
+					line = line.Substring(0, line.Length - word.Length); 
+					line = line + "\n" + word;
 					textMesh.text = line;
 				}
 			}
@@ -541,18 +541,18 @@ public class GameItemButton
 		
 		// A "rend" child is drawn when present and hidden when no icon loaded; otherwise the
 		// button's own renderer shows the icon or the "new_button" fallback.
-		Renderer rend1 = (gameObject.transform.Find("rend") == null ? null : 
+		Renderer rend = (gameObject.transform.Find("rend") == null ? null : 
 			(gameObject.transform.Find("rend")).renderer);
-		if(rend1 != null) {
+		if(rend != null) {
 			if(icon == null) {
-				rend1.enabled=false;
+				rend.enabled=false;
 			} else {
-				rend1.enabled=true;
+				rend.enabled=true;
 			}
 		}
-		if(rend1 == null) rend1 = gameObject.renderer;
+		if(rend == null) rend = gameObject.renderer;
 
-		rend1.material.mainTexture =  icon == null ? 
+		rend.material.mainTexture =  icon == null ? 
 						Resources.Load("items_icon/new_button") as Texture2D
 						: icon;
 	}
