@@ -90,7 +90,7 @@ public class AppManager : MonoBehaviour {
 		
 		// Counts a play toward the rate-us prompt only when scene index 4 loads and BEDROOM level
 		// 10 is unlocked, which means BEDROOM level 9 has a saved score.
-		if ( level == 4 && IsLevelUnlock(Stage.BEDROOM, 10)) {
+		if ( level == (int)Scene.MAIN && IsLevelUnlock(Stage.BEDROOM, 10)) {
 			numLevelsPlayed++;
 		}
 		
@@ -100,7 +100,7 @@ public class AppManager : MonoBehaviour {
 		lastLevels[0] = level;
 		
 		// find Handle, it is inactive on first level load	
-		if ( level == 1 && GetLastLevel() != 0) {
+		if ( level == (int)Scene.TITLE && GetLastLevel() != 0) {
 		   GameObject obj = GameObject.Find("Handle");
 			if ( obj ) {
 				obj.SetActiveRecursively(true);
@@ -115,7 +115,7 @@ public class AppManager : MonoBehaviour {
 	public void GoBackToPreviousScene() {
 		// 0 means no earlier scene was recorded, so this falls back to scene 1.
 		if ( GetLastLevel() == 0 ) {
-			Application.LoadLevel(1);
+			Application.LoadLevel((int)Scene.TITLE);
 		} else {
 			Application.LoadLevel( GetLastLevel() );
 		}
@@ -302,7 +302,7 @@ public class AppManager : MonoBehaviour {
 	public void RecordEndlessModeTime(float endTime) {
 		// The duration is endTime minus the value given to SetEndlessModeStartTime, so both must
 		// come from the same clock.
-		Muneris.LogEventParams("played backyard",
+		Muneris.LogEventParams(FlurryEventKeys.BACKYARD,
 					"duration", (endTime - endlessModeStartTime));
 	}
 	

@@ -52,9 +52,9 @@ public class ConfirmExitViewController : UIViewController
 	{
 		Time.timeScale = 1;
 		if(AppManager.GetInstance().IsEndlessMode()){
-			Application.LoadLevel(2);	
+			Application.LoadLevel((int)Scene.MAP);	
 		}else{
-			Application.LoadLevel(3);	
+			Application.LoadLevel((int)Scene.LEVEL_SELECTION);	
 		}
 	}
 	

@@ -38,16 +38,16 @@ public class CurrencyViewController : UIViewController {
 		if(obj == backButton){
 			// From scene 3 or 5, back returns to the previous scene; from any other scene it loads
 			// scene 2. Escape follows the same rule.
-			if( AppManager.GetInstance().GetLastLevel() == 3 || AppManager.GetInstance().GetLastLevel() == 5){
+			if( AppManager.GetInstance().GetLastLevel() == (int)Scene.LEVEL_SELECTION || AppManager.GetInstance().GetLastLevel() == (int)Scene.PURCHASE_ITEMS){
 				AppManager.GetInstance().GoBackToPreviousScene();
 			}else{
-				Application.LoadLevel(2);
+				Application.LoadLevel((int)Scene.MAP);
 			}
 		}
 		else if(obj == settingsButton){
-			Application.LoadLevel(7);
+			Application.LoadLevel((int)Scene.SETTINGS);
 		}else if(obj == premiumStoreButton){
-			Application.LoadLevel(8);
+			Application.LoadLevel((int)Scene.PREMIUM_STORE);
 		}
 		else if(obj == freeCandyButton){
 			Muneris.LoadTakeover("offers", new TakeoverDelegate());
@@ -79,10 +79,10 @@ public class CurrencyViewController : UIViewController {
 		}
 		
 		if(Input.GetKeyUp(KeyCode.Escape)){
-			if( AppManager.GetInstance().GetLastLevel() == 3 || AppManager.GetInstance().GetLastLevel() == 5){
+			if( AppManager.GetInstance().GetLastLevel() == (int)Scene.LEVEL_SELECTION || AppManager.GetInstance().GetLastLevel() == (int)Scene.PURCHASE_ITEMS){
 				AppManager.GetInstance().GoBackToPreviousScene();
 			}else{
-				Application.LoadLevel(2);
+				Application.LoadLevel((int)Scene.MAP);
 			}
 		}
 	}

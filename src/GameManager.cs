@@ -203,7 +203,7 @@ public class GameManager : MonoBehaviour
 	public bool isMonsterTutorial()
     {
         AppManager a = AppManager.GetInstance();
-        if ((int)a.StageName == 0)
+        if (a.StageName == Stage.BEDROOM)
         {
             switch (a.Level)
             {
@@ -366,7 +366,7 @@ public class GameManager : MonoBehaviour
 	private void SendPPA()
 	{
 		AppManager c = AppManager.GetInstance();
-		if ((int)c.StageName == 0)
+		if (c.StageName == Stage.BEDROOM)
 		{
 			if(c.Level == 10)
 			{	
@@ -408,16 +408,16 @@ public class GameManager : MonoBehaviour
         if (AppManager.GetInstance().IsEndlessMode())
         {
             if (currentState == GameState.Failed)
-                Application.LoadLevel(2);
+                Application.LoadLevel((int)Scene.MAP);
             else
-                Application.LoadLevel(4);
+                Application.LoadLevel((int)Scene.MAIN);
         }
         else
         {
             if (loadMap)
-                Application.LoadLevel(2);
+                Application.LoadLevel((int)Scene.MAP);
             else
-                Application.LoadLevel(3);
+                Application.LoadLevel((int)Scene.LEVEL_SELECTION);
         }
 
 	}
@@ -429,7 +429,7 @@ public class GameManager : MonoBehaviour
 		if (textPoints)
 			textPoints.text = saveState.score + "";
 			
-		Application.LoadLevel (4);
+		Application.LoadLevel ((int)Scene.MAIN);
 	}
 	
 	public void AddPoints (int points)

@@ -47,13 +47,13 @@ public class LevelSelectionViewController : UIViewController {
 	{
 		GameObject goButtonHit = raycastTouch( touch.position );
 		if( UIKit.CheckPointInsideButton( touch.position, backButton ) ){
-			Application.LoadLevel( 2 );
+			Application.LoadLevel( (int)Scene.MAP );
 		} else if( UIKit.CheckPointInsideButton( touch.position, premiumStoreButton ) ){	
-			Application.LoadLevel( 8 );
+			Application.LoadLevel( (int)Scene.PREMIUM_STORE );
 		}else if( UIKit.CheckPointInsideButton( touch.position, currencyButton ) ){
-			Application.LoadLevel( 6 );
+			Application.LoadLevel( (int)Scene.CURRENCY );
 		}else if( UIKit.CheckPointInsideButton( touch.position, settingsButton ) ){
-			Application.LoadLevel( 7 );
+			Application.LoadLevel( (int)Scene.SETTINGS );
 		}else{
 			for( int i=0;i<NUM_LEVELS;i++ ){
 				if( !UIButton.isEnableButton( levelButton[i] ) ){
@@ -62,7 +62,7 @@ public class LevelSelectionViewController : UIViewController {
 				}
 				if( UIKit.CheckPointInsideButton( touch.position, levelButton[i] ) ){
 					AppManager.GetInstance().Level = i + 1;
-					Application.LoadLevel( 5 );
+					Application.LoadLevel( (int)Scene.PURCHASE_ITEMS );
 					break;
 				}
 			}
@@ -73,7 +73,7 @@ public class LevelSelectionViewController : UIViewController {
 	{	
 		base.Update();
 		if( Input.GetKeyUp( KeyCode.Escape ) ){
-			Application.LoadLevel( 2 );
+			Application.LoadLevel( (int)Scene.MAP );
 		}
 	}
 }

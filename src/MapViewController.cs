@@ -29,23 +29,23 @@ public class MapViewController : UIViewController {
 		if( goButtonHit == null ) return;
 		
 		if( goButtonHit == currencyButton ){
-			Application.LoadLevel( 6 );
+			Application.LoadLevel( (int)Scene.CURRENCY );
 		}else if( goButtonHit == premiumStoreButton ){
-			Application.LoadLevel( 8 );
+			Application.LoadLevel( (int)Scene.PREMIUM_STORE );
 		}else if( goButtonHit == settingButton ){
-			Application.LoadLevel( 7 );
+			Application.LoadLevel( (int)Scene.SETTINGS );
 		}else if( goButtonHit == endlessModeButton ){
 			AppManager.GetInstance().SwitchToStage( Stage.BACKYARD );
 			AppManager.GetInstance().GetDatabase().GetCurrentSaveState().score = 0;
-			AppManager.GetInstance().GetDatabase().GetCurrentSaveState().life = 3;
+			AppManager.GetInstance().GetDatabase().GetCurrentSaveState().life = GameManager.DEFAULT_LIVES;
 			AppManager.GetInstance().SetEndlessModeStartTime( Time.time );
-			Application.LoadLevel( 5 );
+			Application.LoadLevel( (int)Scene.PURCHASE_ITEMS );
 		}
 		else {
 			for( int i=0;i< modeButton.Length;i++ ){
 				if( goButtonHit == modeButton[i] ){
 					AppManager.GetInstance().SwitchToStage( (Stage)i );
-					Application.LoadLevel( 3 );
+					Application.LoadLevel( (int)Scene.LEVEL_SELECTION );
 				}
 			}
 		}
@@ -55,7 +55,7 @@ public class MapViewController : UIViewController {
 	{
 		base.Update();
 		if( Input.GetKeyUp( KeyCode.Escape ) ){
-			Application.LoadLevel( 1 );
+			Application.LoadLevel( (int)Scene.TITLE );
 		}
 	}
 }

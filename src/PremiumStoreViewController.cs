@@ -65,23 +65,23 @@ public class PremiumStoreViewController : UIViewController {
 		
 		if( goButtonHit == mapButton ){
 			SaveItems();
-			if( AppManager.GetInstance().GetLastLevel() == 3 || AppManager.GetInstance().GetLastLevel() == 5 ){
+			if( AppManager.GetInstance().GetLastLevel() == (int)Scene.LEVEL_SELECTION || AppManager.GetInstance().GetLastLevel() == (int)Scene.PURCHASE_ITEMS ){
 				AppManager.GetInstance().GoBackToPreviousScene();
 			}else{
-				Application.LoadLevel( 2 );
+				Application.LoadLevel( (int)Scene.MAP );
 			}
 			return;
 		}
 		
 		if( goButtonHit == settingsButton ){
 			SaveItems();
-			Application.LoadLevel( 7 );
+			Application.LoadLevel( (int)Scene.SETTINGS );
 			return;
 		}
 		
 		if( goButtonHit == currencyButton ){
 			SaveItems();
-			Application.LoadLevel( 6 );
+			Application.LoadLevel( (int)Scene.CURRENCY );
 			return;
 		}
 		
@@ -107,7 +107,7 @@ public class PremiumStoreViewController : UIViewController {
 	
 	public void Purchase( InAppManager.Product.ProductType productType )
 	{	
-		Muneris.LogEventParams( "bought item", "item", currentItem );
+		Muneris.LogEventParams( FlurryEventKeys.BOUGHT_ITEM, "item", currentItem );
 		InventoryItem item = SaveItem( currentItem );
 		
 		GameObject go = GameObject.Find( "ForSaleButtons/" + currentItem + "/inventoryCount" );
@@ -145,10 +145,10 @@ public class PremiumStoreViewController : UIViewController {
 		GameObject go = GameObject.Find(  "ConfirmPurchase" );
 		if( go ) return;
 		if( Input.GetKeyUp( KeyCode.Escape ) ){
-			if( AppManager.GetInstance().GetLastLevel() == 3 || AppManager.GetInstance().GetLastLevel() == 5 ){
+			if( AppManager.GetInstance().GetLastLevel() == (int)Scene.LEVEL_SELECTION || AppManager.GetInstance().GetLastLevel() == (int)Scene.PURCHASE_ITEMS ){
 				AppManager.GetInstance().GoBackToPreviousScene();
 			}else{
-				Application.LoadLevel( 2 );
+				Application.LoadLevel( (int)Scene.MAP );
 			}
 		}
 	}

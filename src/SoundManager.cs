@@ -78,7 +78,7 @@ public class SoundManager : MonoBehaviour {
             transform.position = Camera.main.transform.position;
         }
 
-        if (level == 4)
+        if (level == (int)Scene.MAIN)
         {
             SetBGM(gameplayBGM[AppManager.GetInstance().RandomNumber(0, gameplayBGM.Length)]);
         }

@@ -11,7 +11,7 @@ public class SplashScreen : MonoBehaviour {
 
 	IEnumerator Start()
 	{
-		Application.LoadLevelAdditive(1);
+		Application.LoadLevelAdditive((int)Scene.TITLE);
 		
 		GameObject handle = GameObject.Find("Handle");
 		while(handle == null)

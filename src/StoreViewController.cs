@@ -113,7 +113,7 @@ public class StoreViewController : UIViewController
 			
 			database.GetCurrentSaveState().activeItems.outputItems ();
 			
-			Application.LoadLevel(4);
+			Application.LoadLevel((int)Scene.MAIN);
 			return;
 		}
 		if( hit == this.mapButton)
@@ -123,22 +123,22 @@ public class StoreViewController : UIViewController
 		
 			if(AppManager.GetInstance().IsEndlessMode())
 			{
-				Application.LoadLevel(2);
+				Application.LoadLevel((int)Scene.MAP);
 			}
 			else
 			{
-				Application.LoadLevel(3);
+				Application.LoadLevel((int)Scene.LEVEL_SELECTION);
 			}
 			
 		} else if(hit == this.settingsButton) {
 			SaveItems();
-			Application.LoadLevel(7);
+			Application.LoadLevel((int)Scene.SETTINGS);
 		} else if(hit == this.currencyButton) {
 			SaveItems();
-			Application.LoadLevel(6);
+			Application.LoadLevel((int)Scene.CURRENCY);
 		} else if(hit == this.premiumStoreButton) {
 			SaveItems();
-			Application.LoadLevel(8);
+			Application.LoadLevel((int)Scene.PREMIUM_STORE);
 		}
 		
 		// GetComponentsInChildren walks the whole hierarchy under the grid, so trans can be any
@@ -260,7 +260,7 @@ public class StoreViewController : UIViewController
 		foreach(GameItemButton g in itemButtons.GetItems())
 		{
 			if(g.GetItem() != null) {
-				Muneris.LogEventParams("equipped item", "item", g.GetItem ().name);
+				Muneris.LogEventParams(FlurryEventKeys.EQUIPPED_ITEM, "item", g.GetItem ().name);
 				database.GetCurrentSaveState().activeItems.Add(g.GetItem());
 			}
 		}
@@ -348,7 +348,7 @@ public class StoreViewController : UIViewController
         if (Input.GetKeyUp (KeyCode.Escape))
         {
         	SaveItems();
-        	Application.LoadLevel(3);
+        	Application.LoadLevel((int)Scene.LEVEL_SELECTION);
         }
 	}
 	
@@ -533,7 +533,7 @@ public class GameItemButton
 	{
 		Texture2D icon;
 		// Scene 8 loads icons from the premium folder; every other scene uses the normal folder.
-		if(Application.loadedLevel == 8) {
+		if(Application.loadedLevel == (int)Scene.PREMIUM_STORE) {
 			icon=Resources.Load("items_icon_premium/"+texture) as Texture2D;
 		} else {
 			icon=Resources.Load("items_icon/"+texture) as Texture2D;
@@ -695,10 +695,10 @@ public class TitleViewController : UIViewController
 		
 		if(hit==startButton)
 		{
-			Application.LoadLevel(2);
+			Application.LoadLevel((int)Scene.MAP);
 		}else if(hit==settingsButton)
 		{
-			Application.LoadLevel(7);
+			Application.LoadLevel((int)Scene.SETTINGS);
 		}else if(hit == contactUsButton) 
         {
             Muneris.ShowCustomerSupport();
