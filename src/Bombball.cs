@@ -34,7 +34,7 @@ public class Bombball : BallModifier {
 	public void OnCollisionExit(Collision collision) {
 		Collider nextCollider = collision.collider;
         if (nextCollider.tag == "Pickup") {
-        	GameObject bomb = (GameObject)Instantiate( Resources.Load("Effects/Cherrybomb"), transform.position, Quaternion.identity );
+        	Instantiate( Resources.Load("Effects/Cherrybomb"), transform.position, Quaternion.identity );
         	
             // Only the last character is parsed, so indices must be single digits. "Monster3"
             // under "HANDLE2" gives column 3 and row 2, and a non-digit ending throws

@@ -20,8 +20,8 @@ public class BulletPaddle : Paddle {
     {
         if (GameManager.GetInstance().GetCurrentState() == GameState.Playing)
         {
-            GameObject bullet = Instantiate(Resources.Load("Pellet"),
-                                            transform.position + new Vector3(0, 0, 1.5f) , Quaternion.identity) as GameObject;
+            Instantiate(Resources.Load("Pellet"),
+                        transform.position + new Vector3(0, 0, 1.5f) , Quaternion.identity);
         }
         // The timer reschedules in every state, so firing resumes by itself when play returns to
         // Playing.

@@ -26,7 +26,7 @@ public class GenTutorialViewController : UIViewController {
 		{
 			numPressed ++;
 			if(numPressed < tutorialTextures.Length){
-				renderer.material.mainTexture = tutorialTextures[numPressed] as Texture2D;
+				renderer.material.mainTexture = tutorialTextures[numPressed];
 				
 			}else{
 				PlayerPrefs.SetInt("gen_tut", 1);

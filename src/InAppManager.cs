@@ -31,19 +31,17 @@ public class InAppManager : MonoBehaviour {
 
         this.isBillingSupported = true;
 
-        Dictionary<string, Product> newproducts = new Dictionary<string, Product>();
+        this.products = new Dictionary<string, Product>();
 		
-        newproducts.Add("candynormal", new Product("candynormal", 10, Product.ProductType.CANDIES));
-        newproducts.Add("candybig", new Product("candybig", 30, Product.ProductType.CANDIES));
-        newproducts.Add("candyhuge", new Product("candyhuge", 100, Product.ProductType.CANDIES));
-        newproducts.Add("candysuper", new Product("candysuper", 300, Product.ProductType.CANDIES));
+        this.products.Add("candynormal", new Product("candynormal", 10, Product.ProductType.CANDIES));
+        this.products.Add("candybig", new Product("candybig", 30, Product.ProductType.CANDIES));
+        this.products.Add("candyhuge", new Product("candyhuge", 100, Product.ProductType.CANDIES));
+        this.products.Add("candysuper", new Product("candysuper", 300, Product.ProductType.CANDIES));
 
-        newproducts.Add("capsnormal", new Product("capsnormal", 1000, Product.ProductType.BOTTLECAPS));
-        newproducts.Add("capsbig", new Product("capsbig", 3000, Product.ProductType.BOTTLECAPS));
-        newproducts.Add("capshuge", new Product("capshuge", 10000, Product.ProductType.BOTTLECAPS));
-        newproducts.Add("capssuper", new Product("capssuper", 30000, Product.ProductType.BOTTLECAPS));
-
-        this.products = newproducts;
+        this.products.Add("capsnormal", new Product("capsnormal", 1000, Product.ProductType.BOTTLECAPS));
+        this.products.Add("capsbig", new Product("capsbig", 3000, Product.ProductType.BOTTLECAPS));
+        this.products.Add("capshuge", new Product("capshuge", 10000, Product.ProductType.BOTTLECAPS));
+        this.products.Add("capssuper", new Product("capssuper", 30000, Product.ProductType.BOTTLECAPS));
     }
 
     void Start()

@@ -32,6 +32,6 @@ public class Laser : MonoBehaviour
 	private void ApplyDamagePoints(Collider c)
 	{
 		MonsterBlock m = c.GetComponent(typeof(MonsterBlock)) as MonsterBlock;
-		m.GetMonster().beh.ApplyDamagePoints(m.CalculatePoints((Ball) null, m.GetMonster().defeatPoints));
+		m.GetMonster().beh.ApplyDamagePoints(m.CalculatePoints(null, m.GetMonster().defeatPoints));
 	}
 }

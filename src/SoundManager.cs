@@ -144,9 +144,7 @@ public class SoundManager : MonoBehaviour {
 	{
         foreach (AudioClip clip in audioClips) {
             if (clip.name == clipName) {
-                float vol1 = 0 + vol;
-
-                AudioSource.PlayClipAtPoint(clip, transform.position, vol1 * sfxVolume);
+                AudioSource.PlayClipAtPoint(clip, transform.position, vol * sfxVolume);
 
                 break;
             }

@@ -62,7 +62,6 @@ public class Store{
 	}
 
 	public List<string> GetNamesNonCurrencyItems(){
-		List<string> itemList = new List<string>(this.items.Keys);
 		return new List<string>(this.items.Keys).FindAll (IsNotCurrency);
 	}
 
