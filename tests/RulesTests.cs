@@ -1,4 +1,4 @@
-// The rules the jobs rest on, through the game's own classes as the host joins them: unlocking,
+// The rules the features rest on, through the game's own classes as the host joins them: unlocking,
 // best and endless scores, the save file, rooms, drop chances, equip and refund, prices and
 // balances, rate-us timing, paid purchases, volume sliders.
 using System.IO;

@@ -1,8 +1,8 @@
-// One short test for each of the game's 22 jobs (loading, title, map, level selection, rate-us,
+// One short test for each of the game's 22 features (loading, title, map, level selection, rate-us,
 // item store, play, lives, pause, tutorials, power-ups, equipped items, monsters, endless mode,
 // currency, premium store, settings, saving, SDK messages, sound, effects, screenshots), each
 // through the host's scenes and commands, checking what the player sees or gets. The rules behind
-// the jobs are tested once, in RulesTests and PlayRulesTests.
+// the features are tested once, in RulesTests and PlayRulesTests.
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -10,7 +10,7 @@ using Xunit;
 using static Harness;
 using Object = UnityEngine.Object;
 
-public class JobTests
+public class FeatureTests
 {
 	static int Scene { get { return Application.loadedLevel; } }
 	static int Lives() { return Enumerable.Range(0, 3).Count(i => GameObject.Find("HPIcon" + i).renderer.enabled); }
@@ -53,7 +53,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job01_Loading()
+	public void Loading()
 	{
 		Harness h = new Harness(false);
 		h.Do("wait 1");
@@ -70,7 +70,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job02_Title()
+	public void Title()
 	{
 		Harness h = new Harness();
 		h.Do("tap Handle/ContactUsButton", "tap Handle/PrivacyPolicyButton");
@@ -89,7 +89,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job03_Map()
+	public void Map()
 	{
 		Harness h = new Harness().Do("tap Handle/StartButton", "wait 0.1");
 		Assert.False(Harness.Find("Map/LINEN").collider.enabled);
@@ -107,7 +107,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job04_LevelSelection()
+	public void LevelSelection()
 	{
 		Harness h = new Harness();
 		Harness.App.SaveScore(Stage.BEDROOM, 1, 120);
@@ -137,7 +137,7 @@ public class JobTests
 	// Level 10 played to the end opens the next stage and goes to the map, also at a tap during the
 	// level-complete display; from the next launch the prompt comes up on the level selection.
 	[Fact]
-	public void Job05_RateUs()
+	public void RateUs()
 	{
 		Harness h = new Harness();
 		for (int level = 1; level <= 9; level++) Harness.App.SaveScore(Stage.BEDROOM, level, 10);
@@ -156,7 +156,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job06_ItemStore()
+	public void ItemStore()
 	{
 		Harness h = ToStore(new Harness(), "BEDROOM", 1).Do("tap ItemButtons/LongPaddle/set");
 		Assert.Equal(("3", "0"), (Text("GameItemButtons/Button0/count"), Text("ItemButtons/LongPaddle/count")));
@@ -177,7 +177,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job07_PlayLevel()
+	public void PlayLevel()
 	{
 		Harness h = ToPlay(new Harness(), "BEDROOM", 1, "blurg");
 		Assert.Equal(3, Object.FindObjectsOfType(typeof(MonsterBlock)).Length);
@@ -200,7 +200,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job08_Lives()
+	public void LosingLives()
 	{
 		Harness h = ToPlay(new Harness(), "BEDROOM", 1, "blurg").Do("tapat 240 600");
 		LoseBall(h);
@@ -221,7 +221,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job09_Pause()
+	public void Pause()
 	{
 		Harness h = ToPlay(new Harness(), "BEDROOM", 1, "blurg").Do("tapat 240 600", "drag Paddle 0 -14");
 		h.Do("tap IngameMenu/PauseButton");
@@ -243,7 +243,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job10_Tutorials()
+	public void Tutorials()
 	{
 		Harness h = ToStore(new Harness(), "BEDROOM", 1).Do("tap OkButton", "wait 0.6");
 		Assert.Equal("tutorial_1", Harness.Find("GenTutorial").renderer.material.mainTexture.name);
@@ -272,7 +272,7 @@ public class JobTests
 	// a beaten monster's drop (half the time) of a store item drawn by its chance. The paddle
 	// catches them and each takes effect.
 	[Fact]
-	public void Job11_PowerUps()
+	public void PowerUps()
 	{
 		Harness h = ToPlay(new Harness(), "BEDROOM", 1, "blurg").Do("tapat 240 600", "drag Paddle 0 -14");
 		for (int i = 0; i < 60 && !Shown("ChangeSize(Clone)"); i++) h.Do("hit Ball WallRight");
@@ -304,7 +304,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job12_EquippedItems()
+	public void EquippedItems()
 	{
 		Harness h = ToStore(new Harness(), "BEDROOM", 1);
 		SeeTutorials("blurg");
@@ -321,7 +321,7 @@ public class JobTests
 	// Bigblurg, met in the attic, is wide and takes three hits; the other monsters' ways are checked
 	// in PlayRulesTests.
 	[Fact]
-	public void Job13_MonsterBehaviours()
+	public void MonsterBehaviours()
 	{
 		Harness h = new Harness();
 		Harness.App.SaveScore(Stage.LINEN, 15, 10);
@@ -336,7 +336,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job14_EndlessMode()
+	public void EndlessMode()
 	{
 		Harness h = new Harness().Do("tap Handle/StartButton", "wait 0.1", "tap Map/EndlessModeButton", "wait 0.1");
 		Assert.Equal(5, Scene);
@@ -358,7 +358,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job15_Currency()
+	public void Currency()
 	{
 		Harness h = new Harness().Do("tap Handle/StartButton", "wait 0.1", "tap Map/CurrencyButton", "wait 0.1", "tap candynormal/Button");
 		Assert.Equal("candynormal", Harness.Find("ConfirmPurchase/Icon").renderer.material.mainTexture.name);
@@ -377,7 +377,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job16_PremiumStore()
+	public void PremiumStore()
 	{
 		Harness h = new Harness();
 		State.inventory.PremiumCoin = 5;
@@ -400,7 +400,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job17_Settings()
+	public void Settings()
 	{
 		Harness h = new Harness().Do("tap Handle/StartButton", "wait 0.1", "tap Map/SettingsButton", "wait 0.1");
 		h.Do("drag MusicSlider/Knob 0 6", "drag SoundSlider/Knob -3.5 -2");
@@ -417,7 +417,7 @@ public class JobTests
 	// What the player has and has reached survives a new launch: balances and items from
 	// Save.xml, written on each scene load, and scores from PlayerPrefs.
 	[Fact]
-	public void Job18_Saving()
+	public void Saving()
 	{
 		Harness h = new Harness();
 		State.inventory.Coin = 4200;
@@ -438,7 +438,7 @@ public class JobTests
 	// Credits messages waiting in the SDK's inbox are added to the candies, all of them, when a
 	// scene loads or the app comes back from a pause, and the candies label follows.
 	[Fact]
-	public void Job19_SdkMessages()
+	public void SdkMessages()
 	{
 		Harness h = new Harness().Do("tap Handle/StartButton", "wait 0.1", "credits 12", "tap Map/BEDROOM", "wait 0.1");
 		Assert.Contains("sdk: DisplayAlert Points | You have received 12 candies! | Okay", h.Output);
@@ -451,7 +451,7 @@ public class JobTests
 	// Saved volumes apply from the launch: to the title's music, the menu and play music and the
 	// hit sounds, whose pitch rises hit after hit.
 	[Fact]
-	public void Job20_MusicAndSound()
+	public void MusicAndSound()
 	{
 		Harness h = new Harness();
 		PlayerPrefs.SetFloat("bgmVol", 0.25f);
@@ -478,7 +478,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job21_Effects()
+	public void Effects()
 	{
 		Harness h = new Harness();
 		Assert.True(Vector3.Distance(new Vector3(-3, 1, 1), Harness.Find("Handle/Monster").transform.position) < 0.01f); // moved in
@@ -513,7 +513,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job22_Screenshot()
+	public void Screenshot()
 	{
 		Harness h = ToPlay(new Harness(), "BEDROOM", 1, "blurg").Do("key F", "key F");
 		string[] shots = Directory.GetFiles(h.Data, "*.png");
